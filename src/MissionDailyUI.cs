@@ -1,0 +1,9 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+
+/// <summary>
+/// Empty component.
+/// </summary>
+public class MissionDailyUI : MonoBehaviour {
+}

@@ -1,0 +1,74 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One ball slot in the picker that sends its selection to the activating object.
+/// </summary>
+public class SelectBallEntity : MonoBehaviour {
+	public Transform levelExpPopPoint;
+
+	[HideInNormalInspector]
+	public string _itemId;
+
+	private ItemStatic _itemUpgradeInfo;
+	public BallStatDisplay ballStatDisplay;
+	private GameObject _activator;
+
+	public void Initialize(string itemId, GameObject activator)
+	{
+		_itemId = itemId;
+		_activator = activator;
+		UpdateUI ();
+	}
+
+	public void Refresh()
+	{
+		UpdateUI ();
+	}
+
+	void UpdateUI()
+	{
+		UserData playerInfo = DataClass.Instance.userData;
+		ItemStatic itemStat = ItemStatic.dict[_itemId];
+
+		ItemUpgradeInfo itemUpgrade = null;
+		if(playerInfo.upgradeDict.ContainsKey(_itemId))
+		{
+			itemUpgrade = playerInfo.upgradeDict[_itemId];
+		}
+		
+		// Balls without upgrade data skip the stat display.
+		if(itemUpgrade == null)
+		{
+			return;
+		}
+
+		ballStatDisplay.Initialize (_itemId);
+	}
+
+	public void ButtonAct_Select()
+	{
+		UserData playerInfo = DataClass.Instance.userData;
+		ItemUpgradeInfo itemUpgrade = null;
+		if(playerInfo.upgradeDict.ContainsKey(_itemId))
+		{
+			itemUpgrade = playerInfo.upgradeDict[_itemId];
+		}
+
+		if(itemUpgrade == null)
+		{
+			return;
+		}
+		// Only balls below level 5 can be picked here.
+		if(itemUpgrade._level >= 5)
+		{
+			return;
+		}
+
+		if(_activator != null)
+		{
+			// SendMessage calls the private SelectSlot on the activator.
+			_activator.SendMessage("SelectSlot", this);
+		}
+	}
+}
