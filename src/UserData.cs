@@ -446,7 +446,7 @@ public class UserData
             case DCCostType.notAvailable:
                 return false;
         }
-        return true;
+        return false;
     }
 
     // 재화 획득
