@@ -1,5 +1,4 @@
 using UnityEngine;
-using Quasatia.DW;
 
 /// <summary>
 /// Applies the equipped ball material and render layer: the opponent's ball when isVSPlayer is set,

@@ -1,9 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using System;
-using PlaneTools;
-using SimpleJSON;
-using ReadyPlayerOne;
 using UnityEngine.UI;
 
 /// <summary>

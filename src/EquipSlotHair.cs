@@ -1,6 +1,4 @@
 using UnityEngine;
-using System.Runtime.Remoting.Messaging;
-using PlaneTools;
 
 public class EquipSlotHair : EquipSlot {
 

@@ -1,4 +1,3 @@
-using PlaneTools;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

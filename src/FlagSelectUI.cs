@@ -1,5 +1,4 @@
 using UnityEngine;
-using PlaneTools;
 
 public class FlagSelectUI : MonoBehaviour {
 

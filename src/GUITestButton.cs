@@ -1,5 +1,4 @@
 using UnityEngine;
-using SwiftAudioVisualizerForUnity;
 
 /// <summary>
 /// Test screen of stacked buttons for music volume and ad requests. str shows the last action

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HighlightingSystem;
 using UnityEngine.SceneManagement;
 using System;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using UnityEngine.Advertisements;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames;
-using DC;
 
 public class GameServiceManager : MonoBehaviour {
 	public	static GameServiceManager	Instance;

@@ -1,8 +1,6 @@
 using UnityEngine.SocialPlatforms;
 using System.Collections.Generic;
 using DG.Tweening;
-using PlaneTools;
-using SimpleJSON;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -49,7 +49,7 @@ public class GlobalRankUI : MonoBehaviour {
 		if (GameData.leaderboardPlayerRank == -1) {	// 플레이어의 순위 정보를 가져온적 없다면
 			GameRecordData recordData = DataClass.Instance.userData.GetGameRecordData(GameData.currentGameMode);	// 리더보드에 저장할 점수 data
 			// The League style ranks total league coins. Other styles rank the best single score.
-			if (GameData.currentGameStyle == GameStyle.League){
+			if (GameData.currentGameStyle == DCGameStyle.League){
 				GameData.leaderboardPlayerRank = GameServiceManager.Instance.UpdatePlayerScoreCachedLeaderboard (leaderId, recordData.totalEarnCoinsFromLeague, 1);	// 스코어 리더보드
 			}else {
 				GameData.leaderboardPlayerRank = GameServiceManager.Instance.UpdatePlayerScoreCachedLeaderboard (leaderId, recordData.bestSingleScore, 1);	// 스코어 리더보드

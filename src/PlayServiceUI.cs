@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using PlaneTools;
 using System;
 
 public class PlayServiceUI : MonoBehaviour {

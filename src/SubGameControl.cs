@@ -65,14 +65,14 @@ public class SubGameControl : MonoBehaviour {
 
 		// League play ranks by total league coin earnings, while other styles rank by the best
 		// single score.
-		GameData.leaderboardPlayerRank = (int)GameServiceManager.Instance.UpdatePlayerScoreCachedLeaderboard(id, (GameData.currentGameStyle == DCGameStyle.League)? data.totalEarnCoinsFromLeague : data.bestSingleScore);
+		GameData.leaderboardPlayerRank = (int)GameServiceManager.Instance.UpdatePlayerScoreCachedLeaderboard(id, (GameData.currentGameStyle == DCGameStyle.League)? data.totalEarnCoinsFromLeague : data.bestSingleScore, 1);
 
 		Debug.Log("postLoad : Rank " + GameData.leaderboardPlayerRank);
 
 		// Compares against the player ranked just above. A rank-1 player compares against rank 2
 		// instead. When the rank is unknown (-1), the target becomes -2.
 		int targetRank = (GameData.leaderboardPlayerRank == 1)? 2 : GameData.leaderboardPlayerRank - 1;
-		GameData.leaderboardOthersScore = GameServiceManager.Instance.GetScoreDataFromCachedLeaderboard(id, targetRank);
+		GameData.leaderboardOthersScore = GameServiceManager.Instance.GetScoreDataFromCachedLeaderboard(id, targetRank, 1);
 
 		// Reloads the ranking when the cached leaderboard had no entry for the player or for the
 		// rival, so a later call can fill them in.
@@ -390,7 +390,7 @@ public class SubGameControl : MonoBehaviour {
 	}
 
 	public void SoundPop(string name) {
-		DCUtility.SoundPopAtOrigin(name);
+		DCUtility.soundPopAtOrigin(name);
 	}
 
 	public void GameDribbleGoal() {
@@ -403,7 +403,7 @@ public class SubGameControl : MonoBehaviour {
 			GameServiceManager.Instance.UnlockAchievement(GPGSIds.achievement_super_shot);
 			PrefabProvider.Instance.InstancePrefab("popGoal2", null, "UIAnchor");
 		}
-		else DCUtility.SoundPopAtOrigin("goalFailed");
+		else DCUtility.soundPopAtOrigin("goalFailed");
 
 		SmoothFollowCamAtTarget.Instance.ShakeCamera(1.0f);
 
@@ -861,7 +861,7 @@ public class SubGameControl : MonoBehaviour {
 			}
 		}
 
-		DCUtility.SoundPopAtOrigin("endWhistle");
+		DCUtility.soundPopAtOrigin("endWhistle");
 		GameRecordData data = DataClass.Instance.userData.GetGameRecordData(DCGameMode.Dribble);
 		if (GameData.CurrentScore > GameData.CurrentOtherScore) {
 			GameServiceManager.Instance.UnlockAchievement(GPGSIds.achievement_win_the_match);
@@ -892,7 +892,7 @@ public class SubGameControl : MonoBehaviour {
 			}
 		}
 
-		DCUtility.SoundPopAtOrigin("endWhistle");
+		DCUtility.soundPopAtOrigin("endWhistle");
 		GameRecordData data = DataClass.Instance.userData.dribbleRecord;
 		if (GameData.CurrentScore > data.bestSingleScore) data.bestSingleScore = GameData.CurrentScore;
 		data.totalSingleScore += GameData.CurrentScore;

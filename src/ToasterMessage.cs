@@ -58,7 +58,7 @@ public class ToasterMessage : MonoBehaviour {
     /// Delayed variants do not queue immediately; a helper object is created and the delay and
     /// real-time handling are left to the component.
     /// </summary>
-    public void SetSimpleMessage(string msg, float delayTime, bool isRealTime, string soundName="")
+    public void SetSimpleMessage(string msg, float delayTime, bool isRealTime = false, string soundName="")
     {                 
         GameObject newMsg = new GameObject ("newMsg");
         MsgSimpleTextDelayed msgSimple = newMsg.AddComponent<MsgSimpleTextDelayed> ();

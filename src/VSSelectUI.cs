@@ -96,7 +96,7 @@ public class VSSelectUI : MonoBehaviour
 		}
 
 		GameData.currentGameMode = gameMode;
-		GameData.currentGameStyle = DCGameStyle.Vs;
+		GameData.currentGameStyle = DCGameStyle.League;
 		GameData.currentLeagueNum = _currentPage;
 
 		// A free pass is spent before coins, even when the player could pay the fee.
