@@ -1,0 +1,8 @@
+public enum CardType
+{
+    Item,
+    DoubleBall,
+    Coin,
+    VsFree,
+    Joker
+}

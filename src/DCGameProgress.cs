@@ -1,0 +1,6 @@
+public enum DCGameProgress
+{
+    Ready,
+    Play,
+    Result
+}

@@ -1,0 +1,8 @@
+public enum DCGameStyle
+{
+    Start,
+    Single,
+    League,
+    Mission,
+    Original
+}

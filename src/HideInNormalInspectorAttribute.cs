@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Editor marker: the field is hidden in the normal inspector.
+/// </summary>
+public class HideInNormalInspectorAttribute : PropertyAttribute
+{
+}
