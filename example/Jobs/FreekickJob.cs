@@ -1,0 +1,136 @@
+// Job 2, single free kick: `freekick --aim "x,y;x,y;…" [--continue] [--double]`. Boots, signs in to the play services
+// (as the play-services tab's login does), presses the main screen's free-kick button and plays the game scene's
+// graph: a tap first (it shoots nothing), then each aim as a swipe from the ball to that goal-mouth point. The ball's
+// trigger or collision decides each shot; the clock (60 s plus bonus) ends the game; --continue takes the reward-ad
+// continue, --double the reward-ad double score. Prints each shot and what the game computed at the end.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public static class FreekickJob
+{
+    static string S { get { return FreekickScene.Fsm.ActiveStateName; } }
+    static string F(float v) { return v.ToString("0.##", CultureInfo.InvariantCulture); }
+    static string V(Vector3 v) { return "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")"; }
+    static float Clock { get { return 60f - (Time.time - GameData.gameStartTime) + GameData.bonusTime; } }
+
+    public static List<Vector2> Aims(string text)
+    {
+        return text.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(p =>
+        {
+            var xy = p.Split(',');
+            return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+        }).ToList();
+    }
+
+    public static void Run(string[] args)
+    {
+        var aims = Aims(Host.Opt(args, "--aim", "0,1.2"));
+        bool takeContinue = Host.Flag(args, "--continue"), takeDouble = Host.Flag(args, "--double");
+        FreekickScene.Add();
+        Boot.Run(Path.GetFullPath(Host.DataDir(args)));
+        var u = DataClass.Instance.userData;
+        int exp0 = u.Exp, coin0 = u.Coin, level0 = u.Level;
+        GameServiceManager.Instance.SignIn();
+        Host.Log("signed in", GameServiceManager.Instance.IsAuthenticated());
+        Host.Log("before", "best " + u.freekickRecord.bestSingleScore + ", total " + u.freekickRecord.totalSingleScore + ", level " + level0 + ", exp " + exp0 + ", coin " + coin0);
+
+        MainScene.Press("bt-freekick");
+        EngineLoop.RunUntil(() => S == "idle", 10f);
+        Host.Log("scene", SceneManagerName() + " + " + FreekickScene.LoadedStadium + " (state " + S + ", clock " + F(Clock) + " s)");
+
+        // the harmless mistake: a tap on the ball shoots nothing
+        Host.Tap(Camera.main.WorldToScreenPoint(GameData.ballObj.position));
+        Host.Log("tap", "state " + S + ", shots " + (int)GameData.shootCount + " (nothing shot)");
+
+        int next = 0;
+        while (true)
+        {
+            EngineLoop.RunUntil(() => S == "idle" || S == "continue-offer" || S == "double-offer" || S == "end", 300f);
+            if (S == "idle")
+            {
+                if (next < aims.Count) Shoot(next + 1, aims[next++]);
+                else EngineLoop.RunUntil(() => S != "idle", 300f);
+            }
+            else if (S == "continue-offer")
+            {
+                Host.Log("time over", "score " + GameData.CurrentScore + ", continue offered (countdown " + F(FreekickScene.AdOffer.waitingTime) + " s)");
+                if (takeContinue) Host.Press(FreekickScene.AdOffer, "ButtonAct_RewardAds");
+                EngineLoop.RunUntil(() => S != "continue-offer", 10f);
+                Host.Log("continue", S == "idle" ? "ad watched, bonus time " + F(GameData.bonusTime) + " s, clock " + F(Clock) + " s, continues " + GameData.rewardsAdContinueNum : "skipped");
+            }
+            else if (S == "double-offer")
+            {
+                Host.Log("result", "score " + GameData.CurrentScore + ", goals " + (int)GameData.goalCount + ", best " + u.freekickRecord.bestSingleScore + ", total " + u.freekickRecord.totalSingleScore);
+                if (takeDouble) Host.Press(FreekickScene.AdOffer, "ButtonAct_RewardAds");
+                EngineLoop.RunUntil(() => S != "double-offer", 10f);
+                Host.Log("double score", S == "end" && takeDouble ? "ad watched, score " + GameData.CurrentScore : "skipped");
+            }
+            else break;
+        }
+        for (; next < aims.Count; next++) Host.Log("shot " + (next + 1), "aim " + F(aims[next].x) + "," + F(aims[next].y) + ": not played (time over)");
+
+        EngineLoop.Run(1f);
+        var rec = u.freekickRecord;
+        Host.Log("score", GameData.CurrentScore);
+        Host.Log("goals", (int)GameData.goalCount);
+        Host.Log("best", rec.bestSingleScore);
+        Host.Log("total", rec.totalSingleScore);
+        Host.Log("exp gained", u.Exp - exp0 + (u.Level > level0 ? " (level up)" : "") + ", exp " + u.Exp + "/" + AppData.Instance.GetRequireExpForLevel(u.Level));
+        Host.Log("coins gained", (u.Coin - coin0) + ", coin " + u.Coin);
+        Host.Log("level", u.Level);
+        foreach (var line in RankLines()) Host.Log("rank", line);
+        var m = u.missionDailyData.singleMissionState.FirstOrDefault(s => s._id == "freekickSingleScore");
+        if (m != null) Host.Log("mission freekickSingleScore", (int)m._currentStep + "/" + (m.target != null ? m.target.goal : 0) + (m.IsComplete() ? " complete" : ""));
+        string path = Path.Combine(Application.persistentDataPath, "userData" + DCConst.fileExtString);
+        var saved = DCFileManager.ByteArrayToObject<UserData>(File.ReadAllBytes(path));
+        Host.Log("saved", path + " (best " + saved.freekickRecord.bestSingleScore + ", total " + saved.freekickRecord.totalSingleScore + ", coin " + saved.Coin + ", exp " + saved.Exp + ")");
+
+        Host.Press(FreekickScene.Home);
+        EngineLoop.Step();
+        Host.Log("left", "main graph " + Boot.MainFsm.ActiveStateName + ", game scene " + (SubGameControl.Instance == null ? "unloaded" : "still there"));
+    }
+
+    static string SceneManagerName() { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
+
+    // One swipe from the ball to the goal-mouth point; prints what the game made of it.
+    static void Shoot(int n, Vector2 aim)
+    {
+        var cam = Camera.main;
+        int score0 = GameData.CurrentScore;
+        float bonus0 = GameData.bonusTime, t0 = Time.time;
+        string wind = F(GameData.CurrentWind) + (FreekickScene.Wind.anchor.activeSelf ? " (indicator " + FreekickScene.Wind.windText.text + ")" : "");
+        Host.Swipe(cam.WorldToScreenPoint(GameData.ballObj.position), cam.WorldToScreenPoint(new Vector3(aim.x, aim.y, FreekickScene.GoalZ)), 0.25f);
+        var target = FreekickTargetManager.Instance.targetObj;
+        string head = "aim " + F(aim.x) + "," + F(aim.y) + " (clock " + F(Clock) + " s, target at " + F(target.position.x) + "," + F(target.position.y) + " size " + F(target.localScale.x) + ")";
+        if (S != "shooting") { Host.Log("shot " + n, head + ": no shot (state " + S + ")"); return; }
+        head += " -> end point " + V(GameData.endPoint) + ", speed " + F(GameData.playerSpeed) + ", spin " + F(GameData.playerSpin) + ", wind " + wind;
+        EngineLoop.RunUntil(() => S != "shooting", 10f);
+        if (S == "goal")
+        {
+            var st = FreekickScene.TargetAnim.GetCurrentAnimatorStateInfo(0);
+            string hit = FreekickScene.TargetAnim.HostStateName;
+            bool hitNow = (hit == "hit1" || hit == "hit2") && st.normalizedTime <= Time.time - t0;
+            head += ": GOALIN at " + V(GameData.lastGoalPoint) + ", area " + GameData.lastGoalArea + ", target " + (hitNow ? hit : "missed")
+                + ", points " + (GameData.CurrentScore - score0) + ", combo " + GameData.CurrentCombo
+                + (GameData.bonusTime > bonus0 ? ", bonus time +" + F(GameData.bonusTime - bonus0) + " s" : "")
+                + (FreekickBonusManager.Instance._bonusArea != GoalArea.NoHit ? " (bonus area " + FreekickBonusManager.Instance._bonusArea + ")" : "");
+        }
+        else head += ": " + (S == "nogoal" ? "NOGOAL" : "state " + S) + " (ball at " + V(GameData.ballObj.position) + "), combo " + GameData.CurrentCombo;
+        Host.Log("shot " + n, head + ", score " + GameData.CurrentScore);
+    }
+
+    // What GlobalRankUI shows: its tab (0 waiting, 1 ranks, 2 failed) and the slots it filled.
+    static IEnumerable<string> RankLines()
+    {
+        var r = FreekickScene.Rank;
+        if (!GameServiceManager.Instance.IsAuthenticated()) { yield return "not signed in (GlobalRankUI shows nothing)"; yield break; }
+        int tab = Array.FindIndex(r.contentsTab.tabs, t => t.activeSelf);
+        yield return "panel tab " + tab + (tab == 1 ? " (ranks)" : tab == 2 ? " (failed)" : " (waiting)") + ", player rank " + GameData.leaderboardPlayerRank;
+        foreach (var s in r.rankSlot)
+            if (s.gameObject.activeSelf) yield return s.rankText.text + " " + s.nameText.text + " " + s.scoreText.text;
+    }
+}

@@ -1,0 +1,232 @@
+// Job 2's scenes. "freekick", the single free-kick game scene as the engine would load it: the pitch floor, the goal
+// (z 53, mouth x -3.6..3.6, y 0..2.4) with its "Goalin" trigger, "Wall" triggers beside and above it and the layer-8
+// aim plane behind it, ShootPointControl with its points, the ball prefab, shooter, keeper, DefenseManager's wall,
+// the camera rig, SwipeTrail, the target, bonus marks, goal effects, the top UI (score list, wind), the pops, the
+// reward-ad countdown, the result panel (GlobalRankUI, home button), SubGameControl with the graph
+// (FreekickGraph) and LoadBgSceneAdd, which loads the stadium scene (RenderSettingLoader) additively.
+// Add() registers the scenes and gives the main graph its way in (FREEKICK) and out (EXITGAME).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class FreekickScene
+{
+    public const string SceneName = "freekick";
+    public const float GoalZ = 53f;
+    public static readonly string[] Stadiums = { "stadium01", "stadium02", "stadium03" };
+
+    public static PlayMakerFSM Fsm;
+    public static Animator TargetAnim;
+    public static ScorePop ScorePop;
+    public static BonusTimePop BonusPop;
+    public static FreekickScoreListUI ScoreList;
+    public static WindIndicator Wind;
+    public static RewardAdsContinue AdOffer;
+    public static GlobalRankUI Rank;
+    public static GameObject Result;
+    public static Button Home;
+    public static string LoadedStadium;   // the stadium scene last built
+
+    public static void Add()
+    {
+        SceneManager.RegisterScene(SceneName, Build);
+        foreach (var s in Stadiums) SceneManager.RegisterScene(s, () => Stadium(s));
+        if (!Boot.Extras.Contains(MainGraph)) Boot.Extras.Add(MainGraph);
+    }
+
+    // The main graph's part: the main screen's free-kick button (FREEKICK) sets the mode and style and loads the game
+    // scene; EXITGAME (the result panel's home button, the in-game pause) leaves it for the main screen again.
+    static void MainGraph()
+    {
+        var fsm = Boot.MainFsm;
+        fsm.AddState("freekick", new FreekickGraph.Act { enter = Enter, exit = Leave });
+        fsm.AddTransition("main", "FREEKICK", "freekick");
+        fsm.AddTransition("freekick", "EXITGAME", "main");
+    }
+
+    static void Enter()
+    {
+        GameData.currentGameMode = DCGameMode.Freekick;
+        GameData.currentGameStyle = DCGameStyle.Single;
+        SceneManager.LoadScene(SceneName, LoadSceneMode.Additive);
+    }
+
+    static void Leave()
+    {
+        foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>())
+            if (t.parent == null && (t.gameObject.scene.name == SceneName || Stadiums.Contains(t.gameObject.scene.name)))
+                UnityEngine.Object.Destroy(t.gameObject);
+        SceneManager.SetActiveScene(SceneManager.GetSceneByName("main"));
+    }
+
+    static void Stadium(string name)
+    {
+        LoadedStadium = name;
+        var r = Host.Add<RenderSettingLoader>(name);
+        r.skyMat = Resources.Load<Material>("sky/day");
+        r.skyColor = new Color(0.6f, 0.7f, 0.9f);
+        r.equatorColor = new Color(0.5f, 0.5f, 0.5f);
+        r.groundColor = new Color(0.2f, 0.3f, 0.2f);
+        r.fogColor = Color.gray;
+        r.fogDensity = 0.01f;
+        r.lightmapPath = "lightmap/stadium";
+    }
+
+    static Transform Point(string name, Transform parent, Vector3 pos, bool faceGoal = true)
+    {
+        var t = Host.Make(name, parent).transform;
+        t.position = pos;
+        if (faceGoal) t.LookAt(new Vector3(0, pos.y, GoalZ));
+        return t;
+    }
+
+    static BoxCollider Box(string name, Transform parent, Vector3 center, Vector3 size, bool trigger, string tag = null, int layer = 0)
+    {
+        var b = Host.Add<BoxCollider>(name, parent);
+        b.transform.localPosition = center;
+        b.size = size;
+        b.isTrigger = trigger;
+        if (tag != null) b.gameObject.tag = tag;
+        b.gameObject.layer = layer;
+        return b;
+    }
+
+    static T Ui<T>(string name, Transform parent, bool active = true) where T : Component
+    {
+        var go = Host.Make(name, parent);
+        go.SetActive(false);
+        var c = Host.Wire(go.AddComponent<T>());
+        go.SetActive(active);
+        return c;
+    }
+
+    static void Build()
+    {
+        SceneManager.SetActiveScene(SceneManager.GetSceneByName(SceneName));
+        Host.Hold();
+        var sub = Host.Make("SubGameControl", null, typeof(SubGameControl), typeof(PlayMakerFSM));
+        Fsm = sub.GetComponent<PlayMakerFSM>();
+        sub.GetComponent<SubGameControl>().fsm = Fsm;
+        FreekickGraph.Build(Fsm);
+
+        // pitch and goal
+        Box("pitch", null, new Vector3(0, -0.5f, 40), new Vector3(200, 1, 200), false);
+        var goal = Host.Make("goal").transform;
+        goal.position = new Vector3(0, 0, GoalZ);
+        Box("goalin", goal, new Vector3(0, 1.2f, 0.3f), new Vector3(7.2f, 2.4f, 0.6f), true, "Goalin");
+        Box("wallLeft", goal, new Vector3(-16.8f, 10, 0.6f), new Vector3(26.4f, 20, 0.8f), true, "Wall");
+        Box("wallRight", goal, new Vector3(16.8f, 10, 0.6f), new Vector3(26.4f, 20, 0.8f), true, "Wall");
+        Box("wallTop", goal, new Vector3(0, 11.2f, 0.6f), new Vector3(7.2f, 17.6f, 0.8f), true, "Wall");
+        Box("shootPlane", goal, new Vector3(0, 10, 0.5f), new Vector3(80, 40, 0.1f), true, null, LayerMask.NameToLayer("ShootTarget"));
+
+        // the ball prefab
+        var ball = Host.Prefab("ball-singleFreeckick", typeof(Rigidbody), typeof(SphereCollider), typeof(BallMoveManager), typeof(BallOutfit));
+        ball.GetComponent<SphereCollider>().radius = 0.11f;
+        Host.Wire(ball.GetComponent<BallOutfit>());
+
+        // shooter and keeper
+        var player = Host.Make("player", null, typeof(Animator), typeof(PlayerAnimationEvent));
+        Outfit(player);
+        var keeper = Host.Make("keeper", null, typeof(Animator));
+        Box("keeperBox", keeper.transform, new Vector3(0, 0.95f, 0), new Vector3(0.8f, 1.9f, 0.4f), false, "Keeper");
+        keeper.AddComponent<PlayerKeeperControl>();
+        Outfit(keeper);
+
+        // the wall
+        var defense = Host.Prefab("Defense");
+        Box("body", defense.transform, new Vector3(0, 0.9f, 0), new Vector3(0.5f, 1.8f, 0.3f), false, "Defense");
+        Host.Add<DefenseManager>("DefenseManager").defensePrefab = defense;
+
+        // camera rig: CameraControl moves the rig, the shake anchor shakes, the main camera looks
+        var rig = Host.Make("CameraControl", null, typeof(Animator));
+        var shake = Host.Make("camShake", rig.transform).transform;
+        var cam = Host.Add<Camera>("Main Camera", shake);
+        cam.gameObject.tag = "MainCamera";
+        var cc = rig.AddComponent<CameraControl>();
+        cc.animator = rig.GetComponent<Animator>();
+        cc.camShakeAnchor = shake;
+
+        // shoot points, 13-15 m out (a new player's shot reaches about 17 m)
+        var spc = Host.Make("ShootPointControl").AddComponent<ShootPointControl>();
+        var sp = spc.transform;
+        spc.point = new[] { Point("point0", sp, new Vector3(0, 0, 40)), Point("point1", sp, new Vector3(-5.5f, 0, 41)), Point("point2", sp, new Vector3(6, 0, 40.5f)) };
+        spc.keeperPoint = new[] { Point("keeper0", sp, new Vector3(0, 0, 52.5f), false), Point("keeper1", sp, new Vector3(-0.6f, 0, 52.5f), false), Point("keeper2", sp, new Vector3(0.6f, 0, 52.5f), false) };
+        spc.keeperCamPoint = Point("keeperCam", sp, new Vector3(0, 1.5f, 52), false);
+        spc.shootingArea = new[] { Point("area0", sp, new Vector3(-3.2f, 0.3f, GoalZ), false), Point("area1", sp, new Vector3(3.2f, 2.1f, GoalZ), false) };
+        spc.backShootPoint = new[] { Point("back0", sp, new Vector3(-2, 0, 30), false), Point("back1", sp, new Vector3(2, 0, 30), false) };
+        spc.ballPref = ball.transform;
+        spc.charObj = player.transform;
+        spc.keeperObj = keeper.transform;
+        spc.camObj = rig.transform;
+        spc.ballLocalOffset = new Vector3(0, 0.11f, 0);
+        spc.charLocalOffset = new Vector3(-0.4f, 0, -0.8f);
+        spc.camLocalOffset = new Vector3(0, 1.8f, -4.5f);
+        spc.camLocalRotOffset = new Vector3(6, 0, 0);
+        spc.loserLocalOffset = new Vector3(1.5f, 0, 0);
+
+        // swipe
+        Host.Add<SwipeTrail>("SwipeTrail").trailPrefab = Host.Prefab("trail");
+
+        // target at the goal mouth (its anchor at the goal's origin: GetTargetHit compares world x, y)
+        var tm = Host.Make("FreekickTargetManager", goal).AddComponent<FreekickTargetManager>();
+        tm.gameObject.SetActive(false);
+        tm.targetObj = Host.Make("target", tm.transform, typeof(Animator)).transform;
+        TargetAnim = tm.targetObj.GetComponent<Animator>();
+        tm.targetScaleCurve = new AnimationCurve(new Keyframe(0, 1.6f), new Keyframe(60, 0.9f));
+        tm._targetSpeed = 1.5f;
+        tm.gameObject.SetActive(true);
+
+        // bonus marks, indexed by GoalArea; effects per GoalArea
+        var bm = Host.Make("FreekickBonusManager", goal);
+        bm.SetActive(false);
+        Host.ArrayLength = 7;
+        Host.Wire(bm.AddComponent<FreekickBonusManager>());
+        bm.SetActive(true);
+        var ge = Host.Add<GoalEffect>("GoalEffect");
+        ge.effectPrefab = Enum.GetNames(typeof(GoalArea)).Select(n => n == "NoHit" ? null : Host.Prefab("goalEffect" + n)).ToArray();
+        Host.ArrayLength = 4;
+
+        // UI: the top UI (score list, wind), pops, reward-ad countdown, result panel
+        var ui = Host.Make("UI-freekick").transform;
+        var top = Host.Make("single-freekick-top", ui).transform;
+        var list = Host.Make("scoreList", top);
+        list.SetActive(false);
+        ScoreList = list.AddComponent<FreekickScoreListUI>();
+        ScoreList.scoreText = Enumerable.Range(0, 5).Select(i => Host.Add<Text>("score" + i, list.transform)).ToList();
+        ScoreList.intervalScore = new Vector3(0, -40, 0);
+        list.SetActive(true);
+        Wind = Ui<WindIndicator>("wind", top);
+        ScorePop = Ui<ScorePop>("scorePop", ui, false);
+        BonusPop = Ui<BonusTimePop>("bonusTimePop", ui, false);
+        Boot.Register(ScorePop.gameObject);
+        Boot.Register(BonusPop.gameObject);
+        Boot.AddPrefab(Host.Prefab("popGoal2"));
+        AdOffer = Ui<RewardAdsContinue>("rewardAdsContinue", ui, false);
+        Result = Host.Make("result-freekick", ui);
+        Result.SetActive(false);
+        Host.ArrayLength = 3;
+        var rank = Host.Make("globalRank", Result.transform);
+        rank.SetActive(false);
+        Rank = Host.Wire(rank.AddComponent<GlobalRankUI>());
+        Rank.rankSlot = new[] { Host.Wire(Host.Add<GlobalRankSlot>("slot0", rank.transform)), Host.Wire(Host.Add<GlobalRankSlot>("slot1", rank.transform)) };
+        rank.SetActive(true);
+        Host.ArrayLength = 4;
+        var home = Host.Make("bt-home", Result.transform, typeof(Button), typeof(ButtonToMainFsm));
+        home.GetComponent<ButtonToMainFsm>().msgName = "EXITGAME";
+        Home = home.GetComponent<Button>();
+
+        // last: the stadium, whose arrival sends BG_LOADED to the graph
+        Fsm.StartState("loading");
+        Host.Make("LoadBgSceneAdd").AddComponent<LoadBgSceneAdd>().sceneName = Stadiums[0];
+        Host.Release();
+    }
+
+    // CharOutfit's parts: head, body, uniform, socks, shoes renderers and the hair anchor (the roots wake at Release).
+    static void Outfit(GameObject who)
+    {
+        Host.Wire(who.AddComponent<CharOutfit>()).layerName = "Player";
+    }
+}
