@@ -1,0 +1,65 @@
+// Job 11, player level: `level-up --stat N [--exp AMOUNT]`: with the profile screen open, the exp of a game (AMOUNT,
+// default what the current level still needs) is added through UserData.Exp, which carries it into Level; a level
+// gained opens the level-up dialog: Done with no stat chosen (nothing changes), stat N chosen, cancelled, chosen
+// again, Done (a stat at its cap of 5 offers no button: the first one offered is taken). Stats 0 power, 1 spin,
+// 2 accuracy, 3 goalKeeping.
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class LevelUpJob
+{
+    public static void Run(string[] args)
+    {
+        int stat = int.Parse(Host.Opt(args, "--stat", "0"));
+        LevelScene.Add();
+        Boot.Run(Path.GetFullPath(Host.DataDir(args)));
+        var u = DataClass.Instance.userData;
+        GameServiceManager.Instance.SignIn();
+        MainScene.Press("bt-profile");
+        EngineLoop.Step();
+        Host.Log("profile before", LevelScene.ProfileText());
+        Host.Log("stats before", LevelScene.Stat(u.playerStat));
+
+        // the game's part: its init keeps the level, its result adds the exp and saves
+        GameData.oldLevel = u.Level;
+        int gain = int.Parse(Host.Opt(args, "--exp", (AppData.Instance.GetRequireExpForLevel(u.Level) - u.Exp).ToString()));
+        int lv0 = u.Level, exp0 = u.Exp;
+        u.Exp += gain;
+        DataClass.Instance.SaveUserData();
+        Host.Log("exp", "+" + gain + ": level " + lv0 + " (shown " + (lv0 + 1) + ") exp " + exp0 + " -> level " + u.Level + " (shown " + (u.Level + 1) + ") exp " + u.Exp + "/" + AppData.Instance.GetRequireExpForLevel(u.Level));
+        Host.Log("profile now", LevelScene.ProfileText());
+
+        var ui = LevelScene.PopLevelUp();
+        EngineLoop.Step();
+        if (ui == null) Host.Log("level-up dialog", "none (no level gained)");
+        else
+        {
+            Host.Log("level-up dialog", LevelScene.Dialog(ui));
+            ui.ButtonAct_Done();
+            Host.Log("done, no stat chosen", "dialog open " + (ui != null) + ", " + LevelScene.Stat(u.playerStat));
+            if (stat < 0 || stat > 3 || !ui.upgradeBtn[stat].gameObject.activeSelf)
+            {
+                int first = Array.FindIndex(ui.upgradeBtn, b => b.gameObject.activeSelf);
+                Host.Log("stat " + stat, "not offered" + (stat >= 0 && stat <= 3 ? " (at its cap of 5)" : "") + ", taking " + LevelScene.StatNames[first]);
+                stat = first;
+            }
+            ui.ButtonAct_SelectStat(stat);
+            Host.Log("select " + LevelScene.StatNames[stat], LevelScene.Dialog(ui));
+            ui.ButtonAct_Cancel();
+            Host.Log("cancel", LevelScene.Dialog(ui));
+            ui.ButtonAct_SelectStat(stat);
+            ui.ButtonAct_Done();
+            EngineLoop.Step();
+            Host.Log("done", "dialog open " + (ui != null) + ", " + LevelScene.Stat(u.playerStat));
+        }
+
+        MainScene.Press("bt-profile");
+        MainScene.Press("bt-profile");
+        EngineLoop.Step();
+        Host.Log("profile after", LevelScene.ProfileText());
+        string path = Path.Combine(Application.persistentDataPath, "userData" + DCConst.fileExtString);
+        var saved = DCFileManager.ByteArrayToObject<UserData>(File.ReadAllBytes(path));
+        Host.Log("saved", path + ": level " + saved.Level + ", exp " + saved.Exp + ", " + LevelScene.Stat(saved.playerStat));
+    }
+}
