@@ -77,7 +77,7 @@ public static class Boot
         var admob = Host.Add<AdmobHandler>("AdmobHandler");
         Host.Apply(admob, "{\"admobIdAndroid\":\"host-app\",\"bannerAndroid\":\"host-banner\",\"interstitialAndroid\":\"host-interstitial\",\"rewardAndroid\":\"host-reward\"}");
         Host.Apply(Host.Add<UnityAdsHandler>("UnityAdsHandler"), "{\"android_game_id\":\"host-game\"}");
-        Host.Apply(Host.Add<PurchaseHandler>("PurchaseHandler"), "{\"price\":[\"$0.99\",\"$4.99\",\"$9.99\",\"$19.99\"]}");
+        Host.Apply(Host.Add<PurchaseHandler>("PurchaseHandler"), "{\"price\":[\"$0.99\",\"$4.99\",\"$9.99\",\"$19.99\",\"$49.99\"]}");
         Host.Add<FireBaseDBManager>("FireBaseDBManager");
         BuildToaster();
         UIAnchor = Host.Make("UIAnchor").transform;
