@@ -71,9 +71,12 @@ public class DribbleFieldManager : MonoBehaviour {
             if (row.isPassed || ballZ <= row.passZ)
                 continue;
 
-            // A row passed outside play is lost unscored and a new one is laid for it.
+            // A row passed outside play is lost unscored and a new one is laid for it. Play lasts past
+            // a crash (the ball slides on along the block), so only the running state counts, as in
+            // BallDribbleManager.
             row.isPassed = true;
-            if (GameData.gameProgress == DCGameProgress.Play) {
+            if (GameData.gameProgress == DCGameProgress.Play && SubGameControl.Instance != null
+                && SubGameControl.Instance.fsm.ActiveStateName == "dribble-idle") {
                 GameData.CurrentScore++;
                 GameData.CurrentStageScore++;
                 // The mission step moves with the score, as the failure handlers take both back.

@@ -6,9 +6,9 @@ using UnityEngine;
 /// </summary>
 public static class PoolManagerUtility
 {
-    static Dictionary<string, List<Transform>> spawned = new Dictionary<string, List<Transform>>();
-    static Dictionary<string, List<Transform>> despawned = new Dictionary<string, List<Transform>>();
-    static Dictionary<Transform, Transform> prefabOf = new Dictionary<Transform, Transform>();
+    static readonly Dictionary<string, List<Transform>> spawned = new Dictionary<string, List<Transform>>();
+    static readonly Dictionary<string, List<Transform>> despawned = new Dictionary<string, List<Transform>>();
+    static readonly Dictionary<Transform, Transform> prefabOf = new Dictionary<Transform, Transform>();
 
     static List<Transform> GetList(Dictionary<string, List<Transform>> dict, string pool)
     {
