@@ -97,7 +97,7 @@ public static class FreekickJob
     static string SceneManagerName() { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
 
     // One swipe from the ball to the goal-mouth point; prints what the game made of it.
-    static void Shoot(int n, Vector2 aim)
+    public static void Shoot(int n, Vector2 aim)
     {
         var cam = Camera.main;
         int score0 = GameData.CurrentScore;

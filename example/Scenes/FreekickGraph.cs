@@ -31,15 +31,15 @@ public static class FreekickGraph
         public override void OnExit() { if (exit != null) exit(); }
     }
 
-    static PMSubGameControl Call(string method) { return new PMSubGameControl { methodName = method, parameters = new FsmVar[0] }; }
+    public static PMSubGameControl Call(string method) { return new PMSubGameControl { methodName = method, parameters = new FsmVar[0] }; }
 
-    static Act Wait(float seconds)
+    public static Act Wait(float seconds)
     {
         float t0 = 0f;
         return new Act { enter = () => t0 = Time.time, until = () => Time.time - t0 >= seconds };
     }
 
-    static Act Save() { return new Act { enter = () => DataClass.Instance.SaveUserData() }; }
+    public static Act Save() { return new Act { enter = () => DataClass.Instance.SaveUserData() }; }
 
     // The reward-ad countdown (RewardAdsContinue sends CONTINUE or SKIP); SKIP at once when it can't be offered.
     static Act Offer(Func<bool> available)

@@ -51,10 +51,13 @@ public static class FreekickScene
     {
         GameData.currentGameMode = DCGameMode.Freekick;
         GameData.currentGameStyle = DCGameStyle.Single;
-        SceneManager.LoadScene(SceneName, LoadSceneMode.Additive);
+        Load();
     }
 
-    static void Leave()
+    // Loads the game scene in the mode and style already set (a mission slot sets Mission); Leave unloads it.
+    public static void Load() { SceneManager.LoadScene(SceneName, LoadSceneMode.Additive); }
+
+    public static void Leave()
     {
         foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>())
             if (t.parent == null && (t.gameObject.scene.name == SceneName || Stadiums.Contains(t.gameObject.scene.name)))
@@ -103,37 +106,30 @@ public static class FreekickScene
         return c;
     }
 
-    static void Build()
+    static void Build() { Build(SceneName, FreekickGraph.Build, null); }
+
+    // The same scene under another name (the league free kick) with that scene's graph; extra adds its own parts
+    // under the UI root before the scene wakes.
+    public static void Build(string sceneName, Action<PlayMakerFSM> graph, Action<Transform> extra)
     {
-        SceneManager.SetActiveScene(SceneManager.GetSceneByName(SceneName));
+        SceneManager.SetActiveScene(SceneManager.GetSceneByName(sceneName));
         Host.Hold();
         var sub = Host.Make("SubGameControl", null, typeof(SubGameControl), typeof(PlayMakerFSM));
         Fsm = sub.GetComponent<PlayMakerFSM>();
         sub.GetComponent<SubGameControl>().fsm = Fsm;
-        FreekickGraph.Build(Fsm);
+        graph(Fsm);
 
         // pitch and goal
         Box("pitch", null, new Vector3(0, -0.5f, 40), new Vector3(200, 1, 200), false);
-        var goal = Host.Make("goal").transform;
-        goal.position = new Vector3(0, 0, GoalZ);
-        Box("goalin", goal, new Vector3(0, 1.2f, 0.3f), new Vector3(7.2f, 2.4f, 0.6f), true, "Goalin");
-        Box("wallLeft", goal, new Vector3(-16.8f, 10, 0.6f), new Vector3(26.4f, 20, 0.8f), true, "Wall");
-        Box("wallRight", goal, new Vector3(16.8f, 10, 0.6f), new Vector3(26.4f, 20, 0.8f), true, "Wall");
-        Box("wallTop", goal, new Vector3(0, 11.2f, 0.6f), new Vector3(7.2f, 17.6f, 0.8f), true, "Wall");
-        Box("shootPlane", goal, new Vector3(0, 10, 0.5f), new Vector3(80, 40, 0.1f), true, null, LayerMask.NameToLayer("ShootTarget"));
+        var goal = Goal(null, new Vector3(0, 0, GoalZ));
 
         // the ball prefab
-        var ball = Host.Prefab("ball-singleFreeckick", typeof(Rigidbody), typeof(SphereCollider), typeof(BallMoveManager), typeof(BallOutfit));
-        ball.GetComponent<SphereCollider>().radius = 0.11f;
-        Host.Wire(ball.GetComponent<BallOutfit>());
+        var ball = BallPrefab();
 
         // shooter and keeper
         var player = Host.Make("player", null, typeof(Animator), typeof(PlayerAnimationEvent));
         Outfit(player);
-        var keeper = Host.Make("keeper", null, typeof(Animator));
-        Box("keeperBox", keeper.transform, new Vector3(0, 0.95f, 0), new Vector3(0.8f, 1.9f, 0.4f), false, "Keeper");
-        keeper.AddComponent<PlayerKeeperControl>();
-        Outfit(keeper);
+        var keeper = Keeper(null);
 
         // the wall
         var defense = Host.Prefab("Defense");
@@ -168,7 +164,7 @@ public static class FreekickScene
         spc.loserLocalOffset = new Vector3(1.5f, 0, 0);
 
         // swipe
-        Host.Add<SwipeTrail>("SwipeTrail").trailPrefab = Host.Prefab("trail");
+        Swipe();
 
         // target at the goal mouth (its anchor at the goal's origin: GetTargetHit compares world x, y)
         var tm = Host.Make("FreekickTargetManager", goal).AddComponent<FreekickTargetManager>();
@@ -218,6 +214,8 @@ public static class FreekickScene
         home.GetComponent<ButtonToMainFsm>().msgName = "EXITGAME";
         Home = home.GetComponent<Button>();
 
+        if (extra != null) extra(ui);
+
         // last: the stadium, whose arrival sends BG_LOADED to the graph
         Fsm.StartState("loading");
         Host.Make("LoadBgSceneAdd").AddComponent<LoadBgSceneAdd>().sceneName = Stadiums[0];
@@ -225,8 +223,46 @@ public static class FreekickScene
     }
 
     // CharOutfit's parts: head, body, uniform, socks, shoes renderers and the hair anchor (the roots wake at Release).
-    static void Outfit(GameObject who)
+    public static void Outfit(GameObject who)
     {
         Host.Wire(who.AddComponent<CharOutfit>()).layerName = "Player";
+    }
+
+    // The goal (also the dribble scene's): "Goalin" trigger at the mouth, "Wall" triggers beside and above it, the
+    // layer-8 aim plane behind it.
+    public static Transform Goal(Transform parent, Vector3 position)
+    {
+        var goal = Host.Make("goal", parent).transform;
+        goal.position = position;
+        Box("goalin", goal, new Vector3(0, 1.2f, 0.3f), new Vector3(7.2f, 2.4f, 0.6f), true, "Goalin");
+        Box("wallLeft", goal, new Vector3(-16.8f, 10, 0.6f), new Vector3(26.4f, 20, 0.8f), true, "Wall");
+        Box("wallRight", goal, new Vector3(16.8f, 10, 0.6f), new Vector3(26.4f, 20, 0.8f), true, "Wall");
+        Box("wallTop", goal, new Vector3(0, 11.2f, 0.6f), new Vector3(7.2f, 17.6f, 0.8f), true, "Wall");
+        Box("shootPlane", goal, new Vector3(0, 10, 0.5f), new Vector3(80, 40, 0.1f), true, null, LayerMask.NameToLayer("ShootTarget"));
+        return goal;
+    }
+
+    public static GameObject BallPrefab()
+    {
+        var ball = Host.Prefab("ball-singleFreeckick", typeof(Rigidbody), typeof(SphereCollider), typeof(BallMoveManager), typeof(BallOutfit));
+        ball.GetComponent<SphereCollider>().radius = 0.11f;
+        Host.Wire(ball.GetComponent<BallOutfit>());
+        return ball;
+    }
+
+    public static GameObject Keeper(Transform parent)
+    {
+        var keeper = Host.Make("keeper", parent, typeof(Animator));
+        Box("keeperBox", keeper.transform, new Vector3(0, 0.95f, 0), new Vector3(0.8f, 1.9f, 0.4f), false, "Keeper");
+        keeper.AddComponent<PlayerKeeperControl>();
+        Outfit(keeper);
+        return keeper;
+    }
+
+    public static SwipeTrail Swipe()
+    {
+        var swipe = Host.Add<SwipeTrail>("SwipeTrail");
+        swipe.trailPrefab = Host.Prefab("trail");
+        return swipe;
     }
 }
