@@ -1,0 +1,27 @@
+// Job 17's prefab of the main scene: the review prompt "review" (tag UIInstance), whose buttons call both its
+// ReviewDlg (counts, store page) and its DlgButtonUI (closes it) with the button's number: 0 rate, 1 later.
+using System;
+using System.Linq;
+using UnityEngine;
+
+public static class ReviewScene
+{
+    public static void Add()
+    {
+        if (!Boot.Extras.Contains(Build)) Boot.Extras.Add(Build);
+    }
+
+    static void Build()
+    {
+        var review = Host.Prefab("review", typeof(ReviewDlg), typeof(DlgButtonUI));
+        review.tag = "UIInstance";
+        if (!Boot.Prefabs.prefabs.Any(p => p != null && p.name == "review")) Boot.AddPrefab(review);
+    }
+
+    // The prompt's button N, as its onClick calls both components.
+    public static void Press(GameObject prompt, int n)
+    {
+        prompt.GetComponent<ReviewDlg>().ButtonActSelect(n);
+        prompt.GetComponent<DlgButtonUI>().ButtonActSelect(n);
+    }
+}
