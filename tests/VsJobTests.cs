@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// Jobs 4 and 5 (league free kick and dribble) and the league rules: turns, who won by play order.
+[Collection("engine")]
+public class VsJobTests : IDisposable
+{
+    readonly string dir = Path.Combine(Path.GetTempPath(), "vs-" + Guid.NewGuid().ToString("N"));
+
+    public void Dispose()
+    {
+        EngineLoop.Reset();
+        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+    }
+
+    static string Quiet(Action a)
+    {
+        var old = Console.Out;
+        var sw = new StringWriter();
+        Console.SetOut(sw);
+        try { a(); }
+        finally { Console.SetOut(old); }
+        return sw.ToString();
+    }
+
+    // Boots on the test's folder with the league screens; coins come through the game's own UserData.AddCost.
+    UserData Boot(int coins)
+    {
+        EngineLoop.Reset();
+        Quiet(() => { VsScene.Add(); global::Boot.Run(dir); });
+        var u = DataClass.Instance.userData;
+        u.AddCost(DCCostType.coin, coins);
+        DataClass.Instance.SaveUserData();
+        return u;
+    }
+
+    static int Mission(string id) { return (int)DataClass.Instance.userData.missionDailyData.GetMissionState(id)._currentStep; }
+
+    [Fact]
+    public void VsFreekickJob_PaysTheFeePlaysToAGameOverRuleAndPaysTwiceOnAWin()
+    {
+        Boot(1000);
+        EngineLoop.Reset();
+        string log = Quiet(() => VsFreekickJob.Run(new[] { "vs-freekick", "--league", "0", "--aim", "3.2,2.2;-3.2,2.1", "--dive", "l;r", "--data", dir }));
+        Assert.Contains("toast: You need a higher level", log);
+        Assert.Contains("fee paid: 100 coins (1000 -> 900)", log);
+        Assert.Contains("shot 6: ", log);
+        Assert.Contains("game over: ", log);
+        bool win = Regex.IsMatch(log, "result: You win");
+        var u = DataClass.Instance.userData;
+        Assert.Equal(win ? 1100 : 900, u.Coin);
+        Assert.Equal(win ? 200L : 0L, (long)u.freekickRecord.totalEarnCoinsFromLeague);
+        Assert.Contains("left: main graph main, game scene unloaded", log);
+    }
+
+    [Fact]
+    public void VsDribbleJob_WithoutCoinsOpensTheDialogElseTheOpponentsRunEndsTheMatch()
+    {
+        EngineLoop.Reset();
+        string refused = Quiet(() => VsDribbleJob.Run(new[] { "vs-dribble", "--league", "0", "--data", dir }));
+        Assert.Contains("dialog: Failed / You need more coins.", refused);
+        Boot(1000);
+        EngineLoop.Reset();
+        string log = Quiet(() => VsDribbleJob.Run(new[] { "vs-dribble", "--league", "0", "--taps", "1;2;3.5", "--data", dir }));
+        Assert.Contains("fee paid: 100 coins (1000 -> 900)", log);
+        Assert.Contains("match end: GAMEEND", log);
+        bool win = GameData.CurrentScore > GameData.CurrentOtherScore;
+        Assert.Contains(win ? "result: You win" : "result: You lose", log);
+        Assert.Equal(win ? 1100 : 900, DataClass.Instance.userData.Coin);
+    }
+
+    [Fact]
+    public void VsFreekick_TurnsAlternateByPlayOrderAndTheOpponentWearsTheOtherSide()
+    {
+        Boot(1000);
+        Quiet(() => VsScene.Enter(DCGameMode.Freekick, 0, false));
+        Assert.True(EngineLoop.RunUntil(() => FreekickScene.Fsm.ActiveStateName == "ready", 10f));
+        var spc = ShootPointControl.Instance;
+        foreach (int order in new[] { 0, 1 })
+            for (int shot = 0; shot < 4; shot++)
+            {
+                GameData.vsFreekickPlayOrder = order;
+                GameData.shootCount = shot;
+                SubGameControl.Instance.GameVSFreeckickNewPosition();
+                bool keeps = shot % 2 != order;
+                Assert.Equal(keeps, DataClass.Instance.ISKeeper());
+                Assert.Equal(keeps, spc.charObj.GetComponent<CharOutfit>().isVSPlayer);
+                Assert.Equal(!keeps, spc.keeperObj.GetComponent<CharOutfit>().isVSPlayer);
+            }
+    }
+
+    // First and second are the sides in shooting order; the player is second with order 1. A tie loses. The daily
+    // mission counts only a first-side win (the first commit compares first and second whatever the order).
+    [Theory]
+    [InlineData(0, 3, 1, true, 1)]
+    [InlineData(1, 1, 3, true, 0)]
+    [InlineData(1, 3, 1, false, 1)]
+    [InlineData(0, 2, 2, false, 0)]
+    public void VsFreekickResult_WhoWonFollowsThePlayOrder(int order, int first, int second, bool win, int missionStep)
+    {
+        var u = Boot(0);
+        FireBaseDBManager.Instance.CreateVirtualCharecter();
+        GameData.currentGameMode = DCGameMode.Freekick;
+        GameData.currentGameStyle = DCGameStyle.League;
+        GameData.currentLeagueNum = 1;
+        GameData.CurrentStageNum = 0;
+        GameData.vsFreekickPlayOrder = order;
+        GameData.firstPlayerScoreList = Enumerable.Range(0, 5).Select(i => i < first).ToList();
+        GameData.secondPlayerScoreList = Enumerable.Range(0, 5).Select(i => i < second).ToList();
+        new GameObject("sub").AddComponent<SubGameControl>().GameVSFreekickResult();
+        Assert.Equal(win ? 600 : 0, u.Coin);
+        Assert.Equal(first * 5, u.Exp);
+        Assert.Equal(missionStep, Mission("freekickVsWins"));
+        var go = new GameObject("result");
+        go.SetActive(false);
+        Host.ArrayLength = 2;
+        var ui = Host.Wire(go.AddComponent<VSFreekickResultUI>());
+        Host.ArrayLength = 4;
+        go.SetActive(true);
+        Assert.Equal(Localization.Get(win ? "youWin" : "youLose"), ui.resultText.text);
+        Assert.Equal((order == 1 ? second : first).ToString(), ui.playerScoreText[0].text);
+    }
+
+    [Theory]
+    [InlineData(8, 7, true)]
+    [InlineData(7, 7, false)]
+    public void VsDribbleResult_OnlyAHigherScoreWins(int mine, int other, bool win)
+    {
+        var u = Boot(0);
+        GameData.currentGameMode = DCGameMode.Dribble;
+        GameData.currentGameStyle = DCGameStyle.League;
+        GameData.currentLeagueNum = 0;
+        GameData.CurrentStageNum = 0;
+        GameData.CurrentScore = mine;
+        GameData.CurrentOtherScore = other;
+        new GameObject("sub").AddComponent<SubGameControl>().GameVSDribbleResult();
+        Assert.Equal(win ? 200 : 0, u.Coin);
+        Assert.Equal(mine, u.Exp);
+        Assert.Equal(win ? 1 : 0, Mission("dribbleVsWins"));
+    }
+}
