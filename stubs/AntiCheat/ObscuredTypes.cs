@@ -20,7 +20,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public override bool Equals(object o) { return o is ObscuredInt && Equals((ObscuredInt)o); }
         public override int GetHashCode() { return value.GetHashCode(); }
         public override string ToString() { return value.ToString(); }
-        public string ToString(string format) { return value.ToString(format); }
     }
 
     [Serializable, JsonConverter(typeof(ObscuredJsonConverter))]
@@ -30,13 +29,10 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public ObscuredLong(long value) { this.value = value; }
         public static implicit operator ObscuredLong(long v) { return new ObscuredLong(v); }
         public static implicit operator long(ObscuredLong v) { return v.value; }
-        public static ObscuredLong operator ++(ObscuredLong v) { return new ObscuredLong(v.value + 1); }
-        public static ObscuredLong operator --(ObscuredLong v) { return new ObscuredLong(v.value - 1); }
         public bool Equals(ObscuredLong o) { return value == o.value; }
         public override bool Equals(object o) { return o is ObscuredLong && Equals((ObscuredLong)o); }
         public override int GetHashCode() { return value.GetHashCode(); }
         public override string ToString() { return value.ToString(); }
-        public string ToString(string format) { return value.ToString(format); }
     }
 
     [Serializable, JsonConverter(typeof(ObscuredJsonConverter))]
@@ -46,13 +42,10 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public ObscuredFloat(float value) { this.value = value; }
         public static implicit operator ObscuredFloat(float v) { return new ObscuredFloat(v); }
         public static implicit operator float(ObscuredFloat v) { return v.value; }
-        public static ObscuredFloat operator ++(ObscuredFloat v) { return new ObscuredFloat(v.value + 1); }
-        public static ObscuredFloat operator --(ObscuredFloat v) { return new ObscuredFloat(v.value - 1); }
         public bool Equals(ObscuredFloat o) { return value.Equals(o.value); }
         public override bool Equals(object o) { return o is ObscuredFloat && Equals((ObscuredFloat)o); }
         public override int GetHashCode() { return value.GetHashCode(); }
         public override string ToString() { return value.ToString(); }
-        public string ToString(string format) { return value.ToString(format); }
     }
 
     public static class ObscuredString

@@ -14,7 +14,7 @@ namespace DG.Tweening
     public delegate void DOSetter<in T>(T value);
 
     public enum Ease { Linear, InSine, OutSine, InOutSine, OutQuad }
-    public enum PathType { Linear, CatmullRom }
+    public enum PathType { CatmullRom }
     public enum PathMode { Full3D }
     public enum RotateMode { Fast }
 
@@ -31,21 +31,17 @@ namespace DG.Tweening
             return Add(new Tweener(null, duration, () => s = getter(), k => setter(s + (long)Math.Round((endValue - s) * (double)k))));
         }
 
-        public static int Kill(object targetOrId, bool complete = false)
+        public static void Kill(object targetOrId)
         {
-            int n = 0;
             foreach (Tween t in active.ToArray())
-                if (!t.killed && t.target != null && Equals(t.target, targetOrId)) { t.Kill(complete); n++; }
-            return n;
+                if (!t.killed && t.target != null && Equals(t.target, targetOrId)) t.Kill();
         }
 
-        public static int KillAll(bool complete = false)
+        public static void KillAll()
         {
-            Tween[] all = active.ToArray();
-            foreach (Tween t in all) t.Kill(complete);
+            foreach (Tween t in active.ToArray()) t.Kill();
             active.Clear();
             posted.Clear();
-            return all.Length;
         }
 
         /// <summary>Host: one frame of tween time (called by EngineLoop.Step).</summary>
@@ -119,16 +115,9 @@ namespace DG.Tweening
             if (done) { killed = true; if (onComplete != null) onComplete(); }
         }
 
-        public void Kill(bool complete = false)
+        public void Kill()
         {
             if (killed) return;
-            if (complete)
-            {
-                if (!started) { started = true; Startup(); }
-                Goto(duration);
-                killed = true;
-                if (onComplete != null) onComplete();
-            }
             killed = true;
             KillChildren();
         }

@@ -1,6 +1,6 @@
 // Stand-in for DOTween's shortcut extensions (DG.Tweening): the DO… calls the game makes on Transform and Image.
 // Start values are read when the tween starts (after its delay). DOLocalPath runs from the current local position
-// through the waypoints (CatmullRom or straight), timed by chord length. DOShakePosition moves the local position
+// through the waypoints (CatmullRom), timed by chord length. DOShakePosition moves the local position
 // by decreasing random offsets (own fixed-seed generator, so the game's Random is untouched) and ends where it began.
 using System;
 using UnityEngine;
@@ -49,7 +49,7 @@ namespace DG.Tweening
 
         public static Tweener DOScale(this Transform t, float end, float d) { return t.DOScale(new Vector3(end, end, end), d); }
 
-        public static Tweener DORotate(this Transform t, Vector3 endEuler, float d, RotateMode mode = RotateMode.Fast)
+        public static Tweener DORotate(this Transform t, Vector3 endEuler, float d, RotateMode mode)
         {
             Quaternion s = Quaternion.identity, e = Quaternion.Euler(endEuler);
             return Make(t, d, () => s = t.rotation, k => t.rotation = Quaternion.SlerpUnclamped(s, e, k));
@@ -61,7 +61,7 @@ namespace DG.Tweening
             return Make(img, d, () => s = img.color, k => img.color = Color.LerpUnclamped(s, end, k));
         }
 
-        public static Tweener DOShakePosition(this Transform t, float d, float strength = 1f)
+        public static Tweener DOShakePosition(this Transform t, float d, float strength)
         {
             int n = Math.Max(1, (int)(d * 10));
             Vector3 s = default(Vector3);
@@ -83,7 +83,7 @@ namespace DG.Tweening
             return tw.SetEase(Ease.Linear);
         }
 
-        public static Tweener DOLocalPath(this Transform t, Vector3[] path, float d, PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Full3D)
+        public static Tweener DOLocalPath(this Transform t, Vector3[] path, float d, PathType pathType, PathMode pathMode)
         {
             Vector3[] p = new Vector3[path.Length + 1];
             float[] acc = new float[p.Length];
@@ -99,13 +99,12 @@ namespace DG.Tweening
                 while (i < p.Length - 2 && dist > acc[i + 1]) i++;
                 if (p.Length == 1) { t.localPosition = p[0]; return; }
                 float seg = acc[i + 1] - acc[i], u = seg > 0 ? (dist - acc[i]) / seg : 1f;
-                if (pathType == PathType.Linear) { t.localPosition = Vector3.LerpUnclamped(p[i], p[i + 1], u); return; }
                 Vector3 a = p[Math.Max(0, i - 1)], b = p[i], c = p[i + 1], e = p[Math.Min(p.Length - 1, i + 2)];
                 float u2 = u * u, u3 = u2 * u;
                 t.localPosition = 0.5f * (2f * b + (c - a) * u + (2f * a - 5f * b + 4f * c - e) * u2 + (3f * b - a - 3f * c + e) * u3);
             });
         }
 
-        public static int DOKill(this Component c, bool complete = false) { return DOTween.Kill(c, complete); }
+        public static void DOKill(this Component c) { DOTween.Kill(c); }
     }
 }

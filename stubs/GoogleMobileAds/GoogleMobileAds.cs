@@ -9,8 +9,7 @@ namespace GoogleMobileAds.Api
 {
     public static class MobileAds
     {
-        public static bool Initialized { get; private set; }
-        public static void Initialize(string appId) { Initialized = true; }
+        public static void Initialize(string appId) { }
     }
 
     public class AdRequest
@@ -21,14 +20,12 @@ namespace GoogleMobileAds.Api
     public class AdSize
     {
         public static readonly AdSize Banner = new AdSize(320, 50);
-        public int Width { get; private set; }
-        public int Height { get; private set; }
-        public AdSize(int width, int height) { Width = width; Height = height; }
+        public AdSize(int width, int height) { }
     }
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Top }
 
-    public class AdFailedToLoadEventArgs : EventArgs { public string Message { get; set; } }
+    public class AdFailedToLoadEventArgs : EventArgs { public string Message { get; } }
 
     public class Reward : EventArgs { public string Type { get; set; } public double Amount { get; set; } }
 
@@ -53,10 +50,9 @@ namespace GoogleMobileAds.Api
 
     public class BannerView : AdBase
     {
-        public string AdUnitId { get; private set; }
         public bool IsShown { get; private set; }
 
-        public BannerView(string adUnitId, AdSize size, AdPosition position) { AdUnitId = adUnitId; IsShown = true; }
+        public BannerView(string adUnitId, AdSize size, AdPosition position) { IsShown = true; }
         public void LoadAd(AdRequest request) { RequestLoad(); }
         public void Show() { IsShown = !destroyed; }
         public void Hide() { IsShown = false; }
@@ -70,8 +66,7 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd : AdBase
     {
-        public string AdUnitId { get; private set; }
-        public InterstitialAd(string adUnitId) { AdUnitId = adUnitId; }
+        public InterstitialAd(string adUnitId) { }
         public void LoadAd(AdRequest request) { RequestLoad(); }
 
         public void Show()
@@ -80,8 +75,6 @@ namespace GoogleMobileAds.Api
             loaded = false;
             DOTween.NextFrame(() => { RaiseOpening(); RaiseClosed(); });
         }
-
-        public void Destroy() { destroyed = true; loaded = false; }
     }
 
     public class RewardBasedVideoAd

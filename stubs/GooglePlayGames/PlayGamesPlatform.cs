@@ -1,7 +1,7 @@
 // Stand-in for Google Play Games (GooglePlayGames): a local social platform. Sign-in always succeeds for one local
 // player ("local-player", "Player"); scores, achievements and saved games live in files under
 // Application.persistentDataPath/playgames/. A board keeps the player's best score per day (higher is better):
-// Daily reads today's, Weekly the last 7 days', AllTime all of them. Callbacks are answered synchronously.
+// LoadScores reads today's (Daily). Callbacks are answered synchronously.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,25 +18,23 @@ namespace GooglePlayGames
     public class PlayGamesPlatform : ISocialPlatform
     {
         static PlayGamesPlatform instance;
-        public static PlayGamesPlatform Instance { get { return instance ?? (instance = new PlayGamesPlatform(new PlayGamesClientConfiguration())); } }
+        public static PlayGamesPlatform Instance { get { return instance ?? (instance = new PlayGamesPlatform()); } }
         public static bool DebugLogEnabled { get; set; }
 
         readonly PlayGamesLocalUser user;
-        public PlayGamesClientConfiguration Configuration { get; private set; }
         public ISavedGameClient SavedGame { get; private set; }
         public ILocalUser localUser { get { return user; } }
         /// <summary>What the UI calls opened, in order ("leaderboards", "leaderboard:ID", "achievements").</summary>
         public readonly List<string> ShownUI = new List<string>();
         internal bool authenticated;
 
-        PlayGamesPlatform(PlayGamesClientConfiguration config)
+        PlayGamesPlatform()
         {
-            Configuration = config;
             user = new PlayGamesLocalUser(this);
             SavedGame = new LocalSavedGameClient(this);
         }
 
-        public static void InitializeInstance(PlayGamesClientConfiguration config) { instance = new PlayGamesPlatform(config); }
+        public static void InitializeInstance(PlayGamesClientConfiguration config) { instance = new PlayGamesPlatform(); }
 
         public static PlayGamesPlatform Activate()
         {
@@ -135,14 +133,11 @@ namespace GooglePlayGames
             LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback)
         {
             LeaderboardScoreData data = new LeaderboardScoreData(leaderboardId);
-            if (!authenticated) { data.Status = ResponseStatus.NotAuthorized; callback(data); return; }
-            data.Status = ResponseStatus.Success;
+            if (!authenticated) { callback(data); return; }
             Dictionary<string, long> days;
-            int span = timeSpan == LeaderboardTimeSpan.Daily ? 1 : timeSpan == LeaderboardTimeSpan.Weekly ? 7 : int.MaxValue;
             long[] values = Load().scores.TryGetValue(leaderboardId, out days)
-                ? days.Where(p => (DateTime.Now.Date - DateTime.ParseExact(p.Key, "yyyy-MM-dd", CultureInfo.InvariantCulture)).TotalDays < span).Select(p => p.Value).ToArray()
+                ? days.Where(p => (DateTime.Now.Date - DateTime.ParseExact(p.Key, "yyyy-MM-dd", CultureInfo.InvariantCulture)).TotalDays < 1).Select(p => p.Value).ToArray()
                 : new long[0];
-            data.ApproximateCount = (ulong)(values.Length > 0 ? 1 : 0);
             if (values.Length > 0)
             {
                 PlayGamesScore mine = new PlayGamesScore(leaderboardId, user.id, values.Max(), 1);
@@ -162,7 +157,6 @@ namespace GooglePlayGames
         public string id { get { return "local-player"; } }
         public string userName { get { return "Player"; } }
         public string AvatarURL { get { return string.Empty; } }
-        public bool authenticated { get { return platform.authenticated; } }
         public void Authenticate(Action<bool> callback) { platform.Authenticate(callback); }
     }
 
@@ -170,14 +164,12 @@ namespace GooglePlayGames
     {
         public PlayGamesScore(string leaderboardID, string userID, long value, int rank)
         {
-            this.leaderboardID = leaderboardID; this.userID = userID; this.value = value; this.rank = rank; date = DateTime.Now;
+            this.userID = userID; this.value = value; this.rank = rank;
         }
 
-        public string leaderboardID { get; private set; }
         public string userID { get; private set; }
         public long value { get; set; }
         public int rank { get; private set; }
-        public DateTime date { get; private set; }
     }
 
     public class PlayGamesAchievement : IAchievement
@@ -191,21 +183,17 @@ namespace GooglePlayGames
 
 namespace GooglePlayGames.BasicApi
 {
-    public enum LeaderboardStart { TopScores, PlayerCentered }
-    public enum LeaderboardCollection { Public, Social }
-    public enum LeaderboardTimeSpan { Daily, Weekly, AllTime }
+    public enum LeaderboardStart { PlayerCentered }
+    public enum LeaderboardCollection { Public }
+    public enum LeaderboardTimeSpan { Daily }
     public enum DataSource { ReadCacheOrNetwork }
-    public enum ResponseStatus { Success, NotAuthorized }
 
     public class PlayGamesClientConfiguration
     {
-        public bool EnableSavedGames { get; private set; }
-
         public class Builder
         {
-            bool savedGames;
-            public Builder EnableSavedGames() { savedGames = true; return this; }
-            public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration { EnableSavedGames = savedGames }; }
+            public Builder EnableSavedGames() { return this; }
+            public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration(); }
         }
     }
 
@@ -215,9 +203,6 @@ namespace GooglePlayGames.BasicApi
         internal LeaderboardScoreData(string id) { Id = id; }
 
         public string Id { get; private set; }
-        public ResponseStatus Status { get; internal set; }
-        public bool Valid { get { return Status == ResponseStatus.Success; } }
-        public ulong ApproximateCount { get; internal set; }
         public IScore PlayerScore { get; internal set; }
         public IScore[] Scores { get { return scores.ToArray(); } }
         public int AddScore(PlayGamesScore score) { scores.Add(score); return scores.Count; }

@@ -29,8 +29,6 @@ public static class Localization
         }
     }
 
-    public static bool Exists(string key) { Init(); return rows.ContainsKey(key); }
-
     public static string Get(string key)
     {
         Init();

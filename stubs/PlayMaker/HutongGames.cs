@@ -3,15 +3,12 @@
 // variable, so UpdateValue has nothing to refresh); the host builds one with new FsmVar(value).
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace HutongGames.PlayMaker
 {
     public abstract class FsmStateAction
     {
         public PlayMakerFSM Fsm { get; internal set; }
-        public PlayMakerFSM fsm { get { return Fsm; } }
-        public GameObject Owner { get { return Fsm == null ? null : Fsm.gameObject; } }
         public bool Finished { get; internal set; }
 
         public virtual void OnEnter() { }
@@ -33,12 +30,12 @@ namespace HutongGames.PlayMaker
         public FsmBool GetFsmBool(string name)
         {
             FsmBool b;
-            if (!bools.TryGetValue(name, out b)) bools[name] = b = new FsmBool { Name = name };
+            if (!bools.TryGetValue(name, out b)) bools[name] = b = new FsmBool();
             return b;
         }
     }
 
-    public class FsmBool { public string Name; public bool Value; }
+    public class FsmBool { public bool Value; }
 
     public class FsmString
     {
@@ -46,7 +43,7 @@ namespace HutongGames.PlayMaker
         public static implicit operator FsmString(string value) { return new FsmString { Value = value }; }
     }
 
-    public class FsmObject { public UnityEngine.Object Value; }
+    public class FsmObject { }
 
     public class FsmVar
     {

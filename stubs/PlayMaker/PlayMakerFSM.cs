@@ -24,7 +24,6 @@ public class PlayMakerFSM : MonoBehaviour
     int entries;
     bool busy;
 
-    public string FsmName { get { return name; } }
     public FsmVariables FsmVariables { get { return variables; } }
     public string ActiveStateName { get { return active == null ? string.Empty : active.name; } }
 

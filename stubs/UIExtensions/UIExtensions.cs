@@ -7,7 +7,7 @@ namespace UnityEngine.UI.Extensions
 {
     public class UICircle : MonoBehaviour
     {
-        public int fillPercent = 100;
+        public int fillPercent;
     }
 
     public class ScrollSnap : MonoBehaviour

@@ -22,12 +22,10 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : "" };
+            return new Sprite { rect = rect, name = texture != null ? texture.name : "" };
         }
     }
 
@@ -35,8 +33,8 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
-        /// <summary>A blank mesh has none; the host may set it.</summary>
-        public int blendShapeCount { get; set; }
+        /// <summary>A blank mesh has none.</summary>
+        public int blendShapeCount { get; }
     }
 
     public class AudioClip : Object { }

@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         public static bool Quiet;
         public static void Log(object message) { if (!Quiet) Console.WriteLine(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogWarning(object message) { if (!Quiet) Console.Error.WriteLine("Warning: " + message); }
         public static void LogError(object message) { if (!Quiet) Console.Error.WriteLine("Error: " + message); }
     }
 }

@@ -1,6 +1,6 @@
-// Stand-in for the engine (UnityEngine): JsonUtility through Newtonsoft.Json. Fields only: public ones and [SerializeField]
-// private ones. A field of an engine object type is written as its name and read from a path with Resources.Load; a value
-// type with an implicit conversion from a number or string (the anti-cheat types) reads and writes that plain value.
+// Stand-in for the engine (UnityEngine): JsonUtility.FromJsonOverwrite through Newtonsoft.Json. Fields only: public ones and
+// [SerializeField] private ones. A field of an engine object type is read from a path with Resources.Load; a value
+// type with an implicit conversion from a number or string (the anti-cheat types) reads that plain value.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,11 +17,7 @@ namespace UnityEngine
         {
             ContractResolver = new FieldResolver(),
             ObjectCreationHandling = ObjectCreationHandling.Replace,
-            ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
         });
-
-        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
-        public static object FromJson(string json, Type type) { return JToken.Parse(json).ToObject(type, _serializer); }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
@@ -31,19 +27,6 @@ namespace UnityEngine
                 JToken token;
                 if (jo.TryGetValue(f.Name, out token)) f.SetValue(objectToOverwrite, token.Type == JTokenType.Null ? null : token.ToObject(f.FieldType, _serializer));
             }
-        }
-
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null) return "";
-            var jo = new JObject();
-            foreach (FieldInfo f in Fields(obj.GetType()))
-            {
-                object v = f.GetValue(obj);
-                jo[f.Name] = v == null ? JValue.CreateNull() : JToken.FromObject(v, _serializer);
-            }
-            return jo.ToString(prettyPrint ? Formatting.Indented : Formatting.None);
         }
 
         /// <summary>Serialized fields of a type and its bases, stopping at the engine's own object classes.</summary>
@@ -91,11 +74,7 @@ namespace UnityEngine
                 JToken token = JToken.Load(reader);
                 return token.Type == JTokenType.String ? Resources.Load((string)token, objectType) : token.Type == JTokenType.Null ? null : existingValue;
             }
-            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
-            {
-                Object o = value as Object;
-                if (o == null) writer.WriteNull(); else writer.WriteValue(o.name);
-            }
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) { throw new NotSupportedException(); }
         }
 
         class PlainValueConverter : JsonConverter
@@ -108,12 +87,7 @@ namespace UnityEngine
                 if (token.Type == JTokenType.Null || token.Type == JTokenType.Object) return existingValue;
                 return m.Invoke(null, new[] { token.ToObject(m.GetParameters()[0].ParameterType) });
             }
-            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
-            {
-                Type t = value.GetType();
-                MethodInfo back = t.GetMethods(BindingFlags.Public | BindingFlags.Static).FirstOrDefault(m => m.Name == "op_Implicit" && m.GetParameters()[0].ParameterType == t && _plain.Contains(m.ReturnType));
-                writer.WriteValue(back != null ? back.Invoke(null, new[] { value }) : value.ToString());
-            }
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) { throw new NotSupportedException(); }
         }
     }
 }

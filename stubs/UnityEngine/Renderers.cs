@@ -1,11 +1,9 @@
 // Stand-in for the engine (UnityEngine): renderers and meshes as plain holders (Renderer, MeshRenderer, SkinnedMeshRenderer, MeshFilter), Cloth.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
+        public bool enabled { get; } = true;
         public Material sharedMaterial { get; set; }
 
         /// <summary>Drawn, and in front of the main camera.</summary>
@@ -24,10 +22,8 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer
     {
-        readonly Dictionary<int, float> _weights = new Dictionary<int, float>();
         public Mesh sharedMesh { get; set; }
-        public void SetBlendShapeWeight(int index, float value) { _weights[index] = value; }
-        public float GetBlendShapeWeight(int index) { float v; return _weights.TryGetValue(index, out v) ? v : 0f; }
+        public void SetBlendShapeWeight(int index, float value) { }
     }
 
     public class MeshFilter : Component
@@ -35,12 +31,7 @@ namespace UnityEngine
         public Mesh mesh { get; set; }
     }
 
-    public struct ClothSphereColliderPair
-    {
-        public SphereCollider first, second;
-        public ClothSphereColliderPair(SphereCollider a) { first = a; second = null; }
-        public ClothSphereColliderPair(SphereCollider a, SphereCollider b) { first = a; second = b; }
-    }
+    public struct ClothSphereColliderPair { public ClothSphereColliderPair(SphereCollider a) { } }
 
     public class Cloth : Component
     {

@@ -1,5 +1,5 @@
 // Stand-in for the engine (UnityEngine): WWW without a network. A local file (file:// URL or path) is read at once; any other
-// address fails with an error and an 8x8 blank texture. It is done when created, so yielding it waits for nothing.
+// address gives no bytes and an 8x8 blank texture. It is done when created, so yielding it waits for nothing.
 using System;
 using System.Collections;
 using System.IO;
@@ -16,11 +16,9 @@ namespace UnityEngine
             this.url = url;
             string path = url != null && url.StartsWith("file://") ? new Uri(url).LocalPath : url;
             if (!string.IsNullOrEmpty(path) && File.Exists(path)) _bytes = File.ReadAllBytes(path);
-            else error = "no network: " + url;
         }
 
         public string url { get; private set; }
-        public string error { get; private set; }
         public byte[] bytes { get { return _bytes ?? new byte[0]; } }
 
         /// <summary>The size comes from a PNG header; anything else is an 8x8 blank.</summary>

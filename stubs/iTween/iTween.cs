@@ -1,8 +1,8 @@
 // Stand-in for iTween (global class): MoveTo along a path, the only call the game makes (DCHoverMove).
 // MoveTo adds an iTween component to the target that moves it in its Update (scaled time) through "path"
-// (Vector3[]) or to "position", at "speed" units/s (or over "time" s), straight between points, in local space with
-// "islocal"; "easetype" is linear only; "movetopath" (default true) starts the path from the current position. "looptype" pingPong walks the
-// path back and forth, loop restarts it, none stops at the end. Stop(go) removes the tweens of that object.
+// (Vector3[]) at "speed" units/s, straight between points, in local space with "islocal"; "easetype" is linear only;
+// "movetopath" (default true) starts the path from the current position. "looptype" pingPong walks the path back and
+// forth, none stops at the end. Stop(go) removes the tweens of that object.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -10,7 +10,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
     public enum EaseType { linear }
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { none, pingPong }
 
     Vector3[] points;
     float[] acc;
@@ -35,8 +35,8 @@ public class iTween : MonoBehaviour
         iTween t = target.AddComponent<iTween>();
         t.isLocal = args.ContainsKey("islocal") && (bool)args["islocal"];
         t.loopType = args.ContainsKey("looptype") ? (LoopType)args["looptype"] : LoopType.none;
-        Vector3[] path = args.ContainsKey("path") ? (Vector3[])args["path"] : new[] { (Vector3)args["position"] };
-        bool fromHere = !args.ContainsKey("movetopath") || (bool)args["movetopath"] || !args.ContainsKey("path");
+        Vector3[] path = (Vector3[])args["path"];
+        bool fromHere = !args.ContainsKey("movetopath") || (bool)args["movetopath"];
         Vector3 here = t.isLocal ? target.transform.localPosition : target.transform.position;
         t.points = new Vector3[path.Length + (fromHere ? 1 : 0)];
         if (fromHere) t.points[0] = here;
@@ -44,8 +44,8 @@ public class iTween : MonoBehaviour
         t.acc = new float[t.points.Length];
         for (int i = 1; i < t.points.Length; i++) t.acc[i] = t.acc[i - 1] + Vector3.Distance(t.points[i - 1], t.points[i]);
         float length = t.acc[t.acc.Length - 1];
-        if (args.ContainsKey("speed")) t.totalTime = Convert.ToSingle(args["speed"]) > 0 ? length / Convert.ToSingle(args["speed"]) : 0f;
-        else t.totalTime = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
+        float speed = Convert.ToSingle(args["speed"]);
+        t.totalTime = speed > 0 ? length / speed : 0f;
         t.Apply(0f);
     }
 
@@ -56,8 +56,8 @@ public class iTween : MonoBehaviour
         if (totalTime <= 0f || elapsed >= totalTime)
         {
             if (loopType == LoopType.none || totalTime <= 0f) { Apply(forward ? 1f : 0f); Destroy(this); points = null; return; }
-            elapsed = totalTime > 0f ? elapsed % totalTime : 0f;
-            if (loopType == LoopType.pingPong) forward = !forward;
+            elapsed %= totalTime;
+            forward = !forward;
         }
         float k = elapsed / totalTime;
         Apply(forward ? k : 1f - k);

@@ -12,18 +12,14 @@ namespace UnityEngine
     public static class Time
     {
         internal static double s_time, s_unscaled, s_fixedTime;
-        internal static float s_dt, s_udt, s_scale = 1f;
+        internal static float s_dt, s_scale = 1f;
         internal static bool s_inFixed;
 
         public static float time { get { return (float)(s_inFixed ? s_fixedTime : s_time); } }
         public static float deltaTime { get { return s_inFixed ? fixedDeltaTime : s_dt; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime { get { return (float)s_fixedTime; } }
         public static float timeScale { get { return s_scale; } set { s_scale = Math.Max(0f, value); } }
-        public static float unscaledDeltaTime { get { return s_udt; } }
-        public static float unscaledTime { get { return (float)s_unscaled; } }
         public static float realtimeSinceStartup { get { return (float)s_unscaled; } }
-        public static int frameCount { get { return EngineLoop.FrameCount; } }
     }
 
     public static class EngineLoop
@@ -40,7 +36,7 @@ namespace UnityEngine
         internal static bool s_inStep;
         static int s_frame;
 
-        public static float FrameTime { get; set; } = 1f / 30f;
+        public static float FrameTime { get; } = 1f / 30f;
         public static int FrameCount { get { return s_frame; } }
 
         public static void Step() { Step(FrameTime); }
@@ -52,7 +48,7 @@ namespace UnityEngine
             try
             {
                 s_frame++;
-                Time.s_udt = dt; Time.s_dt = dt * Time.s_scale;
+                Time.s_dt = dt * Time.s_scale;
                 Time.s_unscaled += dt; Time.s_time += Time.s_dt;
                 Input.HostNextFrame();
                 foreach (MonoBehaviour mb in s_behaviours.ToArray())
@@ -110,14 +106,13 @@ namespace UnityEngine
             foreach (GameObject go in s_objects.ToArray()) if (go.transform.m_parent == null) DestroyNow(go);
             s_objects.Clear(); s_behaviours.Clear(); s_bodies.Clear(); s_colliders.Clear(); s_cameras.Clear();
             s_coroutines.Clear(); s_pendingDestroy.Clear(); s_suspend = 0; s_frame = 0;
-            Time.s_time = Time.s_unscaled = Time.s_fixedTime = 0; Time.s_dt = Time.s_udt = 0; Time.s_scale = 1f; Time.fixedDeltaTime = 0.02f;
+            Time.s_time = Time.s_unscaled = Time.s_fixedTime = 0; Time.s_dt = 0; Time.s_scale = 1f; Time.fixedDeltaTime = 0.02f;
             Input.HostReset();
             Physics.HostReset();
             SceneManager.HostReset();
             DG.Tweening.DOTween.KillAll();
             PlayerPrefs.HostReset();
             EventSystems.EventSystem.HostPointerOverUI = false;
-            EventSystems.EventSystem.HostRaycastResults.Clear();
         }
 
         // ---- registry and lifecycle ----

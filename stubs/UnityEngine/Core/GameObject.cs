@@ -17,7 +17,6 @@ namespace UnityEngine
         internal int m_scene;
         string m_tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             m_name = name;
@@ -27,17 +26,13 @@ namespace UnityEngine
             m_comps.Add(t);
             EngineLoop.s_objects.Add(this);
         }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type c in components) AddComponent(c);
-        }
 
         public Transform transform { get { return (Transform)m_comps[0]; } }
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
         public string tag { get { return m_tag; } set { m_tag = value ?? "Untagged"; } }
         public bool CompareTag(string tag) { return m_tag == tag; }
-        public Scene scene { get { return SceneManager.SceneOf(transform.root.m_go.m_scene); } }
+        public Scene scene { get { return new Scene(transform.root.m_go.m_scene); } }
         public bool activeSelf { get { return m_activeSelf; } }
         public bool activeInHierarchy
         {
@@ -80,10 +75,7 @@ namespace UnityEngine
         public T GetComponent<T>() { foreach (Component c in m_comps) if (c is T t) return t; return default(T); }
         public Component GetComponent(Type type) { foreach (Component c in m_comps) if (type.IsInstanceOfType(c)) return c; return null; }
         public T[] GetComponents<T>() { var r = new List<T>(); foreach (Component c in m_comps) if (c is T t) r.Add(t); return r.ToArray(); }
-        public Component[] GetComponents(Type type) { return m_comps.FindAll(type.IsInstanceOfType).ToArray(); }
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { T[] a = GetComponentsInChildren<T>(includeInactive); return a.Length > 0 ? a[0] : default(T); }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var r = new List<T>();
@@ -111,30 +103,8 @@ namespace UnityEngine
             if (!EngineLoop.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Console.Error.WriteLine("SendMessage " + methodName + " has no receiver! (" + m_name + ")");
         }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            foreach (Transform t in GetComponentsInChildren<Transform>()) any |= EngineLoop.Send(t.m_go, methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Console.Error.WriteLine("BroadcastMessage " + methodName + " has no receiver!");
-        }
 
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in EngineLoop.s_objects.ToArray())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (name.IndexOf('/') < 0) { if (go.m_name == name) return go; continue; }
-                if (go.transform.m_parent != null) continue;
-                string path = name.TrimStart('/');
-                int i = path.IndexOf('/');
-                if (go.m_name != path.Substring(0, i)) continue;
-                Transform f = go.transform.Find(path.Substring(i + 1));
-                if (f != null && f.m_go.activeInHierarchy) return f.m_go;
-            }
-            return null;
-        }
         public static GameObject FindGameObjectWithTag(string tag) { var a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return EngineLoop.s_objects.FindAll(g => g.m_tag == tag && g.activeInHierarchy).ToArray();
@@ -146,31 +116,18 @@ namespace UnityEngine
         internal GameObject m_go;
         public GameObject gameObject { get { return m_go; } }
         public Transform transform { get { return m_go.transform; } }
-        public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
-        public bool CompareTag(string tag) { return m_go.CompareTag(tag); }
+        public string tag { get { return m_go.tag; } }
         public T GetComponent<T>() { return m_go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_go.GetComponent(type); }
-        public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return m_go.GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return m_go.GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_go.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return m_go.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName) { m_go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_go.SendMessage(methodName, value); }
         public void SendMessage(string methodName, SendMessageOptions options) { m_go.SendMessage(methodName, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { m_go.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_go.BroadcastMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
     {
         internal bool m_enabled = true;
-        public bool enabled
-        {
-            get { return m_enabled; }
-            set { if (m_enabled == value) return; m_enabled = value; EngineLoop.Refresh(this); }
-        }
         public bool isActiveAndEnabled { get { return m_enabled && !m_destroyed && m_go.activeInHierarchy; } }
     }
 
@@ -190,19 +147,6 @@ namespace UnityEngine
             }
             return EngineLoop.StartCo(this, routine, null);
         }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = EngineLoop.FindMethod(GetType(), methodName, value == null ? 0 : 1) ?? EngineLoop.FindMethod(GetType(), methodName, 1);
-            if (m == null) { Console.Error.WriteLine("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            var e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-            Coroutine c = StartCoroutine(e);
-            if (c != null) c.m_method = methodName;
-            return c;
-        }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in EngineLoop.s_coroutines) if (c.m_owner == this && c.m_routine == routine) c.m_done = true; }
-        public void StopCoroutine(string methodName) { foreach (Coroutine c in EngineLoop.s_coroutines) if (c.m_owner == this && c.m_method == methodName) c.m_done = true; }
         public void StopAllCoroutines() { EngineLoop.StopAll(this); }
     }
 
@@ -212,7 +156,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour m_owner;
         internal IEnumerator m_routine;
-        internal string m_method;
         internal Coroutine m_waiter, m_child;
         internal bool m_done, m_eof;
         internal int m_frame;
@@ -226,13 +169,4 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    /// <summary>Waits while keepWaiting is true (checked each frame).</summary>
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
-    }
 }

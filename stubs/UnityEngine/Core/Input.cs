@@ -5,33 +5,23 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3 }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
+        public int fingerId { get; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51,
-        A = 97, D = 100, S = 115, W = 119,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-        Mouse0 = 323, Mouse1 = 324,
-    }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
         static Vector3 s_mouse, s_hostMouse;
         static bool s_hostHeld, s_held, s_down, s_up;
         static bool s_hostTouchSet, s_hasTouch;
-        static Vector2 s_hostTouchPos, s_lastTouchPos;
+        static Vector2 s_hostTouchPos;
         static TouchPhase s_hostPhase;
         static Touch s_touch;
         static readonly HashSet<KeyCode> s_hostKeys = new HashSet<KeyCode>(), s_keys = new HashSet<KeyCode>();
@@ -49,16 +39,14 @@ namespace UnityEngine
             s_keys.Clear(); s_keys.UnionWith(s_hostKeys); s_hostKeys.Clear();
             if (s_hostTouchSet)
             {
-                bool fresh = !s_hasTouch || s_hostPhase == TouchPhase.Began;
-                s_touch = new Touch { fingerId = 0, position = s_hostTouchPos, phase = s_hostPhase, tapCount = 1, deltaTime = Time.unscaledDeltaTime,
-                                      deltaPosition = fresh ? Vector2.zero : s_hostTouchPos - s_lastTouchPos };
-                s_lastTouchPos = s_hostTouchPos; s_hasTouch = true; s_hostTouchSet = false;
+                s_touch = new Touch { position = s_hostTouchPos, phase = s_hostPhase };
+                s_hasTouch = true; s_hostTouchSet = false;
             }
             else if (s_hasTouch)
             {
                 // A finger the host did not move this frame stays down (Stationary); an ended touch goes away.
-                if (s_touch.phase == TouchPhase.Ended || s_touch.phase == TouchPhase.Canceled) s_hasTouch = false;
-                else { s_touch.phase = TouchPhase.Stationary; s_touch.deltaPosition = Vector2.zero; }
+                if (s_touch.phase == TouchPhase.Ended) s_hasTouch = false;
+                else s_touch.phase = TouchPhase.Stationary;
             }
         }
 
@@ -82,7 +70,5 @@ namespace UnityEngine
             return s_touch;
         }
         public static bool GetKeyDown(KeyCode key) { return s_keys.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_keys.Contains(key); }
-        public static bool anyKeyDown { get { return s_keys.Count > 0 || s_down; } }
     }
 }

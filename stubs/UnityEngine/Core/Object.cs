@@ -22,7 +22,6 @@ namespace UnityEngine
             set { var c = this as Component; if (!ReferenceEquals(c, null) && !ReferenceEquals(c.m_go, null)) c.m_go.m_name = value; else m_name = value; }
         }
 
-        public int GetInstanceID() { return m_id; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
         public override int GetHashCode() { return m_id; }
         public override bool Equals(object other) { return (ReferenceEquals(other, null) || other is Object) && this == (other as Object); }
@@ -39,7 +38,6 @@ namespace UnityEngine
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (Alive(obj)) EngineLoop.QueueDestroy(obj, t); }
         public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { EngineLoop.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -69,16 +67,10 @@ namespace UnityEngine
         }
 
         // ---- Instantiate ----
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false, false, default(Vector3), default(Quaternion)); }
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, false, false, default(Vector3), default(Quaternion)); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Clone(original, parent, instantiateInWorldSpace, false, default(Vector3), default(Quaternion)); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, null, false, true, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Cloner.Clone(original, parent, false, true, position, rotation); }
+        public static Object Instantiate(Object original) { return Cloner.Clone(original, false, default(Vector3), default(Quaternion)); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, true, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
         internal Object ShallowCopy() { var o = (Object)MemberwiseClone(); o.m_id = ++s_nextId; return o; }
     }
@@ -94,7 +86,7 @@ namespace UnityEngine
             public readonly Dictionary<object, object> memo = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
         }
 
-        public static Object Clone(Object original, Transform parent, bool worldStays, bool setPose, Vector3 pos, Quaternion rot)
+        public static Object Clone(Object original, bool setPose, Vector3 pos, Quaternion rot)
         {
             if (ReferenceEquals(original, null) || original.m_destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original is Component c ? c.m_go : null);
@@ -114,9 +106,8 @@ namespace UnityEngine
                 foreach (var kv in new List<KeyValuePair<object, object>>(ctx.map))
                     if (kv.Key is Component sc) CopyFields(sc, kv.Value, ctx);
                 Transform t = root.transform, st = src.transform;
-                if (setPose) { t.SetParent(parent, false); t.position = pos; t.rotation = rot; }
-                else if (parent != null && !worldStays) t.SetParent(parent, false);
-                else { t.m_lp = st.position; t.m_lr = st.rotation; t.SetParent(parent, true); }
+                if (setPose) { t.position = pos; t.rotation = rot; }
+                else { t.m_lp = st.position; t.m_lr = st.rotation; }
             }
             finally { EngineLoop.s_suspend--; }
             EngineLoop.RefreshTree(root);

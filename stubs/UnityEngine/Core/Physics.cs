@@ -6,30 +6,17 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
         public float mass = 1f, drag = 0f, angularDrag = 0.05f;
         public bool useGravity = true, isKinematic;
-        internal Vector3 m_accel, m_dv;
+        internal Vector3 m_accel;
 
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+        public Vector3 position { get { return transform.position; } }
 
-        /// <summary>Applied at the next fixed step: Force as F·dt/m, Acceleration F·dt, Impulse F/m, VelocityChange F.</summary>
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            switch (mode)
-            {
-                case ForceMode.Force: m_accel += force / mass; break;
-                case ForceMode.Acceleration: m_accel += force; break;
-                case ForceMode.Impulse: m_dv += force / mass; break;
-                default: m_dv += force; break;
-            }
-        }
-        public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
+        /// <summary>A force, applied at the next fixed step as F·dt/m.</summary>
+        public void AddForce(Vector3 force) { m_accel += force / mass; }
     }
 
     public class Collider : Component
@@ -60,33 +47,19 @@ namespace UnityEngine
         }
     }
 
-    public struct ContactPoint
-    {
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-        public Collider thisCollider { get; internal set; }
-        public Collider otherCollider { get; internal set; }
-        public float separation { get; internal set; }
-    }
+    public struct ContactPoint { public Collider otherCollider { get; internal set; } }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
         public ContactPoint[] contacts { get; internal set; }
-        public Vector3 relativeVelocity { get; internal set; }
     }
 
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public float distance { get; set; }
         public Collider collider { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
     }
 
     public struct LayerMask
@@ -97,23 +70,12 @@ namespace UnityEngine
             string[] fixedNames = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "ShootTarget", "Ball", "Player", "Keeper", "Field" };
             Array.Copy(fixedNames, s_names, fixedNames.Length);
         }
-        int m_Mask;
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-        public static implicit operator int(LayerMask m) { return m.m_Mask; }
-        public static implicit operator LayerMask(int i) { return new LayerMask { m_Mask = i }; }
         public static int NameToLayer(string layerName) { return Array.IndexOf(s_names, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? s_names[layer] ?? "" : ""; }
-        public static int GetMask(params string[] layerNames)
-        {
-            int m = 0;
-            foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-            return m;
-        }
     }
 
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 1 << 2, DefaultRaycastLayers = ~IgnoreRaycastLayer, AllLayers = ~0;
+        public const int IgnoreRaycastLayer = 1 << 2, DefaultRaycastLayers = ~IgnoreRaycastLayer;
         const float Skin = 0.01f;
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
         static HashSet<(Collider, Collider)> s_contacts = new HashSet<(Collider, Collider)>();
@@ -125,11 +87,11 @@ namespace UnityEngine
             foreach (Rigidbody rb in EngineLoop.s_bodies.ToArray())
             {
                 if (rb.m_destroyed || !rb.m_go.activeInHierarchy) continue;
-                if (rb.isKinematic) { rb.m_accel = rb.m_dv = Vector3.zero; continue; }
-                Vector3 v = rb.velocity + rb.m_accel * dt + rb.m_dv;
+                if (rb.isKinematic) { rb.m_accel = Vector3.zero; continue; }
+                Vector3 v = rb.velocity + rb.m_accel * dt;
                 if (rb.useGravity) v += gravity * dt;
                 rb.velocity = v * (1f / (1f + rb.drag * dt));
-                rb.m_accel = rb.m_dv = Vector3.zero;
+                rb.m_accel = Vector3.zero;
                 rb.angularVelocity *= 1f / (1f + rb.angularDrag * dt);
                 rb.transform.position += rb.velocity * dt;
                 float w = rb.angularVelocity.magnitude;
@@ -150,7 +112,7 @@ namespace UnityEngine
                     if (!trigger && (rs == null || rs.isKinematic) && (rbx == null || rbx.isKinematic)) continue;
                     var key = (a, b);
                     bool had = s_contacts.Contains(key);
-                    if (!Overlap(s, box, had ? Skin : 0f, out Vector3 normal, out float depth, out Vector3 point)) continue;
+                    if (!Overlap(s, box, had ? Skin : 0f, out Vector3 normal, out float depth)) continue;
                     now.Add(key);
                     Vector3 rel = (rs == null ? Vector3.zero : rs.velocity) - (rbx == null ? Vector3.zero : rbx.velocity);
                     if (!trigger && rs != null && !rs.isKinematic)
@@ -163,8 +125,8 @@ namespace UnityEngine
                     if (trigger) events.Add(() => { Notify(s, rs, "OnTriggerEnter", box); Notify(box, rbx, "OnTriggerEnter", s); });
                     else events.Add(() =>
                     {
-                        Notify(s, rs, "OnCollisionEnter", MakeCollision(s, box, point, normal, rel, depth));
-                        Notify(box, rbx, "OnCollisionEnter", MakeCollision(box, s, point, -normal, -rel, depth));
+                        Notify(s, rs, "OnCollisionEnter", MakeCollision(box));
+                        Notify(box, rbx, "OnCollisionEnter", MakeCollision(s));
                     });
                 }
             }
@@ -172,13 +134,9 @@ namespace UnityEngine
             foreach (Action e in events) e();
         }
 
-        static Collision MakeCollision(Collider self, Collider other, Vector3 p, Vector3 n, Vector3 rel, float depth)
+        static Collision MakeCollision(Collider other)
         {
-            return new Collision
-            {
-                collider = other, relativeVelocity = rel,
-                contacts = new[] { new ContactPoint { point = p, normal = n, thisCollider = self, otherCollider = other, separation = -depth } },
-            };
+            return new Collision { collider = other, contacts = new[] { new ContactPoint { otherCollider = other } } };
         }
 
         // Sends to the collider's object and, when the body sits higher up, to the body's object (disabled scripts too).
@@ -190,7 +148,7 @@ namespace UnityEngine
         }
 
         /// <summary>Sphere against box; normal points from the box to the sphere, depth is how far to push the sphere out.</summary>
-        static bool Overlap(SphereCollider s, BoxCollider b, float skin, out Vector3 normal, out float depth, out Vector3 point)
+        static bool Overlap(SphereCollider s, BoxCollider b, float skin, out Vector3 normal, out float depth)
         {
             Vector3 c = s.WorldCenter; float r = s.WorldRadius;
             b.World(out Vector3 min, out Vector3 max);
@@ -199,7 +157,7 @@ namespace UnityEngine
             float dist = d.magnitude;
             if (dist > 1e-6f)
             {
-                normal = d / dist; depth = r - dist; point = q;
+                normal = d / dist; depth = r - dist;
                 return dist < r + skin;
             }
             // centre inside the box: leave through the nearest face
@@ -207,19 +165,11 @@ namespace UnityEngine
             int best = 0;
             for (int i = 1; i < 6; i++) if (gaps[i] < gaps[best]) best = i;
             Vector3[] dirs = { Vector3.left, Vector3.right, Vector3.down, Vector3.up, Vector3.back, Vector3.forward };
-            normal = dirs[best]; depth = r + gaps[best]; point = c + normal * gaps[best];
+            normal = dirs[best]; depth = r + gaps[best];
             return true;
         }
 
         // ---- raycasts (triggers included; a collider the ray starts inside is not hit) ----
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(origin, direction, out RaycastHit _, maxDistance, layerMask);
-        }
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(ray.origin, ray.direction, out RaycastHit _, maxDistance, layerMask);
-        }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
             return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
@@ -235,21 +185,21 @@ namespace UnityEngine
             foreach (Collider c in EngineLoop.s_colliders.ToArray())
             {
                 if (!c.Usable || (layerMask & (1 << c.m_go.layer)) == 0) continue;
-                float t; Vector3 n;
-                if (c is BoxCollider b ? RayBox(origin, dir, b, out t, out n) : c is SphereCollider s && RaySphere(origin, dir, s, out t, out n))
+                float t;
+                if (c is BoxCollider b ? RayBox(origin, dir, b, out t) : c is SphereCollider s && RaySphere(origin, dir, s, out t))
                 {
                     if (t > bestT) continue;
                     bestT = t; found = true;
-                    hitInfo = new RaycastHit { point = origin + dir * t, normal = n, distance = t, collider = c };
+                    hitInfo = new RaycastHit { point = origin + dir * t, collider = c };
                 }
             }
             return found;
         }
 
-        static bool RayBox(Vector3 o, Vector3 d, BoxCollider b, out float t, out Vector3 n)
+        static bool RayBox(Vector3 o, Vector3 d, BoxCollider b, out float t)
         {
             b.World(out Vector3 min, out Vector3 max);
-            t = 0; n = Vector3.zero;
+            t = 0;
             float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity; int axis = -1;
             for (int i = 0; i < 3; i++)
             {
@@ -264,22 +214,19 @@ namespace UnityEngine
             }
             if (tmin < 0 || axis < 0) return false;
             t = tmin;
-            float sign = (axis == 0 ? d.x : axis == 1 ? d.y : d.z) > 0 ? -1f : 1f;
-            n = axis == 0 ? new Vector3(sign, 0, 0) : axis == 1 ? new Vector3(0, sign, 0) : new Vector3(0, 0, sign);
             return true;
         }
 
-        static bool RaySphere(Vector3 o, Vector3 d, SphereCollider s, out float t, out Vector3 n)
+        static bool RaySphere(Vector3 o, Vector3 d, SphereCollider s, out float t)
         {
             Vector3 c = s.WorldCenter; float r = s.WorldRadius;
-            t = 0; n = Vector3.zero;
+            t = 0;
             Vector3 m = o - c;
             float bq = Vector3.Dot(m, d), cq = m.sqrMagnitude - r * r;
             if (cq <= 0) return false;
             float disc = bq * bq - cq;
             if (disc < 0 || bq > 0) return false;
             t = -bq - (float)Math.Sqrt(disc);
-            n = (o + d * t - c) / r;
             return true;
         }
     }

@@ -15,21 +15,12 @@ namespace UnityEngine.SceneManagement
         internal int m_handle;
         internal Scene(int handle) { m_handle = handle; }
         public string name { get { return SceneManager.NameOf(m_handle); } }
-        public int buildIndex { get { return SceneManager.BuildIndexOf(m_handle); } }
-        public bool isLoaded { get { return SceneManager.s_loaded.Contains(m_handle); } }
-        public bool IsValid() { return m_handle != 0; }
-        public int handle { get { return m_handle; } }
-        public static bool operator ==(Scene a, Scene b) { return a.m_handle == b.m_handle; }
-        public static bool operator !=(Scene a, Scene b) { return a.m_handle != b.m_handle; }
-        public override bool Equals(object o) { return o is Scene s && s.m_handle == m_handle; }
-        public override int GetHashCode() { return m_handle; }
     }
 
     public static class SceneManager
     {
         internal const int DontDestroyHandle = -1;
         static readonly Dictionary<string, Action> s_builders = new Dictionary<string, Action>();
-        static readonly List<string> s_order = new List<string>();
         static readonly Dictionary<int, string> s_names = new Dictionary<int, string>();
         internal static readonly List<int> s_loaded = new List<int>();
         static readonly Stack<int> s_building = new Stack<int>();
@@ -40,13 +31,8 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         /// <summary>Host: the builder that creates a scene's objects.</summary>
-        public static void RegisterScene(string name, Action builder)
-        {
-            if (!s_builders.ContainsKey(name)) s_order.Add(name);
-            s_builders[name] = builder;
-        }
+        public static void RegisterScene(string name, Action builder) { s_builders[name] = builder; }
 
-        public static int sceneCount { get { return s_loaded.Count; } }
         public static Scene GetActiveScene() { EnsureDefault(); return new Scene(s_active); }
         public static bool SetActiveScene(Scene scene) { if (!s_loaded.Contains(scene.m_handle)) return false; s_active = scene.m_handle; return true; }
         public static Scene GetSceneByName(string name)
@@ -64,7 +50,6 @@ namespace UnityEngine.SceneManagement
             Load(sceneName, mode);
             FlushPending();
         }
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) { LoadScene(s_order[sceneBuildIndex], mode); }
 
         static void Load(string sceneName, LoadSceneMode mode)
         {
@@ -103,9 +88,7 @@ namespace UnityEngine.SceneManagement
             s_names[s_active] = "";
             s_loaded.Add(s_active);
         }
-        internal static Scene SceneOf(int handle) { return new Scene(handle); }
         internal static string NameOf(int h) { return h == DontDestroyHandle ? "DontDestroyOnLoad" : s_names.TryGetValue(h, out var n) ? n : null; }
-        internal static int BuildIndexOf(int h) { string n = NameOf(h); return n == null ? -1 : s_order.IndexOf(n); }
 
         internal static void HostReset()
         {

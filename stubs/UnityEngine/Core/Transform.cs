@@ -33,12 +33,10 @@ namespace UnityEngine
             get { return m_parent == null ? m_lr : m_parent.rotation * m_lr; }
             set { m_lr = (m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value).normalized; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return m_parent == null ? m_ls : Vector3.Scale(m_parent.lossyScale, m_ls); } }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -53,14 +51,12 @@ namespace UnityEngine
         }
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
         public void Translate(Vector3 translation, Space relativeTo)
         {
             position += relativeTo == Space.World ? translation : TransformDirection(translation);
         }
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
 
         public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
         public void Rotate(Vector3 eulers, Space relativeTo)
@@ -70,14 +66,8 @@ namespace UnityEngine
             else rotation = q * rotation;
         }
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) { Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo); }
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.Self) localRotation = m_lr * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
 
         public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
@@ -86,7 +76,7 @@ namespace UnityEngine
         }
 
         // ---- hierarchy ----
-        public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
+        public Transform parent { get { return m_parent; } }
         public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
         public int childCount { get { return m_children.Count; } }
         public Transform GetChild(int index) { return m_children[index]; }
@@ -111,22 +101,7 @@ namespace UnityEngine
             }
             EngineLoop.RefreshTree(m_go);
         }
-        public void DetachChildren() { foreach (Transform c in m_children.ToArray()) c.SetParent(null, true); }
 
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform hit = null;
-                foreach (Transform c in t.m_children) if (c.m_go.m_name == part) { hit = c; break; }
-                if (hit == null) return null;
-                t = hit;
-            }
-            return t;
-        }
-
-        public int GetSiblingIndex() { return m_parent == null ? 0 : m_parent.m_children.IndexOf(this); }
         public void SetSiblingIndex(int index)
         {
             if (m_parent == null) return;
@@ -170,19 +145,6 @@ namespace UnityEngine
                 }
                 return new Rect(-pivot.x * s.x, -pivot.y * s.y, s.x, s.y);
             }
-        }
-
-        Vector2 AnchorRef()
-        {
-            if (!(m_parent is RectTransform pr)) return Vector2.zero;
-            Rect r = pr.rect;
-            return new Vector2(r.x + r.width * (anchorMin.x + (anchorMax.x - anchorMin.x) * pivot.x),
-                               r.y + r.height * (anchorMin.y + (anchorMax.y - anchorMin.y) * pivot.y));
-        }
-        public Vector2 anchoredPosition
-        {
-            get { Vector2 a = AnchorRef(); return new Vector2(m_lp.x - a.x, m_lp.y - a.y); }
-            set { Vector2 a = AnchorRef(); m_lp = new Vector3(a.x + value.x, a.y + value.y, m_lp.z); }
         }
 
         /// <summary>Bottom-left, top-left, top-right, bottom-right, in world space.</summary>

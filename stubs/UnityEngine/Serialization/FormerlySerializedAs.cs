@@ -1,12 +1,5 @@
-// Stand-in for the engine (UnityEngine.Serialization): FormerlySerializedAs, a marker.
-using System;
-
+// Stand-in for the engine (UnityEngine.Serialization): the namespace the scripts import; nothing in it is used.
 namespace UnityEngine.Serialization
 {
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class FormerlySerializedAsAttribute : Attribute
-    {
-        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
-        public string oldName { get; private set; }
-    }
+    public sealed class FormerlySerializedAsAttribute : System.Attribute { }
 }

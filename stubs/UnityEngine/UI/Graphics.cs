@@ -5,13 +5,11 @@ namespace UnityEngine.UI
     {
         public virtual Color color { get; set; } = Color.white;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public virtual void SetNativeSize() { }
     }
 
     public class Text : Graphic
     {
         public virtual string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
     }
 
     public class Image : Graphic
@@ -19,10 +17,10 @@ namespace UnityEngine.UI
         float _fillAmount = 1f;
         public Sprite sprite { get; set; }
         public float fillAmount { get { return _fillAmount; } set { _fillAmount = Mathf.Clamp01(value); } }
-        public bool preserveAspect { get; set; }
+        public bool preserveAspect { get; }
 
         /// <summary>Sizes the rect to the sprite's pixels (blank placeholders have none, so they leave it).</summary>
-        public override void SetNativeSize()
+        public void SetNativeSize()
         {
             if (sprite != null && rectTransform != null && sprite.rect.width > 0f) rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
         }
