@@ -120,6 +120,20 @@ public static class Boot
         Prefabs.prefabs = Prefabs.prefabs.Concat(new[] { prefab }).ToArray();
     }
 
+    // The same, unless another scene part gave the scene a prefab of that name (e.g. "dlg") already.
+    public static void AddPrefabOnce(GameObject prefab)
+    {
+        if (!Prefabs.prefabs.Any(p => p != null && p.name == prefab.name)) AddPrefab(prefab);
+    }
+
+    // Unloads game scenes: the root objects of the named scenes go, the main scene is active again.
+    public static void Unload(params string[] scenes)
+    {
+        foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>())
+            if (t.parent == null && scenes.Contains(t.gameObject.scene.name)) UnityEngine.Object.Destroy(t.gameObject);
+        SceneManager.SetActiveScene(SceneManager.GetSceneByName("main"));
+    }
+
     // One object per entry of src/Data/<file>.json: `name`, `component` (a subtype), the rest applied as inspector values.
     public static List<Component> Data(string file, Type type, Transform parent = null)
     {

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestHost;
 
 [Collection("engine")]
 public class DeckJobTests
@@ -10,16 +11,8 @@ public class DeckJobTests
     static UserData Open()
     {
         EngineLoop.Reset();
-        var old = Console.Out;
-        Console.SetOut(new StringWriter());
-        try { ShopScene.Open(Path.Combine(Path.GetTempPath(), "deck-" + Guid.NewGuid().ToString("N"))); }
-        finally { Console.SetOut(old); }
+        Quiet(() => ShopScene.Open(NewDir("deck")));
         return ShopScene.User;
-    }
-
-    static UserData Saved()
-    {
-        return DCFileManager.ByteArrayToObject<UserData>(File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "userData.bytes")));
     }
 
     static string Key(CardData c) { return c._cardType + " " + c._itemId + " " + c._itemValue; }

@@ -4,30 +4,20 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static TestHost;
 
 [Collection("engine")]
 public class DribbleJobTests : IDisposable
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "dribble-" + Guid.NewGuid().ToString("N"));
+    readonly string dir = NewDir("dribble");
 
     public void Dispose()
     {
-        EngineLoop.Reset();
+        Clean(dir);
         GameData.currentGameStyle = DCGameStyle.Single;
         GameData.CurrentStageNum = 0;
         GameData.rewardsAdContinueNum = 0;
         GameData.scoreBeforeContinue = 0;
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
-    }
-
-    static string Quiet(Action a)
-    {
-        var old = Console.Out;
-        var sw = new StringWriter();
-        Console.SetOut(sw);
-        try { a(); }
-        finally { Console.SetOut(old); }
-        return sw.ToString();
     }
 
     // A tap at 1 s, then one every 0.3 s to 11.8 s: the ball holds x -0.75, between the first two lanes' blocks.
@@ -57,7 +47,7 @@ public class DribbleJobTests : IDisposable
         Assert.Equal(score, u.Exp);
         Assert.Equal(2 * score, u.Coin);
         Assert.Equal(2, (int)u.missionDailyData.GetMissionState("dribbleSingleStage")._currentStep);
-        var saved = DCFileManager.ByteArrayToObject<UserData>(File.ReadAllBytes(Path.Combine(dir, "userData" + DCConst.fileExtString)));
+        var saved = Saved(dir);
         Assert.Equal(score, saved.dribbleRecord.bestSingleScore);
         Assert.Equal(2 * score, saved.Coin);
     }

@@ -3,25 +3,17 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestHost;
 
 [Collection("engine")]
 public class EquipLevelJobTests
 {
-    static string Dir() { return Path.Combine(Path.GetTempPath(), "eqlv-" + Guid.NewGuid().ToString("N")); }
+    static string Dir() { return NewDir("eqlv"); }
 
     static string Quiet(Action a)
     {
         EngineLoop.Reset();
-        var old = Console.Out;
-        var w = new StringWriter();
-        Console.SetOut(w);
-        try { a(); } finally { Console.SetOut(old); }
-        return w.ToString();
-    }
-
-    static UserData Saved()
-    {
-        return DCFileManager.ByteArrayToObject<UserData>(File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "userData.bytes")));
+        return TestHost.Quiet(a);
     }
 
     static PlayerLevelUpUI LevelUp(UserData u)

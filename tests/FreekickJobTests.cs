@@ -2,21 +2,14 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static TestHost;
 
 [Collection("engine")]
-public class FreekickJobTests
+public class FreekickJobTests : IDisposable
 {
-    static string NewDir() { return Path.Combine(Path.GetTempPath(), "freekick-" + Guid.NewGuid().ToString("N")); }
+    readonly string dir = NewDir("freekick");
 
-    static string Quiet(Action a)
-    {
-        var old = Console.Out;
-        var sw = new StringWriter();
-        Console.SetOut(sw);
-        try { a(); }
-        finally { Console.SetOut(old); }
-        return sw.ToString();
-    }
+    public void Dispose() { Clean(dir); }
 
     // Boots and enters the free-kick scene up to the idle state, the target moved off the goal.
     static SubGameControl Enter(string dir)
@@ -42,133 +35,102 @@ public class FreekickJobTests
         return GameData.CurrentScore - before;
     }
 
-    static void Clean(string dir)
-    {
-        EngineLoop.Reset();
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
-    }
-
     [Fact]
     public void JobShootsTapsNothingAndSavesTheRecord()
     {
-        string dir = NewDir();
-        try
-        {
-            EngineLoop.Reset();
-            string log = Quiet(() => FreekickJob.Run(new[] { "freekick", "--aim", "3.3,2.2;9,9", "--data", dir }));
-            Assert.Contains("tap: state idle, shots 0", log);
-            Assert.Matches("shot 1: .*GOALIN .*area RightTop", log);   // points 40, or more if the target sat there
-            Assert.Matches("shot 2: .*NOGOAL", log);
-            Assert.Contains("continue: skipped", log);
-            Assert.Contains("double score: skipped", log);
-            var saved = DCFileManager.ByteArrayToObject<UserData>(File.ReadAllBytes(Path.Combine(dir, "userData" + DCConst.fileExtString)));
-            Assert.True(saved.freekickRecord.bestSingleScore >= 40);
-            Assert.Equal(saved.freekickRecord.bestSingleScore, saved.freekickRecord.totalSingleScore);
-            Assert.Equal(10, saved.Coin);
-            Assert.Equal(5, saved.Exp);
-            Assert.Contains("left: main graph main, game scene unloaded", log);
-        }
-        finally { Clean(dir); }
+        EngineLoop.Reset();
+        string log = Quiet(() => FreekickJob.Run(new[] { "freekick", "--aim", "3.3,2.2;9,9", "--data", dir }));
+        Assert.Contains("tap: state idle, shots 0", log);
+        Assert.Matches("shot 1: .*GOALIN .*area RightTop", log);   // points 40, or more if the target sat there
+        Assert.Matches("shot 2: .*NOGOAL", log);
+        Assert.Contains("continue: skipped", log);
+        Assert.Contains("double score: skipped", log);
+        var saved = Saved(dir);
+        Assert.True(saved.freekickRecord.bestSingleScore >= 40);
+        Assert.Equal(saved.freekickRecord.bestSingleScore, saved.freekickRecord.totalSingleScore);
+        Assert.Equal(10, saved.Coin);
+        Assert.Equal(5, saved.Exp);
+        Assert.Contains("left: main graph main, game scene unloaded", log);
     }
 
     [Fact]
     public void ZonePointsAndTheirAreas()
     {
-        string dir = NewDir();
-        try
-        {
-            var g = Enter(dir);
-            Assert.Equal(10, Goal(g, 0, 1));
-            Assert.Equal(GoalArea.Center, GameData.lastGoalArea);
-            Assert.Equal(20, Goal(g, 0, 2.2f));
-            Assert.Equal(30, Goal(g, -3.5f, 1));
-            Assert.Equal(30, Goal(g, 3.5f, 1));
-            Assert.Equal(40, Goal(g, -3.5f, 2.3f));
-            Assert.Equal(GoalArea.LeftTop, GameData.lastGoalArea);
-            Assert.Equal(40, Goal(g, 3.5f, 2.2f));
-            Assert.Equal("+40", FreekickScene.ScorePop.scoreText.text);
-            Assert.Equal(0, Goal(g, 3.7f, 1));
-            Assert.Equal(GoalArea.NoHit, GameData.lastGoalArea);
-            Assert.Equal(6, (int)GameData.goalCount);
-        }
-        finally { Clean(dir); }
+        var g = Enter(dir);
+        Assert.Equal(10, Goal(g, 0, 1));
+        Assert.Equal(GoalArea.Center, GameData.lastGoalArea);
+        Assert.Equal(20, Goal(g, 0, 2.2f));
+        Assert.Equal(30, Goal(g, -3.5f, 1));
+        Assert.Equal(30, Goal(g, 3.5f, 1));
+        Assert.Equal(40, Goal(g, -3.5f, 2.3f));
+        Assert.Equal(GoalArea.LeftTop, GameData.lastGoalArea);
+        Assert.Equal(40, Goal(g, 3.5f, 2.2f));
+        Assert.Equal("+40", FreekickScene.ScorePop.scoreText.text);
+        Assert.Equal(0, Goal(g, 3.7f, 1));
+        Assert.Equal(GoalArea.NoHit, GameData.lastGoalArea);
+        Assert.Equal(6, (int)GameData.goalCount);
     }
 
     [Fact]
     public void TargetHitsScoreByRingAndComboMultiplies()
     {
-        string dir = NewDir();
-        try
-        {
-            var g = Enter(dir);
-            var t = FreekickTargetManager.Instance.targetObj;
-            t.localScale = Vector3.one;                  // radius 0.5: inner ring within 0.25
-            t.localPosition = new Vector3(1, 1, 0);
-            Assert.Equal(200, Goal(g, 1, 1));             // inner, combo 1: x1.0
-            Assert.Equal(1, GameData.CurrentCombo);
-            Assert.Equal(150, Goal(g, 1.4f, 1));         // outer (100), combo 2: x1.5
-            Assert.Equal(400, Goal(g, 1.1f, 1));         // inner (200), combo 3: x2.0
-            Assert.Contains("(combo 3)", FreekickScene.ScoreList.scoreText[2].text);
-            Assert.Equal(10, Goal(g, -1, 1));            // goal beside the target: zone points, combo reset
-            Assert.Equal(0, GameData.CurrentCombo);
-            GameData.CurrentCombo = 12;                  // the multiplier stops at combo 11: x6.0
-            Assert.Equal(1200, Goal(g, 1, 1));
-            Assert.Equal(0, Goal(g, 5, 1));              // miss: no points, combo reset
-            Assert.Equal(0, GameData.CurrentCombo);
-        }
-        finally { Clean(dir); }
+        var g = Enter(dir);
+        var t = FreekickTargetManager.Instance.targetObj;
+        t.localScale = Vector3.one;                  // radius 0.5: inner ring within 0.25
+        t.localPosition = new Vector3(1, 1, 0);
+        Assert.Equal(200, Goal(g, 1, 1));             // inner, combo 1: x1.0
+        Assert.Equal(1, GameData.CurrentCombo);
+        Assert.Equal(150, Goal(g, 1.4f, 1));         // outer (100), combo 2: x1.5
+        Assert.Equal(400, Goal(g, 1.1f, 1));         // inner (200), combo 3: x2.0
+        Assert.Contains("(combo 3)", FreekickScene.ScoreList.scoreText[2].text);
+        Assert.Equal(10, Goal(g, -1, 1));            // goal beside the target: zone points, combo reset
+        Assert.Equal(0, GameData.CurrentCombo);
+        GameData.CurrentCombo = 12;                  // the multiplier stops at combo 11: x6.0
+        Assert.Equal(1200, Goal(g, 1, 1));
+        Assert.Equal(0, Goal(g, 5, 1));              // miss: no points, combo reset
+        Assert.Equal(0, GameData.CurrentCombo);
     }
 
     [Fact]
     public void BonusAreaEveryFifthShotAddsFifteenSeconds()
     {
-        string dir = NewDir();
-        try
+        var g = Enter(dir);
+        var bonus = FreekickBonusManager.Instance;
+        foreach (int n in new[] { 0, 4, 6, 9 })
         {
-            var g = Enter(dir);
-            var bonus = FreekickBonusManager.Instance;
-            foreach (int n in new[] { 0, 4, 6, 9 })
-            {
-                GameData.shootCount = n;
-                bonus.SetBonus();
-                Assert.Equal(GoalArea.NoHit, bonus._bonusArea);
-            }
-            GameData.shootCount = 5;
+            GameData.shootCount = n;
             bonus.SetBonus();
-            Assert.Contains(bonus._bonusArea, new[] { GoalArea.Left, GoalArea.Top, GoalArea.Right });
-            Assert.True(bonus.bonusArea[(int)bonus._bonusArea].activeSelf);
-
-            bonus._bonusArea = GoalArea.Right;
-            float before = GameData.bonusTime;
-            Assert.Equal(30, Goal(g, 3.5f, 1));
-            Assert.Equal(before + 15f, GameData.bonusTime);
-            Assert.Equal("Time+15", FreekickScene.BonusPop.timeText.text);
-            Goal(g, 3.5f, 2.3f);                          // RightTop is not Right: no bonus
-            Assert.Equal(before + 15f, GameData.bonusTime);
+            Assert.Equal(GoalArea.NoHit, bonus._bonusArea);
         }
-        finally { Clean(dir); }
+        GameData.shootCount = 5;
+        bonus.SetBonus();
+        Assert.Contains(bonus._bonusArea, new[] { GoalArea.Left, GoalArea.Top, GoalArea.Right });
+        Assert.True(bonus.bonusArea[(int)bonus._bonusArea].activeSelf);
+
+        bonus._bonusArea = GoalArea.Right;
+        float before = GameData.bonusTime;
+        Assert.Equal(30, Goal(g, 3.5f, 1));
+        Assert.Equal(before + 15f, GameData.bonusTime);
+        Assert.Equal("Time+15", FreekickScene.BonusPop.timeText.text);
+        Goal(g, 3.5f, 2.3f);                          // RightTop is not Right: no bonus
+        Assert.Equal(before + 15f, GameData.bonusTime);
     }
 
     [Fact]
     public void ContinueLeavesThirtySeconds()
     {
-        string dir = NewDir();
-        try
-        {
-            var g = Enter(dir);
-            GameData.gameStartTime = Time.time - 80f;    // 80 s played, 15 s bonus: 5 s over
-            GameData.bonusTime = 15f;
-            Assert.True(DataClass.Instance.IsFreekickTimeOver());
-            g.FreekickTimeOver();
-            Assert.Equal(DCGameProgress.Result, GameData.gameProgress);
-            g.GameFreekickRewradAdsContinue();
-            Assert.Equal(50f, GameData.bonusTime, 3);
-            Assert.Equal(DCGameProgress.Play, GameData.gameProgress);
-            Assert.Equal(30f, 60f - (Time.time - GameData.gameStartTime) + GameData.bonusTime, 3);
-            Assert.False(DataClass.Instance.IsFreekickTimeOver());
-            GameData.gameStartTime = 0f;                 // no timed game: never over
-            Assert.False(DataClass.Instance.IsFreekickTimeOver());
-        }
-        finally { Clean(dir); }
+        var g = Enter(dir);
+        GameData.gameStartTime = Time.time - 80f;    // 80 s played, 15 s bonus: 5 s over
+        GameData.bonusTime = 15f;
+        Assert.True(DataClass.Instance.IsFreekickTimeOver());
+        g.FreekickTimeOver();
+        Assert.Equal(DCGameProgress.Result, GameData.gameProgress);
+        g.GameFreekickRewradAdsContinue();
+        Assert.Equal(50f, GameData.bonusTime, 3);
+        Assert.Equal(DCGameProgress.Play, GameData.gameProgress);
+        Assert.Equal(30f, 60f - (Time.time - GameData.gameStartTime) + GameData.bonusTime, 3);
+        Assert.False(DataClass.Instance.IsFreekickTimeOver());
+        GameData.gameStartTime = 0f;                 // no timed game: never over
+        Assert.False(DataClass.Instance.IsFreekickTimeOver());
     }
 }

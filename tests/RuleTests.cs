@@ -11,7 +11,7 @@ using Xunit;
 public class RuleTests : IDisposable
 {
     static readonly DCCostType[] Currencies = { DCCostType.bucks, DCCostType.coin, DCCostType.deckNor, DCCostType.deckPrm, DCCostType.joker, DCCostType.vsFree };
-    readonly string dir = Path.Combine(Path.GetTempPath(), "rules-" + Guid.NewGuid().ToString("N"));
+    readonly string dir = TestHost.NewDir("rules");
 
     public RuleTests()
     {
@@ -22,11 +22,7 @@ public class RuleTests : IDisposable
         JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "AppData.json")), app);
     }
 
-    public void Dispose()
-    {
-        EngineLoop.Reset();
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
-    }
+    public void Dispose() { TestHost.Clean(dir); }
 
     // Each currency gets its own balance (bucks 11, coin 12, ... vsFree 16) so a case reading the wrong one shows.
     static UserData Wallet()

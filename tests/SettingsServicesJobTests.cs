@@ -3,29 +3,21 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestHost;
 
 // Jobs 14-18 and 20 (settings, play services, back key, review, help, developer checks) and the pause-depth and
 // review-threshold rules.
 [Collection("engine")]
 public class SettingsServicesJobTests : IDisposable
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "settingsjob-" + Guid.NewGuid().ToString("N"));
+    readonly string dir = NewDir("settingsjob");
 
-    public void Dispose()
-    {
-        EngineLoop.Reset();
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
-    }
+    public void Dispose() { Clean(dir); }
 
     string Run(Action<string[]> job, params string[] args)
     {
         EngineLoop.Reset();
-        var old = Console.Out;
-        var sw = new StringWriter();
-        Console.SetOut(sw);
-        try { job(args.Concat(new[] { "--data", dir }).ToArray()); }
-        finally { Console.SetOut(old); }
-        return sw.ToString();
+        return Quiet(() => job(args.Concat(new[] { "--data", dir }).ToArray()));
     }
 
     [Fact]

@@ -4,28 +4,25 @@ using System.Reflection;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
+using static TestHost;
 
 // Jobs 12, 13, 19 and ADSController's rules: network alternation, interstitial every third game.
 [Collection("engine")]
 public class ShopAdJobTests : IDisposable
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "shopad-" + Guid.NewGuid().ToString("N"));
+    readonly string dir = NewDir("shopad");
 
     void Open(string button)
     {
         EngineLoop.Reset();
         Debug.Quiet = true;
-        var old = Console.Out;
-        Console.SetOut(new StringWriter());
-        try { CreditShopScene.Open(dir, button); }
-        finally { Console.SetOut(old); }
+        Quiet(() => CreditShopScene.Open(dir, button));
     }
 
     public void Dispose()
     {
         Debug.Quiet = false;
-        EngineLoop.Reset();
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        Clean(dir);
     }
 
     static UserData U { get { return DataClass.Instance.userData; } }

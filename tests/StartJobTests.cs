@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestHost;
 
 [Collection("engine")]
 public class StartJobTests
@@ -10,18 +11,13 @@ public class StartJobTests
     static string RunStart(string dir)
     {
         EngineLoop.Reset();
-        var old = Console.Out;
-        var sw = new StringWriter();
-        Console.SetOut(sw);
-        try { StartJob.Run(new[] { "start", "--data", dir }); }
-        finally { Console.SetOut(old); }
-        return sw.ToString();
+        return Quiet(() => StartJob.Run(new[] { "start", "--data", dir }));
     }
 
     [Fact]
     public void FirstRunMakesUserAndSecondRunLoadsIt()
     {
-        string dir = Path.Combine(Path.GetTempPath(), "startjob-" + Guid.NewGuid().ToString("N"));
+        string dir = NewDir("startjob");
         try
         {
             string first = RunStart(dir);
@@ -45,10 +41,6 @@ public class StartJobTests
             Assert.Equal(refreshTime, SettingData.Instance.dailyRefreshTime);
             Assert.Equal(7, u.equippedItemList.Count);
         }
-        finally
-        {
-            EngineLoop.Reset();
-            if (Directory.Exists(dir)) Directory.Delete(dir, true);
-        }
+        finally { Clean(dir); }
     }
 }

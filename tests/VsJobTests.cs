@@ -5,28 +5,15 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static TestHost;
 
 // Jobs 4 and 5 (league free kick and dribble) and the league rules: turns, who won by play order.
 [Collection("engine")]
 public class VsJobTests : IDisposable
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "vs-" + Guid.NewGuid().ToString("N"));
+    readonly string dir = NewDir("vs");
 
-    public void Dispose()
-    {
-        EngineLoop.Reset();
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
-    }
-
-    static string Quiet(Action a)
-    {
-        var old = Console.Out;
-        var sw = new StringWriter();
-        Console.SetOut(sw);
-        try { a(); }
-        finally { Console.SetOut(old); }
-        return sw.ToString();
-    }
+    public void Dispose() { Clean(dir); }
 
     // Boots on the test's folder with the league screens; coins come through the game's own UserData.AddCost.
     UserData Boot(int coins)
@@ -118,9 +105,7 @@ public class VsJobTests : IDisposable
         Assert.Equal(missionStep, Mission("freekickVsWins"));
         var go = new GameObject("result");
         go.SetActive(false);
-        Host.ArrayLength = 2;
-        var ui = Host.Wire(go.AddComponent<VSFreekickResultUI>());
-        Host.ArrayLength = 4;
+        var ui = Host.Wire(go.AddComponent<VSFreekickResultUI>(), 2);
         go.SetActive(true);
         Assert.Equal(Localization.Get(win ? "youWin" : "youLose"), ui.resultText.text);
         Assert.Equal((order == 1 ? second : first).ToString(), ui.playerScoreText[0].text);

@@ -1,7 +1,6 @@
 // Job 19, ad test screen: `ad-test "label" …`: GUITestButton's OnGUI runs each frame; each given label is a
 // click on that GUI button, then the screen's label and the ads' and music's state are printed.
 using System;
-using System.Linq;
 using GoogleMobileAds.Api;
 using UnityEngine;
 
@@ -9,7 +8,7 @@ public static class AdTestJob
 {
     public static void Run(string[] args)
     {
-        var labels = args.Skip(1).TakeWhile(a => !a.StartsWith("--")).ToArray();
+        var labels = Host.Steps(args);
         Boot.Run(Host.DataDir(args));
         var test = Host.Add<GUITestButton>("GUITestButton");
         test.sound = Resources.Load<AudioClip>("sound/test");

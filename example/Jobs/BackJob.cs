@@ -47,8 +47,7 @@ public static class BackJob
             }
             return;
         }
-        MainScene.Press("bt-option");
-        EngineLoop.Step();
+        MainScene.Open("bt-option");
         Host.Log("options screen", SettingsScene.Option.gameObject.activeSelf ? "open" : "closed");
         Back("back");
         Back("back");

@@ -8,8 +8,8 @@ public static class CreditShopJob
 {
     public static void Run(string[] args)
     {
-        string mode = args.Length > 1 && !args[1].StartsWith("--") ? args[1] : "coin";
-        int num = args.Length > 2 && !args[2].StartsWith("--") ? int.Parse(args[2]) : 0;
+        string mode = Host.Arg(args, 1, "coin");
+        int num = int.Parse(Host.Arg(args, 2, "0"));
         CreditShopScene.Open(Host.DataDir(args), "bt-creditShop");
         var shop = CreditShopScene.Shop;
         Host.Log("credit-shop", mode + " " + num);

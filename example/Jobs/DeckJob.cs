@@ -2,14 +2,13 @@
 // or daily-ad button; the deck window opens its cards one by one (OPEN -> each card -> DONE) and prints what
 // each card gave; without the cost, the not-enough dialog's text.
 using System;
-using System.Linq;
 using UnityEngine;
 
 public static class DeckJob
 {
     public static void Run(string[] args)
     {
-        string mode = args.Length > 1 && !args[1].StartsWith("--") ? args[1] : "normal";
+        string mode = Host.Arg(args, 1, "normal");
         int stat = int.Parse(Host.Opt(args, "--stat", "-1"));
         ShopScene.Open(Host.DataDir(args));
         var shop = ShopScene.Shop;

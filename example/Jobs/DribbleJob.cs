@@ -10,18 +10,17 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using static Host;
 
 public static class DribbleJob
 {
     public const float MaxRun = 120f;
     static string S { get { return DribbleScene.Fsm.ActiveStateName; } }
-    static string F(float v) { return v.ToString("0.##", CultureInfo.InvariantCulture); }
-    static string V(Vector3 v) { return "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")"; }
     static float clock;
 
     public static List<float> Taps(string text)
     {
-        return text.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(t => float.Parse(t, CultureInfo.InvariantCulture)).ToList();
+        return Host.Items(text).Select(t => float.Parse(t, CultureInfo.InvariantCulture)).ToList();
     }
 
     // One frame with the mouse held or not; the running clock counts the frames that start in dribble-idle.
@@ -50,22 +49,7 @@ public static class DribbleJob
         Play(Host.Opt(args, "--taps", ""), Host.Opt(args, "--aim", "0,1.2"), Host.Flag(args, "--continue"), () => S == "end", Host.Flag(args, "--double"));
 
         EngineLoop.Run(1f);
-        Host.Log("score", GameData.CurrentScore);
-        Host.Log("stage reached", GameData.CurrentStageNum + 1);
-        Host.Log("best", rec.bestSingleScore);
-        Host.Log("total", rec.totalSingleScore);
-        Host.Log("exp gained", u.Exp - exp0 + (u.Level > level0 ? " (level up)" : "") + ", exp " + u.Exp + "/" + AppData.Instance.GetRequireExpForLevel(u.Level));
-        Host.Log("coins gained", (u.Coin - coin0) + ", coin " + u.Coin);
-        Host.Log("level", u.Level);
-        var m = u.missionDailyData.singleMissionState.FirstOrDefault(s => s._id == "dribbleSingleStage");
-        if (m != null) Host.Log("mission dribbleSingleStage", (int)m._currentStep + "/" + (m.target != null ? m.target.goal : 0) + (m.IsComplete() ? " complete" : ""));
-        string path = Path.Combine(Application.persistentDataPath, "userData" + DCConst.fileExtString);
-        var saved = DCFileManager.ByteArrayToObject<UserData>(File.ReadAllBytes(path));
-        Host.Log("saved", path + " (best " + saved.dribbleRecord.bestSingleScore + ", total " + saved.dribbleRecord.totalSingleScore + ", coin " + saved.Coin + ", exp " + saved.Exp + ")");
-
-        Host.Press(DribbleScene.Home);
-        EngineLoop.Step();
-        Host.Log("left", "main graph " + Boot.MainFsm.ActiveStateName + ", game scene " + (SubGameControl.Instance == null ? "unloaded" : "still there"));
+        FreekickJob.End(u, DCGameMode.Dribble, "stage reached", GameData.CurrentStageNum + 1, new string[0], "dribbleSingleStage", DribbleScene.Home, exp0, coin0, level0);
     }
 
     // Plays the loaded dribble scene's graph from its ready phase (a click there first) until `done` holds or the single
@@ -75,7 +59,7 @@ public static class DribbleJob
         var taps = Taps(tapsText);
         var aims = FreekickJob.Aims(aimsText);
         var rec = DataClass.Instance.userData.dribbleRecord;
-        Host.Log("input", "taps " + string.Join(";", taps.Select(F)) + ", aims " + string.Join(";", aims.Select(a => F(a.x) + "," + F(a.y))));
+        Host.Log("input", "taps " + string.Join(";", taps.Select(F)) + ", aims " + string.Join(";", aims.Select(FreekickJob.Aim)));
         EngineLoop.RunUntil(() => S == "ready" || done(), 5f);
         Click();
         Host.Log("tap before play", "state " + S + ", ball goes " + Side() + " (nothing swapped)");
@@ -130,25 +114,21 @@ public static class DribbleJob
             else if (S == "double-offer")
             {
                 Host.Log("result", "score " + GameData.CurrentScore + ", stage " + (GameData.CurrentStageNum + 1) + ", best " + rec.bestSingleScore + ", total " + rec.totalSingleScore);
-                if (takeDouble) Host.Press(DribbleScene.AdOffer, "ButtonAct_RewardAds");
-                EngineLoop.RunUntil(() => S != "double-offer", 10f);
-                Host.Log("double score", takeDouble && S == "end" ? "ad watched, score " + GameData.CurrentScore : "skipped");
+                FreekickJob.Double(DribbleScene.AdOffer, () => S, takeDouble);
             }
             else break;
         }
         for (; nextTap < taps.Count; nextTap++) Host.Log("tap " + (nextTap + 1), "at " + F(taps[nextTap]) + " s: not played");
-
     }
 
     // The stage's shot: a swipe from the ball to the goal-mouth point; prints what the game made of it.
     static void Shoot(int n, Vector2 aim, bool repeated)
     {
-        var cam = Camera.main;
         var goal = DribbleScene.Goal.position;
-        Host.Swipe(cam.WorldToScreenPoint(GameData.ballObj.position), cam.WorldToScreenPoint(goal + new Vector3(aim.x, aim.y, 0)), 0.25f);
-        string head = "aim " + F(aim.x) + "," + F(aim.y) + (repeated ? " (last aim again)" : "") + " at the goal " + F(goal.z - GameData.ballObj.position.z) + " m ahead";
+        FreekickJob.Kick(goal + new Vector3(aim.x, aim.y, 0));
+        string head = "aim " + FreekickJob.Aim(aim) + (repeated ? " (last aim again)" : "") + " at the goal " + F(goal.z - GameData.ballObj.position.z) + " m ahead";
         if (S != "shooting") { Host.Log("shot " + n, head + ": no shot (state " + S + ")"); return; }
-        head += " -> end point " + V(GameData.endPoint) + ", speed " + F(GameData.playerSpeed) + ", spin " + F(GameData.playerSpin);
+        head += " -> end point " + FreekickJob.Flight();
         EngineLoop.RunUntil(() => S != "shooting", 10f);
         if (S == "goal") head += ": GOALIN at " + V(GameData.lastGoalPoint - goal) + ", area " + GameData.lastGoalArea;
         else head += ": " + (S == "nogoal" ? "NOGOAL" : "state " + S) + " (ball at " + V(GameData.ballObj.position - goal) + " from the goal)";

@@ -46,11 +46,8 @@ public static class EquipJob
         EngineLoop.Run(1f);
         Host.Log("preview turned", "model " + ui.modelRotAnchor.localEulerAngles.y.ToString("0.#") + " deg, ball " + EquipScene.BallDrag.modelRotAnchor.localEulerAngles.y.ToString("0.#") + " deg (drag 60 px right)");
 
-        MainScene.Press("bt-equip");
-        EngineLoop.Step();
-        string path = Path.Combine(Application.persistentDataPath, "userData" + DCConst.fileExtString);
-        var saved = DCFileManager.ByteArrayToObject<UserData>(File.ReadAllBytes(path));
-        Host.Log("closed", "screen open " + ui.gameObject.activeSelf + "; saved " + path + ": " + EquipScene.Equipped(saved));
+        MainScene.Open("bt-equip");
+        Host.Log("closed", "screen open " + ui.gameObject.activeSelf + "; saved " + Host.SavePath + ": " + EquipScene.Equipped(Host.ReadSave()));
     }
 
     static void Report(EquipSlot slot, string id, UserData u)

@@ -9,21 +9,74 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
+using static Host;
 
 public static class FreekickJob
 {
     static string S { get { return FreekickScene.Fsm.ActiveStateName; } }
-    static string F(float v) { return v.ToString("0.##", CultureInfo.InvariantCulture); }
-    static string V(Vector3 v) { return "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")"; }
     static float Clock { get { return 60f - (Time.time - GameData.gameStartTime) + GameData.bonusTime; } }
 
     public static List<Vector2> Aims(string text)
     {
-        return text.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(p =>
+        return Host.Items(text).Select(p =>
         {
             var xy = p.Split(',');
             return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
         }).ToList();
+    }
+
+    public static string Aim(Vector2 a) { return F(a.x) + "," + F(a.y); }
+
+    // A swipe from the ball to a world point (the shot of every game).
+    public static void Kick(Vector3 target)
+    {
+        var cam = Camera.main;
+        Host.Swipe(cam.WorldToScreenPoint(GameData.ballObj.position), cam.WorldToScreenPoint(target), 0.25f);
+    }
+
+    // The kick the game computed: end point, speed, spin.
+    public static string Flight() { return V(GameData.endPoint) + ", speed " + F(GameData.playerSpeed) + ", spin " + F(GameData.playerSpin); }
+
+    public static string MissionStep(MissionDailyData.MissionState m)
+    {
+        return (int)m._currentStep + "/" + (m.target != null ? m.target.goal : 0) + (m.IsComplete() ? " complete" : "");
+    }
+
+    // The reward-ad double score offered at a single game's end: taken or not.
+    public static void Double(RewardAdsContinue offer, Func<string> state, bool take)
+    {
+        if (take) Host.Press(offer, "ButtonAct_RewardAds");
+        EngineLoop.RunUntil(() => state() != "double-offer", 10f);
+        Host.Log("double score", state() == "end" && take ? "ad watched, score " + GameData.CurrentScore : "skipped");
+    }
+
+    // What the game computed at a single game's end (the mode's record; key/value after the score, rank lines before
+    // the mission), what the save holds, and the way out.
+    public static void End(UserData u, DCGameMode mode, string key, object value, IEnumerable<string> rankLines, string mission, Button home, int exp0, int coin0, int level0)
+    {
+        var rec = u.GetGameRecordData(mode);
+        Host.Log("score", GameData.CurrentScore);
+        Host.Log(key, value);
+        Host.Log("best", rec.bestSingleScore);
+        Host.Log("total", rec.totalSingleScore);
+        Host.Log("exp gained", u.Exp - exp0 + (u.Level > level0 ? " (level up)" : "") + ", exp " + u.Exp + "/" + AppData.Instance.GetRequireExpForLevel(u.Level));
+        Host.Log("coins gained", (u.Coin - coin0) + ", coin " + u.Coin);
+        Host.Log("level", u.Level);
+        foreach (var line in rankLines) Host.Log("rank", line);
+        var m = u.missionDailyData.singleMissionState.FirstOrDefault(s => s._id == mission);
+        if (m != null) Host.Log("mission " + mission, MissionStep(m));
+        var saved = Host.ReadSave();
+        Host.Log("saved", Host.SavePath + " (best " + saved.GetGameRecordData(mode).bestSingleScore + ", total " + saved.GetGameRecordData(mode).totalSingleScore + ", coin " + saved.Coin + ", exp " + saved.Exp + ")");
+        Leave(home);
+    }
+
+    // The result panel's home button: back on the main graph, the game scene unloaded.
+    public static void Leave(Button home)
+    {
+        Host.Press(home);
+        EngineLoop.Step();
+        Host.Log("left", "main graph " + Boot.MainFsm.ActiveStateName + ", game scene " + (SubGameControl.Instance == null ? "unloaded" : "still there"));
     }
 
     public static void Run(string[] args)
@@ -40,7 +93,7 @@ public static class FreekickJob
 
         MainScene.Press("bt-freekick");
         EngineLoop.RunUntil(() => S == "idle", 10f);
-        Host.Log("scene", SceneManagerName() + " + " + FreekickScene.LoadedStadium + " (state " + S + ", clock " + F(Clock) + " s)");
+        Host.Log("scene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " + " + FreekickScene.LoadedStadium + " (state " + S + ", clock " + F(Clock) + " s)");
 
         // the harmless mistake: a tap on the ball shoots nothing
         Host.Tap(Camera.main.WorldToScreenPoint(GameData.ballObj.position));
@@ -65,49 +118,27 @@ public static class FreekickJob
             else if (S == "double-offer")
             {
                 Host.Log("result", "score " + GameData.CurrentScore + ", goals " + (int)GameData.goalCount + ", best " + u.freekickRecord.bestSingleScore + ", total " + u.freekickRecord.totalSingleScore);
-                if (takeDouble) Host.Press(FreekickScene.AdOffer, "ButtonAct_RewardAds");
-                EngineLoop.RunUntil(() => S != "double-offer", 10f);
-                Host.Log("double score", S == "end" && takeDouble ? "ad watched, score " + GameData.CurrentScore : "skipped");
+                Double(FreekickScene.AdOffer, () => S, takeDouble);
             }
             else break;
         }
-        for (; next < aims.Count; next++) Host.Log("shot " + (next + 1), "aim " + F(aims[next].x) + "," + F(aims[next].y) + ": not played (time over)");
+        for (; next < aims.Count; next++) Host.Log("shot " + (next + 1), "aim " + Aim(aims[next]) + ": not played (time over)");
 
         EngineLoop.Run(1f);
-        var rec = u.freekickRecord;
-        Host.Log("score", GameData.CurrentScore);
-        Host.Log("goals", (int)GameData.goalCount);
-        Host.Log("best", rec.bestSingleScore);
-        Host.Log("total", rec.totalSingleScore);
-        Host.Log("exp gained", u.Exp - exp0 + (u.Level > level0 ? " (level up)" : "") + ", exp " + u.Exp + "/" + AppData.Instance.GetRequireExpForLevel(u.Level));
-        Host.Log("coins gained", (u.Coin - coin0) + ", coin " + u.Coin);
-        Host.Log("level", u.Level);
-        foreach (var line in RankLines()) Host.Log("rank", line);
-        var m = u.missionDailyData.singleMissionState.FirstOrDefault(s => s._id == "freekickSingleScore");
-        if (m != null) Host.Log("mission freekickSingleScore", (int)m._currentStep + "/" + (m.target != null ? m.target.goal : 0) + (m.IsComplete() ? " complete" : ""));
-        string path = Path.Combine(Application.persistentDataPath, "userData" + DCConst.fileExtString);
-        var saved = DCFileManager.ByteArrayToObject<UserData>(File.ReadAllBytes(path));
-        Host.Log("saved", path + " (best " + saved.freekickRecord.bestSingleScore + ", total " + saved.freekickRecord.totalSingleScore + ", coin " + saved.Coin + ", exp " + saved.Exp + ")");
-
-        Host.Press(FreekickScene.Home);
-        EngineLoop.Step();
-        Host.Log("left", "main graph " + Boot.MainFsm.ActiveStateName + ", game scene " + (SubGameControl.Instance == null ? "unloaded" : "still there"));
+        End(u, DCGameMode.Freekick, "goals", (int)GameData.goalCount, RankLines(), "freekickSingleScore", FreekickScene.Home, exp0, coin0, level0);
     }
-
-    static string SceneManagerName() { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
 
     // One swipe from the ball to the goal-mouth point; prints what the game made of it.
     public static void Shoot(int n, Vector2 aim)
     {
-        var cam = Camera.main;
         int score0 = GameData.CurrentScore;
         float bonus0 = GameData.bonusTime, t0 = Time.time;
         string wind = F(GameData.CurrentWind) + (FreekickScene.Wind.anchor.activeSelf ? " (indicator " + FreekickScene.Wind.windText.text + ")" : "");
-        Host.Swipe(cam.WorldToScreenPoint(GameData.ballObj.position), cam.WorldToScreenPoint(new Vector3(aim.x, aim.y, FreekickScene.GoalZ)), 0.25f);
+        Kick(new Vector3(aim.x, aim.y, FreekickScene.GoalZ));
         var target = FreekickTargetManager.Instance.targetObj;
-        string head = "aim " + F(aim.x) + "," + F(aim.y) + " (clock " + F(Clock) + " s, target at " + F(target.position.x) + "," + F(target.position.y) + " size " + F(target.localScale.x) + ")";
+        string head = "aim " + Aim(aim) + " (clock " + F(Clock) + " s, target at " + F(target.position.x) + "," + F(target.position.y) + " size " + F(target.localScale.x) + ")";
         if (S != "shooting") { Host.Log("shot " + n, head + ": no shot (state " + S + ")"); return; }
-        head += " -> end point " + V(GameData.endPoint) + ", speed " + F(GameData.playerSpeed) + ", spin " + F(GameData.playerSpin) + ", wind " + wind;
+        head += " -> end point " + Flight() + ", wind " + wind;
         EngineLoop.RunUntil(() => S != "shooting", 10f);
         if (S == "goal")
         {

@@ -16,8 +16,7 @@ public static class LevelUpJob
         Boot.Run(Path.GetFullPath(Host.DataDir(args)));
         var u = DataClass.Instance.userData;
         GameServiceManager.Instance.SignIn();
-        MainScene.Press("bt-profile");
-        EngineLoop.Step();
+        MainScene.Open("bt-profile");
         Host.Log("profile before", LevelScene.ProfileText());
         Host.Log("stats before", LevelScene.Stat(u.playerStat));
 
@@ -55,11 +54,9 @@ public static class LevelUpJob
         }
 
         MainScene.Press("bt-profile");
-        MainScene.Press("bt-profile");
-        EngineLoop.Step();
+        MainScene.Open("bt-profile");
         Host.Log("profile after", LevelScene.ProfileText());
-        string path = Path.Combine(Application.persistentDataPath, "userData" + DCConst.fileExtString);
-        var saved = DCFileManager.ByteArrayToObject<UserData>(File.ReadAllBytes(path));
-        Host.Log("saved", path + ": level " + saved.Level + ", exp " + saved.Exp + ", " + LevelScene.Stat(saved.playerStat));
+        var saved = Host.ReadSave();
+        Host.Log("saved", Host.SavePath + ": level " + saved.Level + ", exp " + saved.Exp + ", " + LevelScene.Stat(saved.playerStat));
     }
 }

@@ -7,7 +7,6 @@
 // dribble: the dribble job's taps and aims); then MissionResultUI (success or failure, reward), its get button twice,
 // its exit button, and the mission screen that GameControl.PopMissionUI reopens.
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -19,14 +18,12 @@ public static class MissionsJob
     static UserData U { get { return DataClass.Instance.userData; } }
     static MissionDailyData M { get { return U.missionDailyData; } }
     static string S { get { return MissionScene.GameFsm.ActiveStateName; } }
-    static string F(float v) { return v.ToString("0.##", CultureInfo.InvariantCulture); }
 
     static void Open(string[] args)
     {
         MissionScene.Add();
         Boot.Run(Path.GetFullPath(Host.DataDir(args)));
-        MainScene.Press("bt-mission");
-        EngineLoop.Step();
+        MainScene.Open("bt-mission");
     }
 
     public static string Currencies() { return "coin " + U.Coin + ", bucks " + U.Bucks + ", normal decks " + U.DeckNor; }
@@ -36,7 +33,7 @@ public static class MissionsJob
     static string Single(MissionDailySingleSlot s)
     {
         int tab = MissionScene.Tab(s.stateTab);
-        return (tab == 0 ? "step '" + s.stepText.text + "', gauge " + F(s.stepGauge.fillAmount) : tab == 1 ? "complete, claim button shown" : "claimed")
+        return (tab == 0 ? "step '" + s.stepText.text + "', gauge " + Host.F(s.stepGauge.fillAmount) : tab == 1 ? "complete, claim button shown" : "claimed")
             + ", reward " + Cost(s.rewardCost);
     }
 
@@ -60,7 +57,7 @@ public static class MissionsJob
 
     static string Saved()
     {
-        var saved = DCFileManager.ByteArrayToObject<UserData>(File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "userData" + DCConst.fileExtString)));
+        var saved = Host.ReadSave();
         var paid = saved.missionDailyData.singleMissionState.Concat(saved.missionDailyData.chainedMissionState).Where(x => x._isPaid).Select(x => x._id);
         return "coin " + saved.Coin + ", bucks " + saved.Bucks + ", normal decks " + saved.DeckNor + ", chained step " + (int)saved.missionDailyData.chainedMissionStep + ", paid [" + string.Join(" ", paid) + "]";
     }

@@ -11,13 +11,12 @@ public static class OptionsJob
     public static void Run(string[] args)
     {
         string job = args[0];
-        var steps = args.Skip(1).TakeWhile(a => !a.StartsWith("--")).ToArray();
+        var steps = Host.Steps(args);
         SettingsScene.Add();
         Boot.Run(Host.DataDir(args));
         Host.Log("loaded", SettingsScene.Settings());
         Host.Log("title image", Title());
-        MainScene.Press("bt-option");
-        EngineLoop.Step();
+        MainScene.Open("bt-option");
         Marks("options");
         switch (job)
         {
@@ -66,8 +65,7 @@ public static class OptionsJob
                 break;
         }
         Host.Log("title image", Title());
-        MainScene.Press("bt-option");
-        EngineLoop.Step();
+        MainScene.Open("bt-option");
         Host.Log("options screen", SettingsScene.Option.gameObject.activeSelf ? "open" : "closed");
         Host.Log("settings", SettingsScene.Settings());
         Host.Log("saved to PlayerPrefs", SettingsScene.Saved());

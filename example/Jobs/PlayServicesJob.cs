@@ -11,12 +11,11 @@ public static class PlayServicesJob
 {
     public static void Run(string[] args)
     {
-        var steps = args.Skip(1).TakeWhile(a => !a.StartsWith("--")).ToArray();
+        var steps = Host.Steps(args);
         PlayServiceScene.Add();
         Boot.Run(Host.DataDir(args));
         EngineLoop.Run(0.6f);   // the toaster's start-up wait
-        MainScene.Press("bt-playService");
-        EngineLoop.Step();
+        MainScene.Open("bt-playService");
         var ui = PlayServiceScene.UI;
         var platform = PlayGamesPlatform.Instance;
         Host.Log("tab", PlayServiceScene.Tab() + "; store image " + (PlayServiceScene.Store.googleImg.activeSelf ? "google" : "") + (PlayServiceScene.Store.iOSImg.activeSelf ? "iOS" : ""));
@@ -50,8 +49,7 @@ public static class PlayServicesJob
                     {
                         Host.Log("restored", PlayServiceScene.User(DataClass.Instance.userData));
                         Host.Log("main graph", Boot.MainFsm.ActiveStateName);
-                        var path = System.IO.Path.Combine(Application.persistentDataPath, "userData" + DCConst.fileExtString);
-                        Host.Log("saved", path + ": " + PlayServiceScene.User(DCFileManager.ByteArrayToObject<UserData>(System.IO.File.ReadAllBytes(path))));
+                        Host.Log("saved", Host.SavePath + ": " + PlayServiceScene.User(Host.ReadSave()));
                     }
                     break;
                 case "leaderboard": Host.Press(ui, "ButtonAct_Leaderboard"); break;

@@ -2,14 +2,13 @@
 // draws three new balls for the refresh cost after the dialog's yes, `random-card refresh-ad` does it through
 // the reward ad once a day. Prints the cards, cost paid, remaining count, the ball's exp and level.
 using System;
-using System.Linq;
 using UnityEngine;
 
 public static class RandomCardJob
 {
     public static void Run(string[] args)
     {
-        string mode = args.Length > 1 && !args[1].StartsWith("--") ? args[1] : "buy";
+        string mode = Host.Arg(args, 1, "buy");
         int stat = int.Parse(Host.Opt(args, "--stat", "-1"));
         ShopScene.Open(Host.DataDir(args));
         var shop = ShopScene.Shop;

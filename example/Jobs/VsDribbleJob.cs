@@ -4,31 +4,19 @@
 // is a click at that many seconds of running time. The run ends at a crash (or the top UI's WIN); then the waiting
 // count shows until the opponent's run ends (GAMEEND). Prints both scores as they change, the end and the result.
 using System;
-using System.Globalization;
-using System.IO;
 using System.Linq;
 using UnityEngine;
+using static Host;
 
 public static class VsDribbleJob
 {
     public const float MaxRun = 120f;
     static string S { get { return DribbleScene.Fsm.ActiveStateName; } }
-    static string F(float v) { return v.ToString("0.##", CultureInfo.InvariantCulture); }
 
     public static void Run(string[] args)
     {
-        int league = int.Parse(Host.Opt(args, "--league", "0"));
         var taps = DribbleJob.Taps(Host.Opt(args, "--taps", ""));
-        VsScene.Add();
-        Boot.Run(Path.GetFullPath(Host.DataDir(args)));
-        GameServiceManager.Instance.SignIn();
-        Host.Log("input", "league " + league + ", taps " + string.Join(";", taps.Select(F)));
-        VsScene.Before(DCGameMode.Dribble);
-        if (!VsScene.Enter(DCGameMode.Dribble, league, false)) return;
-        var u = DataClass.Instance.userData;
-        int coin0 = u.Coin, exp0 = u.Exp, level0 = u.Level;
-
-        EngineLoop.RunUntil(() => S == "ready", 10f);
+        if (!VsScene.Start(args, DCGameMode.Dribble, false, "taps " + string.Join(";", taps.Select(F)), () => S == "ready")) return;
         Host.Log("ready", "state " + S + ", hand shown " + VsScene.Hand.gameObject.activeSelf + ", opponent running " + FireBaseDBManager.Instance.isVSDribblePlay);
         Host.Press(VsScene.Hand, "Trigger_PointDown");
         EngineLoop.Step();
@@ -63,8 +51,6 @@ public static class VsDribbleJob
         Host.Log("match end", S == "wait-other" || S == "dribble-idle" ? "none within " + MaxRun + " s (state " + S + ")" : "GAMEEND, player " + GameData.CurrentScore + " - opponent " + GameData.CurrentOtherScore + ", opponent running " + FireBaseDBManager.Instance.isVSDribblePlay);
         EngineLoop.RunUntil(() => S == "end", 10f);
         var r = VsScene.DribbleResult;
-        Host.Log("result", r.resultText.text + ": " + r.playerNameText[0].text + " " + r.playerScoreText[0].text + " - " + r.playerScoreText[1].text + " " + r.playerNameText[1].text
-            + ", reward " + r.rewardNumText.text + ", win mark " + (r.winMarkSelect.tabs[0].activeSelf ? "player" : "opponent"));
-        VsScene.After(DCGameMode.Dribble, coin0, exp0, level0);
+        VsScene.After(DCGameMode.Dribble, r.resultText, r.playerNameText, r.playerScoreText, r.rewardNumText, r.winMarkSelect);
     }
 }

@@ -5,33 +5,20 @@
 // touch left, right or centre of the keeper once the ball is kicked; both lists repeat when used up. The game's rules
 // decide each shot, the turns and the end. Prints each shot, the board, the rule that ended it and the result.
 using System;
-using System.Globalization;
-using System.IO;
 using System.Linq;
 using UnityEngine;
+using static Host;
 
 public static class VsFreekickJob
 {
     public const int MaxShots = 40;
     static string S { get { return FreekickScene.Fsm.ActiveStateName; } }
-    static string F(float v) { return v.ToString("0.##", CultureInfo.InvariantCulture); }
-    static string V(Vector3 v) { return "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")"; }
 
     public static void Run(string[] args)
     {
-        int league = int.Parse(Host.Opt(args, "--league", "0"));
         var aims = FreekickJob.Aims(Host.Opt(args, "--aim", "0,1.2"));
-        var dives = Host.Opt(args, "--dive", "c").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(d => d.Trim().ToLower()).ToList();
-        VsScene.Add();
-        Boot.Run(Path.GetFullPath(Host.DataDir(args)));
-        GameServiceManager.Instance.SignIn();
-        Host.Log("input", "league " + league + ", aims " + string.Join(";", aims.Select(a => F(a.x) + "," + F(a.y))) + ", dives " + string.Join(";", dives));
-        VsScene.Before(DCGameMode.Freekick);
-        if (!VsScene.Enter(DCGameMode.Freekick, league, true)) return;
-        var u = DataClass.Instance.userData;
-        int coin0 = u.Coin, exp0 = u.Exp, level0 = u.Level;
-
-        EngineLoop.RunUntil(() => S == "ready", 10f);
+        var dives = Host.Items(Host.Opt(args, "--dive", "c")).Select(d => d.Trim().ToLower()).ToList();
+        if (!VsScene.Start(args, DCGameMode.Freekick, true, "aims " + string.Join(";", aims.Select(FreekickJob.Aim)) + ", dives " + string.Join(";", dives), () => S == "ready")) return;
         Host.Log("scene", FreekickScene.LoadedStadium + ", state " + S + ", hand shown " + VsScene.Hand.gameObject.activeSelf);
         Host.Log("order", GameData.vsFreekickPlayOrder == 0 ? "the player shoots first" : "the opponent shoots first");
         Host.Press(VsScene.Hand, "Trigger_PointDown");
@@ -54,19 +41,16 @@ public static class VsFreekickJob
             : shots < 10 ? "a lead of " + diff + " (2 or more) after 8 or 9 shots" : "unequal after an even count of 10 or more"));
         EngineLoop.RunUntil(() => S == "end", 10f);
         var r = VsScene.FreekickResult;
-        Host.Log("result", r.resultText.text + ": " + r.playerNameText[0].text + " " + r.playerScoreText[0].text + " - " + r.playerScoreText[1].text + " " + r.playerNameText[1].text
-            + ", reward " + r.rewardNumText.text + ", win mark " + (r.winMarkSelect.tabs[0].activeSelf ? "player" : "opponent"));
-        VsScene.After(DCGameMode.Freekick, coin0, exp0, level0);
+        VsScene.After(DCGameMode.Freekick, r.resultText, r.playerNameText, r.playerScoreText, r.rewardNumText, r.winMarkSelect);
     }
 
     // The player's turn: a swipe from the ball to the goal-mouth point; the opponent keeps.
     static string Shoot(Vector2 aim)
     {
-        var cam = Camera.main;
-        Host.Swipe(cam.WorldToScreenPoint(GameData.ballObj.position), cam.WorldToScreenPoint(new Vector3(aim.x, aim.y, FreekickScene.GoalZ)), 0.25f);
-        string head = "player shoots, aim " + F(aim.x) + "," + F(aim.y);
+        FreekickJob.Kick(new Vector3(aim.x, aim.y, FreekickScene.GoalZ));
+        string head = "player shoots, aim " + FreekickJob.Aim(aim);
         if (S != "shooting") return head + ": no shot (state " + S + ")";
-        return head + " -> end point " + V(GameData.endPoint) + ", speed " + F(GameData.playerSpeed) + ", spin " + F(GameData.playerSpin) + ", opponent keeps";
+        return head + " -> end point " + FreekickJob.Flight() + ", opponent keeps";
     }
 
     // The opponent's turn (AIShooting): once the ball flies, a touch beside or in front of the keeper.
@@ -82,7 +66,6 @@ public static class VsFreekickJob
         EngineLoop.Step();
         Input.HostTouch(screen, TouchPhase.Ended);
         EngineLoop.Step();
-        return "opponent shoots (AI) at " + V(GameData.endPoint) + ", speed " + F(GameData.playerSpeed) + ", spin " + F(GameData.playerSpin)
-            + ", player keeps: dive " + side + " -> " + keeper.animNames[keeper.animType + 1];
+        return "opponent shoots (AI) at " + FreekickJob.Flight() + ", player keeps: dive " + side + " -> " + keeper.animNames[keeper.animType + 1];
     }
 }

@@ -31,8 +31,7 @@ public static class CreditShopScene
         // the scene does, once it is up.
         AdmobHandler.Instance.PreloadingBanner();
         EngineLoop.RunUntil(() => AdmobHandler.Instance.IsReady(), 2f);
-        MainScene.Press(button);
-        EngineLoop.Step();
+        MainScene.Open(button);
     }
 
     static void Build()
@@ -43,18 +42,14 @@ public static class CreditShopScene
         Cover = MainScene.CoverInteract.AddComponent<CoverWatch>();
 
         var shop = MainScene.Screen("creditShop", UIPlacement.PlaceType.Instance);
-        Host.ArrayLength = 5;
-        Shop = Host.Wire(shop.AddComponent<CreditShopUI>());
-        Host.ArrayLength = 4;
+        Shop = Host.Wire(shop.AddComponent<CreditShopUI>(), 5);
         Credit = Host.Add<CreditUI>("credit", shop.transform);
         Credit.bucksNum = Number("bucksNum", Credit.transform);
         Credit.coinNum = Number("coinNum", Credit.transform);
 
         var reward = MainScene.Screen("rewardBucks", UIPlacement.PlaceType.Overlay);
-        Host.ArrayLength = 2;
-        RewardUI = Host.Wire(reward.AddComponent<RewardAdBucksUI>());
-        Hover = Host.Wire(Host.Add<RewardAdsHoverUI>("rewardAdsHover", MainScene.Main.transform));
-        Host.ArrayLength = 4;
+        RewardUI = Host.Wire(reward.AddComponent<RewardAdBucksUI>(), 2);
+        Hover = Host.Wire(Host.Add<RewardAdsHoverUI>("rewardAdsHover", MainScene.Main.transform), 2);
     }
 
     static void CountAdmob(object sender, EventArgs e) { AdmobPlays++; }

@@ -18,16 +18,6 @@ using static FreekickGraph;
 
 public static class DribbleGraph
 {
-    static Act Offer(Func<bool> available)
-    {
-        return new Act
-        {
-            enter = () => { if (available()) DribbleScene.AdOffer.gameObject.SetActive(true); else DribbleScene.Fsm.SendEvent("SKIP"); },
-            exit = () => DribbleScene.AdOffer.gameObject.SetActive(false),
-            until = () => false,
-        };
-    }
-
     public static void Build(PlayMakerFSM fsm)
     {
         fsm.AddState("loading", Wait(0.1f));
@@ -43,11 +33,11 @@ public static class DribbleGraph
         fsm.AddState("goal", Call("GameDribbleGoal"), Wait(1.5f));
         fsm.AddState("nogoal", Wait(1.5f));
         fsm.AddState("next-stage", Call("DribbleContinue"));
-        fsm.AddState("stage-failed", Call("DribbleMissionFailed"), Offer(() => DataClass.Instance.IsRewardsContinueAvailable()));
+        fsm.AddState("stage-failed", Call("DribbleMissionFailed"), Offer(fsm, () => DribbleScene.AdOffer, () => DataClass.Instance.IsRewardsContinueAvailable()));
         fsm.AddState("retry", Call("DribbleRetry"));
         fsm.AddState("end-anim", Call("GameDribbleEndAnim"), Wait(2f));
         fsm.AddState("result", Call("GameDribbleResult"), Save(), Call("EndGameShowAds"), new Act { enter = () => DribbleScene.Result.SetActive(true) });
-        fsm.AddState("double-offer", Offer(() => UnityAdsHandler.Instance.IsReady()));
+        fsm.AddState("double-offer", Offer(fsm, () => DribbleScene.AdOffer, () => UnityAdsHandler.Instance.IsReady()));
         fsm.AddState("double", Call("GameDribbleResultDoubleScore"), Save());
         fsm.AddState("end");
         fsm.AddState("reset", new Act { enter = () => DribbleScene.Result.SetActive(false) }, Call("DribbleReset"));

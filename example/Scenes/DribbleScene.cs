@@ -31,39 +31,11 @@ public static class DribbleScene
         if (!Boot.Extras.Contains(MainGraph)) Boot.Extras.Add(MainGraph);
     }
 
-    static void MainGraph()
-    {
-        var fsm = Boot.MainFsm;
-        fsm.AddState("dribble", new FreekickGraph.Act { enter = Enter, exit = Leave });
-        fsm.AddTransition("main", "DRIBBLE", "dribble");
-        fsm.AddTransition("dribble", "EXITGAME", "main");
-    }
-
-    static void Enter()
-    {
-        GameData.currentGameMode = DCGameMode.Dribble;
-        GameData.currentGameStyle = DCGameStyle.Single;
-        Load();
-    }
+    static void MainGraph() { FreekickScene.SingleGame("dribble", "DRIBBLE", DCGameMode.Dribble, Load, Leave); }
 
     public static void Load() { SceneManager.LoadScene(SceneName, LoadSceneMode.Additive); }
 
-    public static void Leave()
-    {
-        foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>())
-            if (t.parent == null && t.gameObject.scene.name == SceneName) UnityEngine.Object.Destroy(t.gameObject);
-        SceneManager.SetActiveScene(SceneManager.GetSceneByName("main"));
-    }
-
-    static BoxCollider Box(string name, Transform parent, Vector3 pos, Vector3 size, bool trigger, string tag = null)
-    {
-        var b = Host.Add<BoxCollider>(name, parent);
-        b.transform.localPosition = pos;
-        b.size = size;
-        b.isTrigger = trigger;
-        if (tag != null) b.gameObject.tag = tag;
-        return b;
-    }
+    public static void Leave() { Boot.Unload(SceneName); }
 
     // A block as the course's components expect: a solid "Block" box that flashes (BlockMatChange) on a renderer,
     // ObjectAtVisibleOff on the root. Half of it is below the ground, so a block raised by a pattern's correction
@@ -94,11 +66,7 @@ public static class DribbleScene
     // the UI root before the scene wakes.
     public static void Build(string sceneName, Action<PlayMakerFSM> graph, Action<Transform> extra)
     {
-        SceneManager.SetActiveScene(SceneManager.GetSceneByName(sceneName));
-        Host.Hold();
-        var sub = Host.Make("SubGameControl", null, typeof(SubGameControl), typeof(PlayMakerFSM));
-        Fsm = sub.GetComponent<PlayMakerFSM>();
-        sub.GetComponent<SubGameControl>().fsm = Fsm;
+        Fsm = FreekickScene.SubGame(sceneName);
         graph(Fsm);
 
         // the course: type 0 stands, 1 moves from side to side, 2 drifts
@@ -129,9 +97,9 @@ public static class DribbleScene
         look.SetActive(false);
         var fr = look.AddComponent<DribbleFieldRenderer>();
         fr.moveAnchor = Host.Make("moveAnchor", look.transform).transform;
-        Box("floor", fr.moveAnchor, new Vector3(0, -0.5f, 0), new Vector3(6, 1, 80), false);
-        Box("lineLeft", fr.moveAnchor, new Vector3(-2.4f, 0.5f, 0), new Vector3(0.1f, 1, 80), true, "Block");
-        Box("lineRight", fr.moveAnchor, new Vector3(2.4f, 0.5f, 0), new Vector3(0.1f, 1, 80), true, "Block");
+        FreekickScene.Box("floor", fr.moveAnchor, new Vector3(0, -0.5f, 0), new Vector3(6, 1, 80), false);
+        FreekickScene.Box("lineLeft", fr.moveAnchor, new Vector3(-2.4f, 0.5f, 0), new Vector3(0.1f, 1, 80), true, "Block");
+        FreekickScene.Box("lineRight", fr.moveAnchor, new Vector3(2.4f, 0.5f, 0), new Vector3(0.1f, 1, 80), true, "Block");
         fr.fieldTabs = Enumerable.Range(0, 3).Select(i => Host.Make("field" + i, fr.moveAnchor)).ToArray();
         fr.lineOutMark = new[] { Host.Make("lineOutLeft", look.transform), Host.Make("lineOutRight", look.transform) };
         fr.lineOutMark[0].transform.position = new Vector3(-2.4f, 0, 0);
@@ -187,14 +155,10 @@ public static class DribbleScene
         Top = Host.Wire(top.AddComponent<DribbleTopUI>());
         top.SetActive(true);
         Boot.Register(top);
-        var offer = Host.Make("rewardAdsContinue", ui);
-        offer.SetActive(false);
-        AdOffer = Host.Wire(offer.AddComponent<RewardAdsContinue>());
+        AdOffer = FreekickScene.Ui<RewardAdsContinue>("rewardAdsContinue", ui, false);
         Result = Host.Make("result-dribble", ui);
         Result.SetActive(false);
-        var home = Host.Make("bt-home", Result.transform, typeof(Button), typeof(ButtonToMainFsm));
-        home.GetComponent<ButtonToMainFsm>().msgName = "EXITGAME";
-        Home = home.GetComponent<Button>();
+        Home = FreekickScene.HomeButton(Result.transform);
         var retry = Host.Make("bt-retry", Result.transform, typeof(Button), typeof(ButtonToSubFsm));
         retry.GetComponent<ButtonToSubFsm>().eventName = "RETRY";
         Retry = retry.GetComponent<Button>();

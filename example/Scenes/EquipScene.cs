@@ -27,8 +27,7 @@ public static class EquipScene
     {
         Add();
         Boot.Run(dataDir);
-        MainScene.Press("bt-equip");
-        EngineLoop.Step();
+        MainScene.Open("bt-equip");
     }
 
     static void Build()
@@ -60,9 +59,7 @@ public static class EquipScene
         UI.itemSlotPrefab = new GameObject[7];
         foreach (ItemType t in Enum.GetValues(typeof(ItemType)))
             UI.itemSlotPrefab[(int)t] = SlotPrefab(t);
-        Host.ArrayLength = 7;
-        Host.Wire(UI);          // the tab marks: DCSelect with one tab per ItemType
-        Host.ArrayLength = 4;
+        Host.Wire(UI, 7);          // the tab marks: DCSelect with one tab per ItemType
     }
 
     static GameObject SlotPrefab(ItemType t)
@@ -71,9 +68,7 @@ public static class EquipScene
         var go = Host.Prefab("equipSlot" + t, typeof(RectTransform), kind);
         var slot = go.GetComponent<EquipSlot>();
         if (slot is EquipSlotBall) ((EquipSlotBall)slot).ballStatDisplay = ShopScene.Stats(go.transform);
-        Host.ArrayLength = 2;   // stateTab: 0 not owned, 1 owned
-        Host.Wire(slot);
-        Host.ArrayLength = 4;
+        Host.Wire(slot, 2);   // stateTab: 0 not owned, 1 owned
         return go;
     }
 

@@ -42,12 +42,12 @@ public static class FreekickGraph
     public static Act Save() { return new Act { enter = () => DataClass.Instance.SaveUserData() }; }
 
     // The reward-ad countdown (RewardAdsContinue sends CONTINUE or SKIP); SKIP at once when it can't be offered.
-    static Act Offer(Func<bool> available)
+    public static Act Offer(PlayMakerFSM fsm, Func<RewardAdsContinue> offer, Func<bool> available)
     {
         return new Act
         {
-            enter = () => { if (available()) FreekickScene.AdOffer.gameObject.SetActive(true); else FreekickScene.Fsm.SendEvent("SKIP"); },
-            exit = () => FreekickScene.AdOffer.gameObject.SetActive(false),
+            enter = () => { if (available()) offer().gameObject.SetActive(true); else fsm.SendEvent("SKIP"); },
+            exit = () => offer().gameObject.SetActive(false),
             until = () => false,
         };
     }
@@ -65,11 +65,11 @@ public static class FreekickGraph
         fsm.AddState("shooting-result", Call("GameFreekickShootResult"), Wait(1f));
         fsm.AddState("new-position", Call("GameFreeckickNewPosition"), Call("RandomWind"));
         fsm.AddState("time-over", Call("SwipeTrailDeactive"), Call("FreekickTimeOver"));
-        fsm.AddState("continue-offer", Offer(() => DataClass.Instance.IsRewardsContinueAvailable()));
+        fsm.AddState("continue-offer", Offer(fsm, () => FreekickScene.AdOffer, () => DataClass.Instance.IsRewardsContinueAvailable()));
         fsm.AddState("continue", Call("GameFreekickRewradAdsContinue"));
         fsm.AddState("outro", Call("GameFreekickShootOutro"), Wait(2f));
         fsm.AddState("result", Call("GameFreekickResult"), Save(), Call("EndGameShowAds"), new Act { enter = () => FreekickScene.Result.SetActive(true) });
-        fsm.AddState("double-offer", Offer(() => UnityAdsHandler.Instance.IsReady()));
+        fsm.AddState("double-offer", Offer(fsm, () => FreekickScene.AdOffer, () => UnityAdsHandler.Instance.IsReady()));
         fsm.AddState("double", Call("GameFreekickResultDoubleScore"), Save());
         fsm.AddState("end");
 

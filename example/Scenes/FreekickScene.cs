@@ -6,7 +6,6 @@
 // (FreekickGraph) and LoadBgSceneAdd, which loads the stadium scene (RenderSettingLoader) additively.
 // Add() registers the scenes and gives the main graph its way in (FREEKICK) and out (EXITGAME).
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -37,33 +36,22 @@ public static class FreekickScene
         if (!Boot.Extras.Contains(MainGraph)) Boot.Extras.Add(MainGraph);
     }
 
-    // The main graph's part: the main screen's free-kick button (FREEKICK) sets the mode and style and loads the game
-    // scene; EXITGAME (the result panel's home button, the in-game pause) leaves it for the main screen again.
-    static void MainGraph()
+    static void MainGraph() { SingleGame("freekick", "FREEKICK", DCGameMode.Freekick, Load, Leave); }
+
+    // A single game's part of the main graph: the main screen's button (evt) sets the mode and the single style and
+    // loads the game scene; EXITGAME (the result panel's home button, the in-game pause) leaves it for the main screen.
+    public static void SingleGame(string state, string evt, DCGameMode mode, Action load, Action leave)
     {
         var fsm = Boot.MainFsm;
-        fsm.AddState("freekick", new FreekickGraph.Act { enter = Enter, exit = Leave });
-        fsm.AddTransition("main", "FREEKICK", "freekick");
-        fsm.AddTransition("freekick", "EXITGAME", "main");
-    }
-
-    static void Enter()
-    {
-        GameData.currentGameMode = DCGameMode.Freekick;
-        GameData.currentGameStyle = DCGameStyle.Single;
-        Load();
+        fsm.AddState(state, new FreekickGraph.Act { enter = () => { GameData.currentGameMode = mode; GameData.currentGameStyle = DCGameStyle.Single; load(); }, exit = leave });
+        fsm.AddTransition("main", evt, state);
+        fsm.AddTransition(state, "EXITGAME", "main");
     }
 
     // Loads the game scene in the mode and style already set (a mission slot sets Mission); Leave unloads it.
     public static void Load() { SceneManager.LoadScene(SceneName, LoadSceneMode.Additive); }
 
-    public static void Leave()
-    {
-        foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>())
-            if (t.parent == null && (t.gameObject.scene.name == SceneName || Stadiums.Contains(t.gameObject.scene.name)))
-                UnityEngine.Object.Destroy(t.gameObject);
-        SceneManager.SetActiveScene(SceneManager.GetSceneByName("main"));
-    }
+    public static void Leave() { Boot.Unload(Stadiums.Concat(new[] { SceneName }).ToArray()); }
 
     static void Stadium(string name)
     {
@@ -86,7 +74,7 @@ public static class FreekickScene
         return t;
     }
 
-    static BoxCollider Box(string name, Transform parent, Vector3 center, Vector3 size, bool trigger, string tag = null, int layer = 0)
+    public static BoxCollider Box(string name, Transform parent, Vector3 center, Vector3 size, bool trigger, string tag = null, int layer = 0)
     {
         var b = Host.Add<BoxCollider>(name, parent);
         b.transform.localPosition = center;
@@ -97,13 +85,22 @@ public static class FreekickScene
         return b;
     }
 
-    static T Ui<T>(string name, Transform parent, bool active = true) where T : Component
+    // A UI object wired while inactive (arrays of that length), then shown or left hidden.
+    public static T Ui<T>(string name, Transform parent, bool active = true, int arrays = 4) where T : Component
     {
         var go = Host.Make(name, parent);
         go.SetActive(false);
-        var c = Host.Wire(go.AddComponent<T>());
+        var c = Host.Wire(go.AddComponent<T>(), arrays);
         go.SetActive(active);
         return c;
+    }
+
+    // The result panel's home button: EXITGAME to the main graph.
+    public static Button HomeButton(Transform parent)
+    {
+        var home = Host.Make("bt-home", parent, typeof(Button), typeof(ButtonToMainFsm));
+        home.GetComponent<ButtonToMainFsm>().msgName = "EXITGAME";
+        return home.GetComponent<Button>();
     }
 
     static void Build() { Build(SceneName, FreekickGraph.Build, null); }
@@ -112,11 +109,7 @@ public static class FreekickScene
     // under the UI root before the scene wakes.
     public static void Build(string sceneName, Action<PlayMakerFSM> graph, Action<Transform> extra)
     {
-        SceneManager.SetActiveScene(SceneManager.GetSceneByName(sceneName));
-        Host.Hold();
-        var sub = Host.Make("SubGameControl", null, typeof(SubGameControl), typeof(PlayMakerFSM));
-        Fsm = sub.GetComponent<PlayMakerFSM>();
-        sub.GetComponent<SubGameControl>().fsm = Fsm;
+        Fsm = SubGame(sceneName);
         graph(Fsm);
 
         // pitch and goal
@@ -178,12 +171,10 @@ public static class FreekickScene
         // bonus marks, indexed by GoalArea; effects per GoalArea
         var bm = Host.Make("FreekickBonusManager", goal);
         bm.SetActive(false);
-        Host.ArrayLength = 7;
-        Host.Wire(bm.AddComponent<FreekickBonusManager>());
+        Host.Wire(bm.AddComponent<FreekickBonusManager>(), 7);
         bm.SetActive(true);
         var ge = Host.Add<GoalEffect>("GoalEffect");
         ge.effectPrefab = Enum.GetNames(typeof(GoalArea)).Select(n => n == "NoHit" ? null : Host.Prefab("goalEffect" + n)).ToArray();
-        Host.ArrayLength = 4;
 
         // UI: the top UI (score list, wind), pops, reward-ad countdown, result panel
         var ui = Host.Make("UI-freekick").transform;
@@ -203,16 +194,12 @@ public static class FreekickScene
         AdOffer = Ui<RewardAdsContinue>("rewardAdsContinue", ui, false);
         Result = Host.Make("result-freekick", ui);
         Result.SetActive(false);
-        Host.ArrayLength = 3;
         var rank = Host.Make("globalRank", Result.transform);
         rank.SetActive(false);
-        Rank = Host.Wire(rank.AddComponent<GlobalRankUI>());
-        Rank.rankSlot = new[] { Host.Wire(Host.Add<GlobalRankSlot>("slot0", rank.transform)), Host.Wire(Host.Add<GlobalRankSlot>("slot1", rank.transform)) };
+        Rank = Host.Wire(rank.AddComponent<GlobalRankUI>(), 3);
+        Rank.rankSlot = new[] { Host.Wire(Host.Add<GlobalRankSlot>("slot0", rank.transform), 3), Host.Wire(Host.Add<GlobalRankSlot>("slot1", rank.transform), 3) };
         rank.SetActive(true);
-        Host.ArrayLength = 4;
-        var home = Host.Make("bt-home", Result.transform, typeof(Button), typeof(ButtonToMainFsm));
-        home.GetComponent<ButtonToMainFsm>().msgName = "EXITGAME";
-        Home = home.GetComponent<Button>();
+        Home = HomeButton(Result.transform);
 
         if (extra != null) extra(ui);
 
@@ -220,6 +207,16 @@ public static class FreekickScene
         Fsm.StartState("loading");
         Host.Make("LoadBgSceneAdd").AddComponent<LoadBgSceneAdd>().sceneName = Stadiums[0];
         Host.Release();
+    }
+
+    // A game scene's start: the scene made active, its objects held until it is built (Host.Release), SubGameControl
+    // with its PlayMaker FSM.
+    public static PlayMakerFSM SubGame(string sceneName)
+    {
+        SceneManager.SetActiveScene(SceneManager.GetSceneByName(sceneName));
+        Host.Hold();
+        var sub = Host.Make("SubGameControl", null, typeof(SubGameControl), typeof(PlayMakerFSM));
+        return sub.GetComponent<SubGameControl>().fsm = sub.GetComponent<PlayMakerFSM>();
     }
 
     // CharOutfit's parts: head, body, uniform, socks, shoes renderers and the hair anchor (the roots wake at Release).

@@ -16,9 +16,7 @@ public static class HelpScene
     static void Build()
     {
         var go = MainScene.Screen("help", UIPlacement.PlaceType.Overlay, "UIOverlap");
-        Host.ArrayLength = Pages;
-        Help = Host.Wire(go.AddComponent<HelpPage>());
-        Host.ArrayLength = 4;
+        Help = Host.Wire(go.AddComponent<HelpPage>(), Pages);
     }
 
     public static string Page()

@@ -23,14 +23,12 @@ public static class LevelScene
     {
         var dlg = Host.Prefab("playerLevelUp", typeof(PlayerLevelUpUI));
         Host.Wire(dlg.GetComponent<PlayerLevelUpUI>());
-        if (!Boot.Prefabs.prefabs.Any(p => p != null && p.name == dlg.name)) Boot.AddPrefab(dlg);
+        Boot.AddPrefabOnce(dlg);
 
         var screen = MainScene.Screen("profile", UIPlacement.PlaceType.Instance);
-        Host.ArrayLength = 2;   // expStat: 0 the exp text, 1 the max-level mark
-        Profile = Host.Wire(Host.Add<PlayerProfileUI>("playerProfile", screen.transform));
+        Profile = Host.Wire(Host.Add<PlayerProfileUI>("playerProfile", screen.transform), 2);   // expStat: 0 the exp text, 1 the max-level mark
         Profile.showNoFlagMark = true;
-        VsProfile = Host.Wire(Host.Add<VSPlayerProfileUI>("vsProfile", screen.transform));
-        Host.ArrayLength = 4;
+        VsProfile = Host.Wire(Host.Add<VSPlayerProfileUI>("vsProfile", screen.transform), 2);
         Stats = Host.Wire(Host.Add<PlayerStatUI>("playerStat", screen.transform));
     }
 

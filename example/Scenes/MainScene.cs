@@ -25,12 +25,12 @@ public static class MainScene
     };
 
     public static readonly Dictionary<string, Button> Buttons = new Dictionary<string, Button>();
-    public static GameObject Main, Background, Cover, CoverInteract, EventSystemObj;
+    public static GameObject Main, Cover, CoverInteract;
 
     public static void Build(Transform uiAnchor)
     {
         Buttons.Clear();
-        EventSystemObj = Host.Make("EventSystem", null, typeof(EventSystem), typeof(PhysicalDragThreshold));
+        Host.Make("EventSystem", null, typeof(EventSystem), typeof(PhysicalDragThreshold));
 
         var bg = Host.Make("mainBG", uiAnchor);
         bg.SetActive(false);
@@ -38,7 +38,6 @@ public static class MainScene
         bgui.bgSpritesPath = new[] { "bg/main0", "bg/main1", "bg/main2" };
         bgui.bgSprite = new Sprite[0];
         bg.SetActive(true);
-        Background = bg;
         Boot.Register(bg);
 
         Main = Screen("main", UIPlacement.PlaceType.Base, "UIBase");
@@ -88,11 +87,15 @@ public static class MainScene
         return go;
     }
 
-    // Adds a named UI object to GameObjectProvider's list (same as Boot.Register).
-    public static void Register(GameObject go) { Boot.Register(go); }
-
     public static void Press(string button)
     {
         Host.Press(Buttons[button]);
+    }
+
+    // Presses the button and lets a frame run (the screen it opens wakes).
+    public static void Open(string button)
+    {
+        Press(button);
+        EngineLoop.Step();
     }
 }

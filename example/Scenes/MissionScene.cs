@@ -12,8 +12,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
-using HutongGames.PlayMaker;
-using HutongGames.PlayMaker.Actions;
 using UnityEngine;
 using UnityEngine.UI;
 using static FreekickGraph;
@@ -48,17 +46,9 @@ public static class MissionScene
         return b;
     }
 
-    static T Tabbed<T>(T c, int length) where T : Component
-    {
-        Host.ArrayLength = length;
-        Host.Wire(c);
-        Host.ArrayLength = 4;
-        return c;
-    }
-
     static DCCostControl Cost(Transform parent)
     {
-        return Tabbed(Host.Add<DCCostControl>("rewardCost", parent), Enum.GetValues(typeof(DCCostType)).Cast<int>().Max() + 1);
+        return Host.Wire(Host.Add<DCCostControl>("rewardCost", parent), Enum.GetValues(typeof(DCCostType)).Cast<int>().Max() + 1);
     }
 
     static void Build()
@@ -74,7 +64,7 @@ public static class MissionScene
             var s = Host.Add<MissionDailySingleSlot>("single-" + id, Screen.transform);
             s.missionId = id;
             s.rewardCost = Cost(s.transform);
-            Tabbed(s, 3);
+            Host.Wire(s, 3);
             GetButtons[s] = AddButton("bt-get", s.stateTab.tabs[1].transform, s.ButtonAct_GetReward);
             Singles.Add(s);
         }
@@ -85,7 +75,7 @@ public static class MissionScene
             c.gameMode = ChainModes[i % ChainModes.Length];
             c.bgSprite = BgSprites.Select(p => Resources.Load<Sprite>(p)).ToArray();
             c.rewardCost = Cost(c.transform);
-            Tabbed(c, 2);
+            Host.Wire(c, 2);
             PlayButtons[c] = AddButton("bt-play", c.btnTab.tabs[0].transform, c.ButtonAct_Play);
             GetButtons[c] = AddButton("bt-get", c.btnTab.tabs[1].transform, c.ButtonAct_GetReward);
             Chains.Add(c);
@@ -115,8 +105,7 @@ public static class MissionScene
         fsm.AddTransition(after.Split(':')[0], after.Split(':')[1], "mission-check");
         fsm.AddTransition("mission-check", "FINISHED", next);
         fsm.AddTransition("mission-check", "COMPLETE", end);
-        fsm.AddState("mission-result", new PMSubGameControl { methodName = "GameMissionResult", parameters = new FsmVar[0] },
-            new Act { enter = () => DataClass.Instance.SaveUserData() }, new Act { enter = () => Result.gameObject.SetActive(true) });
+        fsm.AddState("mission-result", Call("GameMissionResult"), Save(), new Act { enter = () => Result.gameObject.SetActive(true) });
         fsm.AddTransition(end, "FINISHED", "mission-result");
         BuildResult();
     }
@@ -129,8 +118,8 @@ public static class MissionScene
         go.SetActive(false);
         Result = go.AddComponent<MissionResultUI>();
         Result.rewardAnchor = Host.Make("rewardAnchor", go.transform);
-        Result.rewardBtnTab = Tabbed(Host.Add<DCTab>("rewardBtnTab", Result.rewardAnchor.transform), 2);
-        Tabbed(Result, 3);
+        Result.rewardBtnTab = Host.Wire(Host.Add<DCTab>("rewardBtnTab", Result.rewardAnchor.transform), 2);
+        Host.Wire(Result, 3);
         ResultGet = AddButton("bt-get", Result.rewardBtnTab.tabs[0].transform, Result.ButtonAct_GetReward);
         ResultExit = AddButton("bt-exit", go.transform, Result.ButtonAct_Exit);
         ResultExit.gameObject.AddComponent<ButtonToMainFsm>().msgName = "EXITGAME";

@@ -3,7 +3,6 @@
 // and the exit button). A minimal game scene "game": SubGameControl with a graph whose play state sets the
 // refocus-pause flag. The main graph's part: GAME loads the game scene; EXITGAME and EXIT_FROM_MISSION leave it.
 using System;
-using System.Linq;
 using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
@@ -25,7 +24,7 @@ public static class PauseScene
     static void Build()
     {
         var pause = Host.Prefab("pause", typeof(DlgButtonUI));
-        if (!Boot.Prefabs.prefabs.Any(p => p != null && p.name == "pause")) Boot.AddPrefab(pause);
+        Boot.AddPrefabOnce(pause);
 
         InGame = Host.Make("pause-inGame", Boot.UIAnchor);
         InGame.SetActive(false);
@@ -38,7 +37,7 @@ public static class PauseScene
         Boot.Register(InGame);
 
         var fsm = Boot.MainFsm;
-        fsm.AddState("game", new SceneAct { enter = Enter, exit = Leave });
+        fsm.AddState("game", new FreekickGraph.Act { enter = Enter, exit = Leave });
         fsm.AddTransition("main", "GAME", "game");
         fsm.AddTransition("game", "EXITGAME", "main");
         fsm.AddTransition("game", "EXIT_FROM_MISSION", "main");
@@ -50,9 +49,7 @@ public static class PauseScene
     static void Leave()
     {
         GameObjectProvider.Instance.QuitObject("pause-inGame");
-        foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>())
-            if (t.parent == null && t.gameObject.scene.name == SceneName) UnityEngine.Object.Destroy(t.gameObject);
-        SceneManager.SetActiveScene(SceneManager.GetSceneByName("main"));
+        Boot.Unload(SceneName);
     }
 
     static void BuildGame()
@@ -64,12 +61,4 @@ public static class PauseScene
         fsm.AddState("play", new PMSubGameControl { methodName = "SetRefocusPauseFlag", parameters = new[] { new FsmVar(true) }, storeResult = new FsmVar() });
         fsm.startState = "play";
     }
-}
-
-// A host graph step: runs its calls on entering and leaving the state.
-public class SceneAct : FsmStateAction
-{
-    public Action enter, exit;
-    public override void OnEnter() { if (enter != null) enter(); }
-    public override void OnExit() { if (exit != null) exit(); }
 }

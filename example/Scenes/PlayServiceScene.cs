@@ -23,9 +23,7 @@ public static class PlayServiceScene
     static void Build()
     {
         var go = MainScene.Screen("playService", UIPlacement.PlaceType.Overlay, "UIOverlap");
-        Host.ArrayLength = 3;
-        UI = Host.Wire(go.AddComponent<PlayServiceUI>());
-        Host.ArrayLength = 4;
+        UI = Host.Wire(go.AddComponent<PlayServiceUI>(), 3);
         var signedOut = UI.loginSelect.tabs[1].transform;
         Store = Host.Wire(Host.Add<PlatformSelectImg>("storeImg", signedOut));
         LoginPress = Host.Add<PressAndPopUI>("bt-login", signedOut);
@@ -53,8 +51,7 @@ public static class PlayServiceScene
         return Directory.GetFiles(dir, "*.bin").OrderBy(f => f).Select(f =>
         {
             var meta = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.ChangeExtension(f, ".json")));
-            var u = DCFileManager.ByteArrayToObject<UserData>(File.ReadAllBytes(f));
-            return f + " (\"" + meta["Description"] + "\", played " + meta["TotalTimePlayed"] + "): " + User(u);
+            return f + " (\"" + meta["Description"] + "\", played " + meta["TotalTimePlayed"] + "): " + User(Host.ReadSave(f));
         }).ToArray();
     }
 }

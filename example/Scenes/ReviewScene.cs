@@ -1,7 +1,6 @@
 // Job 17's prefab of the main scene: the review prompt "review" (tag UIInstance), whose buttons call both its
 // ReviewDlg (counts, store page) and its DlgButtonUI (closes it) with the button's number: 0 rate, 1 later.
 using System;
-using System.Linq;
 using UnityEngine;
 
 public static class ReviewScene
@@ -15,7 +14,7 @@ public static class ReviewScene
     {
         var review = Host.Prefab("review", typeof(ReviewDlg), typeof(DlgButtonUI));
         review.tag = "UIInstance";
-        if (!Boot.Prefabs.prefabs.Any(p => p != null && p.name == "review")) Boot.AddPrefab(review);
+        Boot.AddPrefabOnce(review);
     }
 
     // The prompt's button N, as its onClick calls both components.

@@ -58,23 +58,19 @@ public static class VsScene
             var sel = screen.AddComponent<VSSelectUI>();
             sel.gameMode = mode;
             sel.scrollSnap = Host.Add<ScrollSnap>("scrollSnap", screen.transform);
-            Host.ArrayLength = 3;
-            Select[(int)mode] = Host.Wire(sel);
+            Select[(int)mode] = Host.Wire(sel, 3);
             for (int i = 0; i < 3; i++)
             {
                 var panel = Host.Add<LeaguePanelUI>("league" + i, sel.scrollSnap.transform);
                 panel.gameMode = mode;
                 panel.leagueNum = i;
-                Host.ArrayLength = 2;
-                Host.Wire(panel);
+                Host.Wire(panel, 2);
             }
             var room = MainScene.Screen("vsRoom-" + Mode(mode), UIPlacement.PlaceType.Instance).AddComponent<VSMatchRoomUI>();
             room.gameMode = mode;
             var t = room.transform;
             room.oppProfile = new VSMatchRoomUI.Profile { profileImage = Host.Add<Image>("oppIcon", t), nameText = Host.Add<Text>("oppName", t), levelText = Host.Add<Text>("oppLevel", t), flagImage = Host.Add<Image>("oppFlag", t) };
-            Host.ArrayLength = Enum.GetValues(typeof(DCCostType)).Length;
-            Room[(int)mode] = Host.Wire(room);
-            Host.ArrayLength = 4;
+            Room[(int)mode] = Host.Wire(room, Enum.GetValues(typeof(DCCostType)).Length);
         }
 
         var fsm = Boot.MainFsm;
@@ -93,35 +89,13 @@ public static class VsScene
         SceneManager.LoadScene(GameData.currentGameMode == DCGameMode.Freekick ? FreekickName : DribbleName, LoadSceneMode.Additive);
     }
 
-    static void LeaveGame()
-    {
-        foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>())
-        {
-            string s = t.gameObject.scene.name;
-            if (t.parent == null && (s == FreekickName || s == DribbleName || FreekickScene.Stadiums.Contains(s))) UnityEngine.Object.Destroy(t.gameObject);
-        }
-        SceneManager.SetActiveScene(SceneManager.GetSceneByName("main"));
-    }
-
-    static T Ui<T>(string name, Transform parent, int arrays, bool register = false) where T : Component
-    {
-        var go = Host.Make(name, parent);
-        go.SetActive(false);
-        var c = go.AddComponent<T>();
-        Host.ArrayLength = arrays;
-        Host.Wire(c);
-        Host.ArrayLength = 4;
-        if (register) Boot.Register(go);
-        return c;
-    }
+    static void LeaveGame() { Boot.Unload(FreekickScene.Stadiums.Concat(new[] { FreekickName, DribbleName }).ToArray()); }
 
     // The parts both league scenes add: the hand that starts the match, the result panel's home button.
     static void Common(Transform ui, GameObject result)
     {
-        Hand = Ui<HandStrokeTimeUI>("handStroke", ui, 4);
-        var home = Host.Make("bt-home", result.transform, typeof(Button), typeof(ButtonToMainFsm));
-        home.GetComponent<ButtonToMainFsm>().msgName = "EXITGAME";
-        Home = home.GetComponent<Button>();
+        Hand = FreekickScene.Ui<HandStrokeTimeUI>("handStroke", ui, false);
+        Home = FreekickScene.HomeButton(result.transform);
     }
 
     static void FreekickParts(Transform ui)
@@ -138,26 +112,23 @@ public static class VsScene
         FreekickTop.noCount = Color.gray;
         FreekickTop.goalIn = Color.green;
         FreekickTop.noGoal = Color.red;
-        Host.ArrayLength = 2;
-        Host.Wire(FreekickTop);
-        Host.ArrayLength = 4;
+        Host.Wire(FreekickTop, 2);
         Boot.Register(top);
-        FreekickResult = Ui<VSFreekickResultUI>("result-vsFreekick", ui, 2);
+        FreekickResult = FreekickScene.Ui<VSFreekickResultUI>("result-vsFreekick", ui, false, 2);
         Common(ui, FreekickResult.gameObject);
     }
 
     static void DribbleParts(Transform ui)
     {
-        DribbleTop = Ui<VSDribbleTopUI>("vs-dribble-top", ui, 2, true);
+        DribbleTop = FreekickScene.Ui<VSDribbleTopUI>("vs-dribble-top", ui, false, 2);
+        Boot.Register(DribbleTop.gameObject);
         DribbleTop.gameObject.SetActive(true);
-        Waiting = Ui<WaitingOtherPlayerCount>("waitingOtherPlayer", ui, 4);
-        DribbleResult = Ui<VSDribbleResultUI>("result-vsDribble", ui, 2);
+        Waiting = FreekickScene.Ui<WaitingOtherPlayerCount>("waitingOtherPlayer", ui, false);
+        DribbleResult = FreekickScene.Ui<VSDribbleResultUI>("result-vsDribble", ui, false, 2);
         Common(ui, DribbleResult.gameObject);
     }
 
     static Act Show(Func<Component> c, bool on) { return new Act { enter = () => c().gameObject.SetActive(on) }; }
-
-    static void Send(PlayMakerFSM fsm, string e) { fsm.SendEvent(e); }
 
     static void FkGraph(PlayMakerFSM fsm)
     {
@@ -165,14 +136,14 @@ public static class VsScene
         fsm.AddState("init", Call("GameVSFreekickInit"), Call("RequestEndGameAds"));
         fsm.AddState("ready", Call("GameVSFreekickReady"), new Act { enter = () => Objects.StartupObject("vs-freekick-top") }, Show(() => Hand, true));
         fsm.AddState("start", Show(() => Hand, false), Call("GameVSFreekickStart"), Call("RandomWind"));
-        fsm.AddState("turn", new Act { enter = () => Send(fsm, DataClass.Instance.ISKeeper() ? "KEEPER" : "SHOOTER") });
+        fsm.AddState("turn", new Act { enter = () => fsm.SendEvent(DataClass.Instance.ISKeeper() ? "KEEPER" : "SHOOTER") });
         fsm.AddState("idle", Call("GameVSShootIdle"), Call("SwipeTrailActive"));
         fsm.AddState("ai-wait", Wait(1f));
         fsm.AddState("ai-shoot", Call("AIShooting"));
         fsm.AddState("shooting", Call("SwipeTrailDeactive"), Call("GameVSFreekickShooting"));
         fsm.AddState("goal", Call("GameVSFreekickGoal"), Wait(1f));
         fsm.AddState("nogoal", Call("GameVSFreekickNogoal"), Wait(1f));
-        fsm.AddState("check", new Act { enter = () => Send(fsm, DataClass.Instance.IsVSFreekickGameOver() ? "GAMEOVER" : DataClass.Instance.GetVSFreekickGameOverType() == 2 ? "OVERTIME" : "NEXT") });
+        fsm.AddState("check", new Act { enter = () => fsm.SendEvent(DataClass.Instance.IsVSFreekickGameOver() ? "GAMEOVER" : DataClass.Instance.GetVSFreekickGameOverType() == 2 ? "OVERTIME" : "NEXT") });
         fsm.AddState("new-position", Call("GameVSFreeckickNewPosition"), Call("RandomWind"));
         fsm.AddState("overtime", Call("GameVSFreekickFirstOverTime"));
         fsm.AddState("outro", Call("GameVSFreekickShootOutro"), Wait(2f));
@@ -234,14 +205,32 @@ public static class VsScene
 
     static PlayMakerFSM MainFsm { get { return Boot.MainFsm; } }
 
+    static int coin0, exp0, level0;
+
+    // Boots on the job's data folder with the league screens, signs in, prints the input, enters the league of --league
+    // and waits for the game scene's ready state; false when entry was refused.
+    public static bool Start(string[] args, DCGameMode mode, bool tryLocked, string input, Func<bool> ready)
+    {
+        int league = int.Parse(Host.Opt(args, "--league", "0"));
+        Add();
+        Boot.Run(System.IO.Path.GetFullPath(Host.DataDir(args)));
+        GameServiceManager.Instance.SignIn();
+        Host.Log("input", "league " + league + ", " + input);
+        Before(mode);
+        if (!Enter(mode, league, tryLocked)) return false;
+        var u = DataClass.Instance.userData;
+        coin0 = u.Coin; exp0 = u.Exp; level0 = u.Level;
+        EngineLoop.RunUntil(ready, 10f);
+        return true;
+    }
+
     // Opens the mode's select screen, turns to the league's page and presses Select (after a locked league first when
     // tryLocked), then, in the room, waits for the opponent and presses START. False when entry was refused.
     public static bool Enter(DCGameMode mode, int league, bool tryLocked)
     {
         var u = DataClass.Instance.userData;
         var sel = Select[(int)mode];
-        MainScene.Press(mode == DCGameMode.Freekick ? "bt-vsFreekick" : "bt-vsDribble");
-        EngineLoop.Step();
+        MainScene.Open(mode == DCGameMode.Freekick ? "bt-vsFreekick" : "bt-vsDribble");
         foreach (var p in sel.scrollSnap.GetComponentsInChildren<LeaguePanelUI>())
             Host.Log("league " + p.leagueNum, p.leagueNameText.text + ", level " + p.limitLevelText.text + ", fee " + p.gameFeeText.text + (p.statTab.tabs[0].activeSelf ? ", open" : ", locked"));
         Host.Log("select screen", "league coins earned " + sel.earnCoinText.text + ", free pass " + (sel.freePassObj.activeSelf ? sel.freePassNumText.text : "none") + ", page " + sel.scrollSnap.CurrentPage);
@@ -285,7 +274,7 @@ public static class VsScene
     static string MissionLine(DCGameMode mode)
     {
         var m = DataClass.Instance.userData.missionDailyData.GetMissionState(mode == DCGameMode.Freekick ? "freekickVsWins" : "dribbleVsWins");
-        return m == null ? "none today" : (int)m._currentStep + "/" + (m.target != null ? m.target.goal : 0) + (m.IsComplete() ? " complete" : "");
+        return m == null ? "none today" : FreekickJob.MissionStep(m);
     }
 
     public static string Record(UserData u, DCGameMode mode)
@@ -300,19 +289,18 @@ public static class VsScene
         Host.Log("before", "level " + u.Level + ", exp " + u.Exp + ", coin " + u.Coin + ", vs-free " + u.VsFree + ", " + Record(u, mode) + ", mission " + MissionLine(mode));
     }
 
-    // What the game computed at the end, and what the save holds.
-    public static void After(DCGameMode mode, int coin0, int exp0, int level0)
+    // The result panel's texts, what the game computed at the end, what the save holds, and the way out.
+    public static void After(DCGameMode mode, Text resultText, Text[] names, Text[] scores, Text reward, DCTabSelect winMark)
     {
+        Host.Log("result", resultText.text + ": " + names[0].text + " " + scores[0].text + " - " + scores[1].text + " " + names[1].text
+            + ", reward " + reward.text + ", win mark " + (winMark.tabs[0].activeSelf ? "player" : "opponent"));
         var u = DataClass.Instance.userData;
         Host.Log("coins", (u.Coin - coin0 >= 0 ? "+" : "") + (u.Coin - coin0) + " since the fee, coin " + u.Coin);
         Host.Log("exp gained", (u.Exp - exp0) + (u.Level > level0 ? " (level up)" : "") + ", exp " + u.Exp + ", level " + u.Level);
         Host.Log("league record", Record(u, mode));
         Host.Log("mission " + (mode == DCGameMode.Freekick ? "freekickVsWins" : "dribbleVsWins"), MissionLine(mode));
-        string path = System.IO.Path.Combine(Application.persistentDataPath, "userData" + DCConst.fileExtString);
-        var saved = DCFileManager.ByteArrayToObject<UserData>(System.IO.File.ReadAllBytes(path));
-        Host.Log("saved", path + " (coin " + saved.Coin + ", vs-free " + saved.VsFree + ", exp " + saved.Exp + ", " + Record(saved, mode) + ")");
-        Host.Press(Home);
-        EngineLoop.Step();
-        Host.Log("left", "main graph " + MainFsm.ActiveStateName + ", game scene " + (SubGameControl.Instance == null ? "unloaded" : "still there"));
+        var saved = Host.ReadSave();
+        Host.Log("saved", Host.SavePath + " (coin " + saved.Coin + ", vs-free " + saved.VsFree + ", exp " + saved.Exp + ", " + Record(saved, mode) + ")");
+        FreekickJob.Leave(Home);
     }
 }
