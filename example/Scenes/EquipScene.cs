@@ -34,6 +34,9 @@ public static class EquipScene
     {
         var screen = MainScene.Screen("equip", UIPlacement.PlaceType.Instance);
         UI = screen.AddComponent<EquipUI>();
+        var tooltip = Host.Make("tooltip", screen.transform);
+        Host.Add<Text>("tooltipText", tooltip.transform);
+        tooltip.AddComponent<UnityEngine.UI.Extensions.BoundTooltipItem>();
         var grid = Host.Make("slotGrid", screen.transform, typeof(RectTransform), typeof(GridLayoutGroup));
         UI.slotGrid = grid.GetComponent<GridLayoutGroup>();
         UI.slotGrid.cellSize = new Vector2(180, 180);

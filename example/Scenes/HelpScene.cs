@@ -16,6 +16,7 @@ public static class HelpScene
     static void Build()
     {
         var go = MainScene.Screen("help", UIPlacement.PlaceType.Overlay, "UIOverlap");
+        go.AddComponent<OnDisableDebuger>();
         Help = Host.Wire(go.AddComponent<HelpPage>(), Pages);
     }
 

@@ -25,6 +25,7 @@ public static class SettingsScene
     {
         var option = MainScene.Screen("option", UIPlacement.PlaceType.Overlay, "UIOverlap");
         Option = Host.Wire(option.AddComponent<OptionUI>());
+        Host.Make("accordion", option.transform).AddComponent<UnityEngine.UI.Extensions.Accordion>();
         Toggle("bt-lanSelect", option.transform, "lanSelect");
         Toggle("bt-flagSelect", option.transform, "flagSelect");
 
