@@ -1,13 +1,7 @@
 /// <summary>
-/// One named file of DCFileManager and the body kept for it.
+/// The body DCFileManager keeps for one named file.
 /// </summary>
 public class DCFileData
 {
-    public string fileName;
     public object FileBody;
-
-    public DCFileData(string fileName)
-    {
-        this.fileName = fileName;
-    }
 }

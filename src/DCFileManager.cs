@@ -28,7 +28,7 @@ public static class DCFileManager
         DCFileData fd;
         if (!fileDict.TryGetValue(name, out fd))
         {
-            fd = new DCFileData(name);
+            fd = new DCFileData();
             fileDict[name] = fd;
         }
         return fd;

@@ -37,11 +37,11 @@ public static class DCUtility
     /// </summary>
     public static string intToSimple(long num, bool isDouble)
     {
-        string format = isDouble ? "0.0" : "0";
-        if (num >= 1000000)
-            return (num / 1000000.0).ToString(format) + "M";
-        if (num >= 1000)
-            return (num / 1000.0).ToString(format) + "K";
-        return num.ToString();
+        if (num < 1000)
+            return num.ToString();
+        string unit = num >= 1000000 ? "M" : "K";
+        // Tenths of the unit, cut and not rounded (999999 is 999.9K, not 1000.0K), with a '.' in every culture.
+        long tenths = num / (num >= 1000000 ? 100000 : 100);
+        return isDouble ? (tenths / 10) + "." + (tenths % 10) + unit : (tenths / 10) + unit;
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// A dialog of numbered choice buttons: each button's onClick calls ButtonActSelect with its

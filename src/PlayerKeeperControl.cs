@@ -46,6 +46,12 @@ public class PlayerKeeperControl : MonoBehaviour {
             _touch.OnTouchEnd.OnAction += TouchEnd;
     }
 
+    // TouchHandler may wake after the keeper's OnEnable; every Awake has run by Start.
+    void Start() {
+        if (_touch == null)
+            OnEnable();
+    }
+
     void OnDisable() {
         if (_touch != null)
             _touch.OnTouchEnd.OnAction -= TouchEnd;
