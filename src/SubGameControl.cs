@@ -753,7 +753,7 @@ public class SubGameControl : MonoBehaviour {
 		if(GameData.currentGameStyle == DCGameStyle.League) {
 			MissionDailyData missionData = DataClass.Instance.userData.missionDailyData;
 			if (!missionData.GetMissionState("freekickVsWins").IsComplete()) {
-				if (GameData.GetFirstScore () > GameData.GetSecondScore ()) {
+				if ((GameData.vsFreekickPlayOrder == 0 && GameData.GetFirstScore() > GameData.GetSecondScore()) || (GameData.vsFreekickPlayOrder == 1 && GameData.GetFirstScore() < GameData.GetSecondScore())) {
 					// Mission progress grows by the stage number plus one rather than by one.
 					missionData.IncreaseMissionStep("freekickVsWins", GameData.CurrentStageNum + 1);
 				}

@@ -82,13 +82,13 @@ public class VsJobTests : IDisposable
     }
 
     // First and second are the sides in shooting order; the player is second with order 1. A tie loses. The daily
-    // mission counts only a first-side win (the first commit compares first and second whatever the order).
+    // mission counts the player's win in either order.
     [Theory]
-    [InlineData(0, 3, 1, true, 1)]
-    [InlineData(1, 1, 3, true, 0)]
-    [InlineData(1, 3, 1, false, 1)]
-    [InlineData(0, 2, 2, false, 0)]
-    public void VsFreekickResult_WhoWonFollowsThePlayOrder(int order, int first, int second, bool win, int missionStep)
+    [InlineData(0, 3, 1, true)]
+    [InlineData(1, 1, 3, true)]
+    [InlineData(1, 3, 1, false)]
+    [InlineData(0, 2, 2, false)]
+    public void VsFreekickResult_WhoWonFollowsThePlayOrder(int order, int first, int second, bool win)
     {
         var u = Boot(0);
         FireBaseDBManager.Instance.CreateVirtualCharecter();
@@ -102,7 +102,7 @@ public class VsJobTests : IDisposable
         new GameObject("sub").AddComponent<SubGameControl>().GameVSFreekickResult();
         Assert.Equal(win ? 600 : 0, u.Coin);
         Assert.Equal(first * 5, u.Exp);
-        Assert.Equal(missionStep, Mission("freekickVsWins"));
+        Assert.Equal(win ? 1 : 0, Mission("freekickVsWins"));
         var go = new GameObject("result");
         go.SetActive(false);
         var ui = Host.Wire(go.AddComponent<VSFreekickResultUI>(), 2);
