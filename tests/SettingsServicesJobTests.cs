@@ -32,6 +32,7 @@ public class SettingsServicesJobTests : IDisposable
         string flag = Run(OptionsJob.Run, "flag", "kor");
         Assert.Contains("OnSettingChange: flagCode", flag);
         Assert.Equal("flag/tex-flag-kor", SettingsScene.Profile.flagImage.sprite.name);
+        Assert.Contains("no entry: xx (not offered", Run(OptionsJob.Run, "language", "xx"));
         string next = Run(OptionsJob.Run, "options");
         Assert.Contains("loaded: language korean, effect volume 0, music volume 0, flag kor", next);
         Assert.Contains("language text \"한국어\"", next);

@@ -1,6 +1,6 @@
 // Job 14, settings: `options sound|music|language …` presses the options screen's buttons in order,
 // `language CODE` picks a language in the language picker (opened from the options screen), `flag CODE` picks a flag
-// in the flag picker. Each closes its screens (that saves the settings) and prints the marks, the language text, the
+// in the flag picker; a code the picker does not offer changes nothing. Each closes its screens (that saves the settings) and prints the marks, the language text, the
 // title image, the flag; the next run prints the settings it loaded.
 using System;
 using System.Linq;
@@ -36,7 +36,7 @@ public static class OptionsJob
                 var lan = SettingsScene.LanSelect;
                 Host.Log("language entries", Entries());
                 string code = steps.FirstOrDefault() ?? "";
-                if (!lan.lanEntity.Any(e => e.id == code)) Host.Log("no entry", code + " (the picker offers " + string.Join(", ", lan.lanEntity.Select(e => e.id)) + "); choosing it anyway");
+                if (!lan.lanEntity.Any(e => e.id == code)) { Host.Log("no entry", code + " (not offered: the picker offers " + string.Join(", ", lan.lanEntity.Select(e => e.id)) + ")"); break; }
                 Host.Press(lan, "ButtonAct_Select", code);
                 EngineLoop.Step();
                 Host.Log("language entries", Entries() + "; picker " + (lan.gameObject.activeSelf ? "open" : "closed"));
