@@ -50,6 +50,7 @@ public class FreekickJobTests : IDisposable
         Assert.Equal(saved.freekickRecord.bestSingleScore, saved.freekickRecord.totalSingleScore);
         Assert.Equal(10, saved.Coin);
         Assert.Equal(5, saved.Exp);
+        Assert.Contains("rank: 1st Player " + saved.freekickRecord.bestSingleScore, log);
         Assert.Contains("left: main graph main, game scene unloaded", log);
     }
 

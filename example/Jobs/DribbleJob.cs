@@ -1,9 +1,10 @@
-// Job 3, single dribble: `dribble --taps "t;t;…" --aim "x,y;…" [--continue] [--double]`. Boots, presses the main
-// screen's dribble button and plays the game scene's graph. A click during the ready phase first (it swaps nothing),
-// then each tap is a click at that many seconds of running time (the clock runs while the ball runs, from the first
-// start); a crash ends the run: past the stage's pass mark the player shoots (a swipe from the ball to the next aim's
-// goal-mouth point; the last aim again when they run out) and the next stage starts, short of it the reward-ad
-// continue (--continue takes it) or the end. Prints each row, tap, crash, stage clear and shot, and the end.
+// Job 3, single dribble: `dribble --taps "t;t;…" --aim "x,y;…" [--continue] [--double]`. Boots, signs in (as the
+// free-kick job does, for the result's rank panel), presses the main screen's dribble button and plays the game
+// scene's graph. A click during the ready phase first (it swaps nothing), then each tap is a click at that many
+// seconds of running time (the clock runs while the ball runs, from the first start); a crash ends the run: past the
+// stage's pass mark the player shoots (a swipe from the ball to the next aim's goal-mouth point; the last aim again
+// when they run out) and the next stage starts, short of it the reward-ad continue (--continue takes it) or the end.
+// Prints each row, tap, crash, stage clear and shot, and the end with the rank lines.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -43,13 +44,14 @@ public static class DribbleJob
         var u = DataClass.Instance.userData;
         var rec = u.dribbleRecord;
         int exp0 = u.Exp, coin0 = u.Coin, level0 = u.Level;
+        FreekickJob.SignIn();
         Host.Log("before", "best " + rec.bestSingleScore + ", total " + rec.totalSingleScore + ", level " + level0 + ", exp " + exp0 + ", coin " + coin0);
 
         MainScene.Press("bt-dribble");
         Play(Host.Opt(args, "--taps", ""), Host.Opt(args, "--aim", "0,1.2"), Host.Flag(args, "--continue"), () => S == "end", Host.Flag(args, "--double"));
 
         EngineLoop.Run(1f);
-        FreekickJob.End(u, DCGameMode.Dribble, "stage reached", GameData.CurrentStageNum + 1, new string[0], "dribbleSingleStage", DribbleScene.Home, exp0, coin0, level0);
+        FreekickJob.End(u, DCGameMode.Dribble, "stage reached", GameData.CurrentStageNum + 1, FreekickJob.RankLines(DribbleScene.Rank), "dribbleSingleStage", DribbleScene.Home, exp0, coin0, level0);
     }
 
     // Plays the loaded dribble scene's graph from its ready phase (a click there first) until `done` holds or the single

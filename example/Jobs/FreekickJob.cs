@@ -1,6 +1,7 @@
-// Job 2, single free kick: `freekick --aim "x,y;x,y;…" [--continue] [--double]`. Boots, signs in to the play services
-// (as the play-services tab's login does), presses the main screen's free-kick button and plays the game scene's
-// graph: a tap first (it shoots nothing), then each aim as a swipe from the ball to that goal-mouth point. The ball's
+// Job 2, single free kick: `freekick --aim "x,y;target;…" [--continue] [--double]`. Boots, signs in to the play
+// services (as the play-services tab's login does), presses the main screen's free-kick button and plays the game
+// scene's graph: a tap first (it shoots nothing), then each aim as a swipe from the ball to that goal-mouth point
+// (`target`: the target's centre as it stands when that shot is taken; so also in free-kick mission play). The ball's
 // trigger or collision decides each shot; the clock (60 s plus bonus) ends the game; --continue takes the reward-ad
 // continue, --double the reward-ad double score. Prints each shot and what the game computed at the end.
 using System;
@@ -17,16 +18,18 @@ public static class FreekickJob
     static string S { get { return FreekickScene.Fsm.ActiveStateName; } }
     static float Clock { get { return 60f - (Time.time - GameData.gameStartTime) + GameData.bonusTime; } }
 
-    public static List<Vector2> Aims(string text)
+    // An aim item `target` (where `target` is allowed) stands for the target's centre at the shot.
+    public static List<Vector2> Aims(string text, bool target = false)
     {
         return Host.Items(text).Select(p =>
         {
+            if (target && p == "target") return new Vector2(float.NaN, float.NaN);
             var xy = p.Split(',');
             return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
         }).ToList();
     }
 
-    public static string Aim(Vector2 a) { return F(a.x) + "," + F(a.y); }
+    public static string Aim(Vector2 a) { return float.IsNaN(a.x) ? "target" : F(a.x) + "," + F(a.y); }
 
     // A swipe from the ball to a world point (the shot of every game).
     public static void Kick(Vector3 target)
@@ -81,14 +84,13 @@ public static class FreekickJob
 
     public static void Run(string[] args)
     {
-        var aims = Aims(Host.Opt(args, "--aim", "0,1.2"));
+        var aims = Aims(Host.Opt(args, "--aim", "0,1.2"), true);
         bool takeContinue = Host.Flag(args, "--continue"), takeDouble = Host.Flag(args, "--double");
         FreekickScene.Add();
         Boot.Run(Path.GetFullPath(Host.DataDir(args)));
         var u = DataClass.Instance.userData;
         int exp0 = u.Exp, coin0 = u.Coin, level0 = u.Level;
-        GameServiceManager.Instance.SignIn();
-        Host.Log("signed in", GameServiceManager.Instance.IsAuthenticated());
+        SignIn();
         Host.Log("before", "best " + u.freekickRecord.bestSingleScore + ", total " + u.freekickRecord.totalSingleScore + ", level " + level0 + ", exp " + exp0 + ", coin " + coin0);
 
         MainScene.Press("bt-freekick");
@@ -125,7 +127,7 @@ public static class FreekickJob
         for (; next < aims.Count; next++) Host.Log("shot " + (next + 1), "aim " + Aim(aims[next]) + ": not played (time over)");
 
         EngineLoop.Run(1f);
-        End(u, DCGameMode.Freekick, "goals", (int)GameData.goalCount, RankLines(), "freekickSingleScore", FreekickScene.Home, exp0, coin0, level0);
+        End(u, DCGameMode.Freekick, "goals", (int)GameData.goalCount, RankLines(FreekickScene.Rank), "freekickSingleScore", FreekickScene.Home, exp0, coin0, level0);
     }
 
     // One swipe from the ball to the goal-mouth point; prints what the game made of it.
@@ -134,9 +136,11 @@ public static class FreekickJob
         int score0 = GameData.CurrentScore;
         float bonus0 = GameData.bonusTime, t0 = Time.time;
         string wind = F(GameData.CurrentWind) + (FreekickScene.Wind.anchor.activeSelf ? " (indicator " + FreekickScene.Wind.windText.text + ")" : "");
-        Kick(new Vector3(aim.x, aim.y, FreekickScene.GoalZ));
         var target = FreekickTargetManager.Instance.targetObj;
-        string head = "aim " + Aim(aim) + " (clock " + F(Clock) + " s, target at " + F(target.position.x) + "," + F(target.position.y) + " size " + F(target.localScale.x) + ")";
+        string head = float.IsNaN(aim.x) ? "aim target " : "aim ";
+        if (float.IsNaN(aim.x)) aim = new Vector2(target.position.x, target.position.y);
+        Kick(new Vector3(aim.x, aim.y, FreekickScene.GoalZ));
+        head += Aim(aim) + " (clock " + F(Clock) + " s, target at " + F(target.position.x) + "," + F(target.position.y) + " size " + F(target.localScale.x) + ")";
         if (S != "shooting") { Host.Log("shot " + n, head + ": no shot (state " + S + ")"); return; }
         head += " -> end point " + Flight() + ", wind " + wind;
         EngineLoop.RunUntil(() => S != "shooting", 10f);
@@ -154,10 +158,16 @@ public static class FreekickJob
         Host.Log("shot " + n, head + ", score " + GameData.CurrentScore);
     }
 
-    // What GlobalRankUI shows: its tab (0 waiting, 1 ranks, 2 failed) and the slots it filled.
-    static IEnumerable<string> RankLines()
+    // Signs in to the play services (as the play-services tab's login does), so the rank panel has a board.
+    public static void SignIn()
     {
-        var r = FreekickScene.Rank;
+        GameServiceManager.Instance.SignIn();
+        Host.Log("signed in", GameServiceManager.Instance.IsAuthenticated());
+    }
+
+    // What GlobalRankUI shows: its tab (0 waiting, 1 ranks, 2 failed) and the slots it filled.
+    public static IEnumerable<string> RankLines(GlobalRankUI r)
+    {
         if (!GameServiceManager.Instance.IsAuthenticated()) { yield return "not signed in (GlobalRankUI shows nothing)"; yield break; }
         int tab = Array.FindIndex(r.contentsTab.tabs, t => t.activeSelf);
         yield return "panel tab " + tab + (tab == 1 ? " (ranks)" : tab == 2 ? " (failed)" : " (waiting)") + ", player rank " + GameData.leaderboardPlayerRank;

@@ -3,7 +3,8 @@
 // anchor carries the floor, the "Block" side lines (no BlockMatChange: going out marks the line), the field looks,
 // DribbleShootPointControl with the character and the stadium holding the free-kick scene's goal and keeper, 16 m
 // ahead of where the run ended; the dribble ball; the follow camera; the swipe; the "ball-singleFreeckick" prefab in
-// PrefabProvider; the top UI "single-dribble-top", the reward-ad countdown and the result panel.
+// PrefabProvider; the top UI "single-dribble-top", the reward-ad countdown and the result panel (the free kick's
+// GlobalRankUI, home, retry).
 // Add() registers the scene and gives the main graph its way in (DRIBBLE) and out (EXITGAME).
 using System;
 using System.Linq;
@@ -22,6 +23,7 @@ public static class DribbleScene
     public static DribbleTopUI Top;
     public static RewardAdsContinue AdOffer;
     public static GameObject Result;
+    public static GlobalRankUI Rank;
     public static Button Home, Retry;
     public static Transform Goal;
 
@@ -148,7 +150,7 @@ public static class DribbleScene
         Boot.AddPrefab(FreekickScene.BallPrefab());
         Boot.AddPrefab(Host.Prefab("popGoal2"));
 
-        // UI: the top UI, the reward-ad countdown, the result panel (home, retry)
+        // UI: the top UI, the reward-ad countdown, the result panel (rank, home, retry)
         var ui = Host.Make("UI-dribble").transform;
         var top = Host.Make("single-dribble-top", ui, typeof(Animator));
         top.SetActive(false);
@@ -158,6 +160,7 @@ public static class DribbleScene
         AdOffer = FreekickScene.Ui<RewardAdsContinue>("rewardAdsContinue", ui, false);
         Result = Host.Make("result-dribble", ui);
         Result.SetActive(false);
+        Rank = FreekickScene.RankPanel(Result.transform);
         Home = FreekickScene.HomeButton(Result.transform);
         var retry = Host.Make("bt-retry", Result.transform, typeof(Button), typeof(ButtonToSubFsm));
         retry.GetComponent<ButtonToSubFsm>().eventName = "RETRY";

@@ -95,6 +95,17 @@ public static class FreekickScene
         return c;
     }
 
+    // A single game's rank panel (GlobalRankUI with two slots) on its result panel.
+    public static GlobalRankUI RankPanel(Transform result)
+    {
+        var rank = Host.Make("globalRank", result);
+        rank.SetActive(false);
+        var ui = Host.Wire(rank.AddComponent<GlobalRankUI>(), 3);
+        ui.rankSlot = new[] { Host.Wire(Host.Add<GlobalRankSlot>("slot0", rank.transform), 3), Host.Wire(Host.Add<GlobalRankSlot>("slot1", rank.transform), 3) };
+        rank.SetActive(true);
+        return ui;
+    }
+
     // The result panel's home button: EXITGAME to the main graph.
     public static Button HomeButton(Transform parent)
     {
@@ -194,11 +205,7 @@ public static class FreekickScene
         AdOffer = Ui<RewardAdsContinue>("rewardAdsContinue", ui, false);
         Result = Host.Make("result-freekick", ui);
         Result.SetActive(false);
-        var rank = Host.Make("globalRank", Result.transform);
-        rank.SetActive(false);
-        Rank = Host.Wire(rank.AddComponent<GlobalRankUI>(), 3);
-        Rank.rankSlot = new[] { Host.Wire(Host.Add<GlobalRankSlot>("slot0", rank.transform), 3), Host.Wire(Host.Add<GlobalRankSlot>("slot1", rank.transform), 3) };
-        rank.SetActive(true);
+        Rank = RankPanel(Result.transform);
         Home = HomeButton(Result.transform);
 
         if (extra != null) extra(ui);
