@@ -83,6 +83,7 @@ public static class Boot
         UIAnchor = Host.Make("UIAnchor").transform;
         UIAnchor.gameObject.tag = "UIAnchor";
         MainScene.Build(UIAnchor);
+        LevelScene.Build();
         var gc = Host.Make("GameControl", null, typeof(GameControl), typeof(PlayMakerFSM));
         MainFsm = gc.GetComponent<PlayMakerFSM>();
         gc.GetComponent<GameControl>().fsm = MainFsm;

@@ -62,7 +62,7 @@ public class EquipLevelJobTests
     [Fact]
     public void StatAtItsCapOfFiveOffersNoButton()
     {
-        Quiet(() => { LevelScene.Add(); Boot.Run(Dir()); });
+        Quiet(() => { Boot.Run(Dir()); });
         var u = DataClass.Instance.userData;
         u.playerStat.power = 5;
         var ui = LevelUp(u);

@@ -36,10 +36,14 @@ public class FreekickJobTests : IDisposable
     }
 
     [Fact]
-    public void JobShootsTapsNothingAndSavesTheRecord()
+    public void JobShootsTapsNothingAndSavesTheRecordAndAGainedLevelOpensTheDialog()
     {
         EngineLoop.Reset();
-        string log = Quiet(() => FreekickJob.Run(new[] { "freekick", "--aim", "3.3,2.2;9,9", "--data", dir }));
+        Quiet(() => Boot.Run(dir));
+        DataClass.Instance.userData.Exp = AppData.Instance.GetRequireExpForLevel(0) - 5;
+        DataClass.Instance.SaveUserData();
+        EngineLoop.Reset();
+        string log = Quiet(() => FreekickJob.Run(new[] { "freekick", "--aim", "3.3,2.2;9,9", "--stat", "1", "--data", dir }));
         Assert.Contains("tap: state idle, shots 0", log);
         Assert.Matches("shot 1: .*GOALIN .*area RightTop", log);   // points 40, or more if the target sat there
         Assert.Matches("shot 2: .*NOGOAL", log);
@@ -49,7 +53,10 @@ public class FreekickJobTests : IDisposable
         Assert.True(saved.freekickRecord.bestSingleScore >= 40);
         Assert.Equal(saved.freekickRecord.bestSingleScore, saved.freekickRecord.totalSingleScore);
         Assert.Equal(10, saved.Coin);
-        Assert.Equal(5, saved.Exp);
+        Assert.Equal(1, saved.Level);
+        Assert.Equal(0, saved.Exp);
+        Assert.Contains("level-up dialog: level 2", log);
+        Assert.Equal(1, (int)saved.playerStat.spin);
         Assert.Contains("rank: 1st Player " + saved.freekickRecord.bestSingleScore, log);
         Assert.Contains("left: main graph main, game scene unloaded", log);
     }

@@ -52,6 +52,7 @@ public static class DribbleJob
 
         EngineLoop.Run(1f);
         FreekickJob.End(u, DCGameMode.Dribble, "stage reached", GameData.CurrentStageNum + 1, FreekickJob.RankLines(DribbleScene.Rank), "dribbleSingleStage", DribbleScene.Home, exp0, coin0, level0);
+        LevelUpJob.AfterGame(args);
     }
 
     // Plays the loaded dribble scene's graph from its ready phase (a click there first) until `done` holds or the single

@@ -128,6 +128,7 @@ public static class FreekickJob
 
         EngineLoop.Run(1f);
         End(u, DCGameMode.Freekick, "goals", (int)GameData.goalCount, RankLines(FreekickScene.Rank), "freekickSingleScore", FreekickScene.Home, exp0, coin0, level0);
+        LevelUpJob.AfterGame(args);
     }
 
     // One swipe from the ball to the goal-mouth point; prints what the game made of it.

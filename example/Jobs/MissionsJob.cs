@@ -117,6 +117,7 @@ public static class MissionsJob
         EngineLoop.Step();
         Host.Log("exit", "ButtonAct_Exit and EXITGAME: main graph " + Boot.MainFsm.ActiveStateName + ", back flag " + GameControl._backFromMissionGame + " (PopMissionUI took it), game scene "
             + (SubGameControl.Instance == null ? "unloaded" : "still there") + ", mission screen " + (MissionScene.Screen.activeSelf ? "reopened" : "closed"));
+        LevelUpJob.AfterGame(args);
         Print();
         Host.Log("saved", Saved());
     }

@@ -52,5 +52,6 @@ public static class VsDribbleJob
         EngineLoop.RunUntil(() => S == "end", 10f);
         var r = VsScene.DribbleResult;
         VsScene.After(DCGameMode.Dribble, r.resultText, r.playerNameText, r.playerScoreText, r.rewardNumText, r.winMarkSelect);
+        LevelUpJob.AfterGame(args);
     }
 }

@@ -42,6 +42,7 @@ public static class VsFreekickJob
         EngineLoop.RunUntil(() => S == "end", 10f);
         var r = VsScene.FreekickResult;
         VsScene.After(DCGameMode.Freekick, r.resultText, r.playerNameText, r.playerScoreText, r.rewardNumText, r.winMarkSelect);
+        LevelUpJob.AfterGame(args);
     }
 
     // The player's turn: a swipe from the ball to the goal-mouth point; the opponent keeps.

@@ -37,7 +37,7 @@ public static class DribbleScene
 
     public static void Load() { SceneManager.LoadScene(SceneName, LoadSceneMode.Additive); }
 
-    public static void Leave() { Boot.Unload(SceneName); }
+    public static void Leave() { Boot.Unload(SceneName); LevelScene.PopLevelUp(); }
 
     // A block as the course's components expect: a solid "Block" box that flashes (BlockMatChange) on a renderer,
     // ObjectAtVisibleOff on the root. Half of it is below the ground, so a block raised by a pattern's correction

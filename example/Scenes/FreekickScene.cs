@@ -51,7 +51,7 @@ public static class FreekickScene
     // Loads the game scene in the mode and style already set (a mission slot sets Mission); Leave unloads it.
     public static void Load() { SceneManager.LoadScene(SceneName, LoadSceneMode.Additive); }
 
-    public static void Leave() { Boot.Unload(Stadiums.Concat(new[] { SceneName }).ToArray()); }
+    public static void Leave() { Boot.Unload(Stadiums.Concat(new[] { SceneName }).ToArray()); LevelScene.PopLevelUp(); }
 
     static void Stadium(string name)
     {

@@ -1,7 +1,8 @@
 // The player-level parts of the main scene (job 11): the "playerLevelUp" dialog prefab (PlayerLevelUpUI: level, four
 // stat gauges, an upgrade button per stat, cancel, done) and the "profile" screen ("bt-profile" opens it) with
 // PlayerProfileUI (name, level, exp text and gauge, flag), PlayerStatUI and the versus card (VSPlayerProfileUI).
-// PopLevelUp is the main graph's part after a game: a level gained opens the dialog; its Done saves and closes it.
+// The boot scene holds them for every job. PopLevelUp is the main graph's part on the way back from a game (each game
+// state's exit): a level gained opens the dialog; its Done saves and closes it.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -14,12 +15,7 @@ public static class LevelScene
     public static PlayerStatUI Stats;
     public static VSPlayerProfileUI VsProfile;
 
-    public static void Add()
-    {
-        if (!Boot.Extras.Contains(Build)) Boot.Extras.Add(Build);
-    }
-
-    static void Build()
+    public static void Build()
     {
         var dlg = Host.Prefab("playerLevelUp", typeof(PlayerLevelUpUI));
         Host.Wire(dlg.GetComponent<PlayerLevelUpUI>());

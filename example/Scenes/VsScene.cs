@@ -89,7 +89,7 @@ public static class VsScene
         SceneManager.LoadScene(GameData.currentGameMode == DCGameMode.Freekick ? FreekickName : DribbleName, LoadSceneMode.Additive);
     }
 
-    static void LeaveGame() { Boot.Unload(FreekickScene.Stadiums.Concat(new[] { FreekickName, DribbleName }).ToArray()); }
+    static void LeaveGame() { Boot.Unload(FreekickScene.Stadiums.Concat(new[] { FreekickName, DribbleName }).ToArray()); LevelScene.PopLevelUp(); }
 
     // The parts both league scenes add: the hand that starts the match, the result panel's home button.
     static void Common(Transform ui, GameObject result)
