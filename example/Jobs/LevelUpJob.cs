@@ -47,7 +47,11 @@ public static class LevelUpJob
         string stat = Host.Opt(args, "--stat");
         if (ui == null) return;
         if (stat == null) Host.Log("level-up dialog", LevelScene.Dialog(ui) + "; left open (--stat N answers it)");
-        else Answer(ui, int.Parse(stat));
+        else
+        {
+            Answer(ui, int.Parse(stat));
+            Host.Log("saved", Host.SavePath + ": level " + Host.ReadSave().Level + ", " + LevelScene.Stat(Host.ReadSave().playerStat));
+        }
     }
 
     static void Answer(PlayerLevelUpUI ui, int stat)
