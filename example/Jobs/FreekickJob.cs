@@ -138,10 +138,10 @@ public static class FreekickJob
         float bonus0 = GameData.bonusTime, t0 = Time.time;
         string wind = F(GameData.CurrentWind) + (FreekickScene.Wind.anchor.activeSelf ? " (indicator " + FreekickScene.Wind.windText.text + ")" : "");
         var target = FreekickTargetManager.Instance.targetObj;
-        string head = float.IsNaN(aim.x) ? "aim target " : "aim ";
-        if (float.IsNaN(aim.x)) aim = new Vector2(target.position.x, target.position.y);
+        bool onTarget = float.IsNaN(aim.x);
+        if (onTarget) aim = new Vector2(target.position.x, target.position.y);
         Kick(new Vector3(aim.x, aim.y, FreekickScene.GoalZ));
-        head += Aim(aim) + " (clock " + F(Clock) + " s, target at " + F(target.position.x) + "," + F(target.position.y) + " size " + F(target.localScale.x) + ")";
+        string head = "aim " + (onTarget ? "target " : "") + Aim(aim) + " (clock " + F(Clock) + " s, target at " + F(target.position.x) + "," + F(target.position.y) + " size " + F(target.localScale.x) + ")";
         if (S != "shooting") { Host.Log("shot " + n, head + ": no shot (state " + S + ")"); return; }
         head += " -> end point " + Flight() + ", wind " + wind;
         EngineLoop.RunUntil(() => S != "shooting", 10f);

@@ -50,7 +50,8 @@ public static class LevelUpJob
         else
         {
             Answer(ui, int.Parse(stat));
-            Host.Log("saved", Host.SavePath + ": level " + Host.ReadSave().Level + ", " + LevelScene.Stat(Host.ReadSave().playerStat));
+            var saved = Host.ReadSave();
+            Host.Log("saved", Host.SavePath + ": level " + saved.Level + ", " + LevelScene.Stat(saved.playerStat));
         }
     }
 

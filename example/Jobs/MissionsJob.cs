@@ -2,10 +2,10 @@
 // set it (single: step text, gauge, state, reward; chain step: mode, background, reward and button tabs), the chain
 // step and the unclaimed badge; `claim ID` presses that slot's reward button, then once more. Without a claim the
 // current chain step's reward is tried: its button is not shown while the step is unfinished, so nothing happens.
-// `mission-play --chain N [--aim "x,y;target;…"] [--taps "t;…"] [--continue]`: presses chain step N's play button; the slot
-// sends FREEKICK_MISSION or DRIBBLE_MISSION and the game runs in mission style (free kick: the free-kick job's aims;
-// dribble: the dribble job's taps and aims); then MissionResultUI (success or failure, reward), its get button twice,
-// its exit button, and the mission screen that GameControl.PopMissionUI reopens.
+// `mission-play --chain N [--aim "x,y;target;…"] [--taps "t;…"] [--continue]`: presses chain step N's play button;
+// the slot sends FREEKICK_MISSION or DRIBBLE_MISSION and the game runs in mission style (free kick: the free-kick job's
+// aims; dribble: the dribble job's taps and aims); then MissionResultUI (success or failure, reward), its get button
+// twice, its exit button, and the mission screen that GameControl.PopMissionUI reopens.
 using System;
 using System.IO;
 using System.Linq;
