@@ -56,6 +56,8 @@ public class FreekickJobTests : IDisposable
         Assert.Equal(1, saved.Level);
         Assert.Equal(0, saved.Exp);
         Assert.Contains("level-up dialog: level 2", log);
+        int goals = int.Parse(System.Text.RegularExpressions.Regex.Match(log, @"goals: (\d+)").Groups[1].Value);
+        Assert.Contains("exp gained: " + goals * 5 + " (level up)", log);
         Assert.Equal(1, (int)saved.playerStat.spin);
         Assert.Contains("rank: 1st Player " + saved.freekickRecord.bestSingleScore, log);
         Assert.Contains("left: main graph main, game scene unloaded", log);

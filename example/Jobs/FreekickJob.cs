@@ -63,7 +63,8 @@ public static class FreekickJob
         Host.Log(key, value);
         Host.Log("best", rec.bestSingleScore);
         Host.Log("total", rec.totalSingleScore);
-        Host.Log("exp gained", u.Exp - exp0 + (u.Level > level0 ? " (level up)" : "") + ", exp " + u.Exp + "/" + AppData.Instance.GetRequireExpForLevel(u.Level));
+        Host.Log("exp gained", u.Exp - exp0 + Enumerable.Range(level0, u.Level - level0).Sum(AppData.Instance.GetRequireExpForLevel)
+            + (u.Level > level0 ? " (level up)" : "") + ", exp " + u.Exp + "/" + AppData.Instance.GetRequireExpForLevel(u.Level));
         Host.Log("coins gained", (u.Coin - coin0) + ", coin " + u.Coin);
         Host.Log("level", u.Level);
         foreach (var line in rankLines) Host.Log("rank", line);
