@@ -54,6 +54,13 @@ public static class FreekickJob
         Host.Log("double score", state() == "end" && take ? "ad watched, score " + GameData.CurrentScore : "skipped");
     }
 
+    // The exp a game added (the saved exp change plus the requirement of each level it crossed), and whether it gave a level.
+    public static string ExpGained(UserData u, int exp0, int level0)
+    {
+        return u.Exp - exp0 + Enumerable.Range(level0, u.Level - level0).Sum(AppData.Instance.GetRequireExpForLevel)
+            + (u.Level > level0 ? " (level up)" : "");
+    }
+
     // What the game computed at a single game's end (the mode's record; key/value after the score, rank lines before
     // the mission), what the save holds, and the way out.
     public static void End(UserData u, DCGameMode mode, string key, object value, IEnumerable<string> rankLines, string mission, Button home, int exp0, int coin0, int level0)
@@ -63,8 +70,7 @@ public static class FreekickJob
         Host.Log(key, value);
         Host.Log("best", rec.bestSingleScore);
         Host.Log("total", rec.totalSingleScore);
-        Host.Log("exp gained", u.Exp - exp0 + Enumerable.Range(level0, u.Level - level0).Sum(AppData.Instance.GetRequireExpForLevel)
-            + (u.Level > level0 ? " (level up)" : "") + ", exp " + u.Exp + "/" + AppData.Instance.GetRequireExpForLevel(u.Level));
+        Host.Log("exp gained", ExpGained(u, exp0, level0) + ", exp " + u.Exp + "/" + AppData.Instance.GetRequireExpForLevel(u.Level));
         Host.Log("coins gained", (u.Coin - coin0) + ", coin " + u.Coin);
         Host.Log("level", u.Level);
         foreach (var line in rankLines) Host.Log("rank", line);

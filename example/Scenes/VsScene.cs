@@ -296,8 +296,7 @@ public static class VsScene
             + ", reward " + reward.text + ", win mark " + (winMark.tabs[0].activeSelf ? "player" : "opponent"));
         var u = DataClass.Instance.userData;
         Host.Log("coins", (u.Coin - coin0 >= 0 ? "+" : "") + (u.Coin - coin0) + " since the fee, coin " + u.Coin);
-        Host.Log("exp gained", (u.Exp - exp0 + Enumerable.Range(level0, u.Level - level0).Sum(AppData.Instance.GetRequireExpForLevel))
-            + (u.Level > level0 ? " (level up)" : "") + ", exp " + u.Exp + ", level " + u.Level);
+        Host.Log("exp gained", FreekickJob.ExpGained(u, exp0, level0) + ", exp " + u.Exp + ", level " + u.Level);
         Host.Log("league record", Record(u, mode));
         Host.Log("mission " + (mode == DCGameMode.Freekick ? "freekickVsWins" : "dribbleVsWins"), MissionLine(mode));
         var saved = Host.ReadSave();
