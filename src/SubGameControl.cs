@@ -779,8 +779,8 @@ public class SubGameControl : MonoBehaviour {
 			data.totalEarnCoinsFromLeague += (int)ls.gameFee * 2;
 		}
 
-		// Experience is based on the first side's score whatever the play order.
-		DataClass.Instance.userData.Exp += GameData.GetFirstScore() * 5;
+		// Experience is based on the player's own score: the second side's when the player shoots second.
+		DataClass.Instance.userData.Exp += (GameData.vsFreekickPlayOrder == 1 ? GameData.GetSecondScore() : GameData.GetFirstScore()) * 5;
 
 		GameServiceManager.Instance.ReportScore(data.totalEarnCoinsFromLeague, GPGSIds.leaderboard_win_match_league);
 

@@ -82,7 +82,7 @@ public class VsJobTests : IDisposable
     }
 
     // First and second are the sides in shooting order; the player is second with order 1. A tie loses. The daily
-    // mission counts the player's win in either order.
+    // mission counts the player's win in either order, and the exp is the player's own goals x 5.
     [Theory]
     [InlineData(0, 3, 1, true)]
     [InlineData(1, 1, 3, true)]
@@ -101,7 +101,7 @@ public class VsJobTests : IDisposable
         GameData.secondPlayerScoreList = Enumerable.Range(0, 5).Select(i => i < second).ToList();
         new GameObject("sub").AddComponent<SubGameControl>().GameVSFreekickResult();
         Assert.Equal(win ? 600 : 0, u.Coin);
-        Assert.Equal(first * 5, u.Exp);
+        Assert.Equal((order == 1 ? second : first) * 5, u.Exp);
         Assert.Equal(win ? 1 : 0, Mission("freekickVsWins"));
         var go = new GameObject("result");
         go.SetActive(false);
