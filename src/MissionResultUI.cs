@@ -19,7 +19,8 @@ public class MissionResultUI : MonoBehaviour {
 			return;
 		}
 
-		_isRewardGetted = false;
+		// A reward already paid stays claimed when the screen opens again.
+		_isRewardGetted = GameData.currentMissionState._isPaid;
 		UpdateUI ();
 	}
 
@@ -75,7 +76,7 @@ public class MissionResultUI : MonoBehaviour {
 
 	public void ButtonAct_GetReward()
 	{
-		// _isRewardGetted blocks a second claim while this screen stays open.
+		// _isRewardGetted blocks a second claim, also after the screen is opened again.
 		if(_isRewardGetted)
 		{
 			return;

@@ -62,6 +62,10 @@ public class MissionJobTests : IDisposable
         Assert.Equal(100, DataClass.Instance.userData.Coin);
         Assert.Equal("1", MissionScene.Badge.notPaidCountText.text);
         Assert.False(MissionScene.Click(MissionScene.GetButtons[slot]));
+        GameData.currentMissionState = chain[0];                 // its result screen, opened after the claim
+        MissionScene.BuildResult();
+        MissionScene.Result.gameObject.SetActive(true);
+        Assert.False(MissionScene.Click(MissionScene.ResultGet));
         MissionScene.Chains[2].ButtonAct_GetReward();            // the unfinished step's own guard
         Assert.Equal((100, 0), (DataClass.Instance.userData.Coin, DataClass.Instance.userData.DeckNor));
     }

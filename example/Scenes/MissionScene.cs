@@ -112,7 +112,7 @@ public static class MissionScene
 
     // MissionResultUI in the game scene: title, the reward (type tab: coin, bucks, normal deck; amounts), the get
     // button (reward button tab 0; tab 1 says received) and the exit button.
-    static void BuildResult()
+    public static void BuildResult()
     {
         var go = Host.Make("missionResult");
         go.SetActive(false);
