@@ -45,6 +45,8 @@ public class BallStatDisplay : MonoBehaviour {
         if (ballImage != null && ballImage.sprite != null) {
             ballImage.sprite = null;
         }
+        // The sprite cleared here loads again on the first Update after re-enabling.
+        _loadedFlag = false;
     }
 
     /// <summary>

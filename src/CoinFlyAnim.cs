@@ -19,6 +19,9 @@ public class CoinFlyAnim : MonoBehaviour
             DOTween.Kill(coinAnchor.GetChild(i));
             coinAnchor.GetChild(i).localPosition = new Vector3(Random.Range(-50.00f, 50.00f), Random.Range(-50.00f, 50.00f), 0);
             coinAnchor.GetChild(i).localEulerAngles = new Vector3(0, 0, Random.Range(0.00f, 360.00f));
+            // A finished play leaves each coin scaled up and transparent.
+            coinAnchor.GetChild(i).localScale = Vector3.one;
+            coinAnchor.GetChild(i).GetComponent<Image>().color = Color.white;
             coinAnchor.GetChild(i).gameObject.SetActive(false);
 
         }

@@ -30,7 +30,7 @@ public class DeckOpenNormal : DCObject
                 break;
         }
 
-        Initialize(false);
+        Initialize(_isJustBuyMode);
     }
 
     protected int GetCardTypeToNum(CardData cardData)

@@ -19,4 +19,9 @@ public class DeckOpenPremium : DeckOpenNormal
             InitilaizeCard(cardUI, cardDatas[i]);
         }
     }
+
+    public override void ButtonAct_Store()
+    {
+        DataClass.Instance.userData.DeckPrm += 1;
+    }
 }

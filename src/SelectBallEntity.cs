@@ -55,12 +55,9 @@ public class SelectBallEntity : MonoBehaviour {
 			itemUpgrade = playerInfo.upgradeDict[_itemId];
 		}
 
-		if(itemUpgrade == null)
-		{
-			return;
-		}
-		// Only balls below level 5 can be picked here.
-		if(itemUpgrade._level >= 5)
+		// Only balls below level 5 can be picked here. A ball never upgraded has no data yet and
+		// is picked; SelectSlot creates its data.
+		if(itemUpgrade != null && itemUpgrade._level >= 5)
 		{
 			return;
 		}

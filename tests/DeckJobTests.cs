@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static TestHost;
 
@@ -44,6 +45,41 @@ public class DeckJobTests
         Assert.False(ShopScene.DeckPremium.gameObject.activeSelf);
         Assert.Equal("You need more bucks.", UnityEngine.Object.FindObjectOfType<Dialogue>().messageText.text);
         Assert.Equal(0, u.Bucks);
+    }
+
+    // A bought deck opens in buy-only mode, and a premium deck stored from it stays premium.
+    [Fact]
+    public void BoughtDeckIsBuyOnlyAndAStoredPremiumDeckStaysPremium()
+    {
+        var u = Open();
+        u.Bucks = 30;
+        ShopScene.Shop.ButtonAct_BuyDeckPremium();
+        var deck = ShopScene.DeckPremium;
+        Assert.True(deck.fsm.FsmVariables.GetFsmBool("isJustBuyMode").Value);
+        deck.ButtonAct_Store();
+        Assert.Equal((0, 1), (u.DeckNor, u.DeckPrm));
+    }
+
+    // Shown again without a new Initialize: the ball image loads again, the coins start whole and opaque.
+    [Fact]
+    public void BallImageAndFlyingCoinsShowAgainWhenReEnabled()
+    {
+        Open();
+        var stats = ShopScene.Stats(Boot.UIAnchor);
+        stats.Initialize("ball01");
+        EngineLoop.Step();
+        stats.gameObject.SetActive(false);
+        stats.gameObject.SetActive(true);
+        EngineLoop.Step();
+        Assert.NotNull(stats.ballImage.sprite);
+
+        var coins = PrefabProvider.Instance.InstancePrefab("coinFlyAnim", null, "UIAnchor").GetComponent<CoinFlyAnim>();
+        coins.Initilaize(Vector3.zero, Vector3.one);
+        EngineLoop.Run(2f);
+        coins.gameObject.SetActive(false);
+        coins.gameObject.SetActive(true);
+        var coin = coins.coinAnchor.GetChild(0);
+        Assert.Equal((Vector3.one, 1f), (coin.localScale, coin.GetComponent<Image>().color.a));
     }
 
     [Fact]
@@ -100,6 +136,7 @@ public class DeckJobTests
     {
         var u = Open();
         u.Joker = 2;
+        u.upgradeDict.Remove("ball01");   // owned but never upgraded: choosing it makes its upgrade data
         ShopScene.Shop.ButtonAct_StoredJoker();
         EngineLoop.Step();
         var picker = ShopScene.Picker;
