@@ -48,8 +48,12 @@ public class UIPlacement : MonoBehaviour
 			{
 				for(int i = 0; i < forwardLayer.Count; i++)
 				{
+					// As in the Instance case: a quit Instance must not restore the stored Base
+					// screens, which this one replaces.
+					if(forwardLayer[i]._placeType == PlaceType.Instance) forwardLayer[i]._isReplaceByInstance = true;
 					if(forwardLayer[i] != null && forwardLayer[i] != this) GameObjectProvider.Instance.QuitObject(forwardLayer[i].gameObject);
 				}
+				backwardLayer.Clear();
 			}
 				
             _isBackToForward = false;

@@ -43,4 +43,23 @@ public class StartJobTests
         }
         finally { Clean(dir); }
     }
+
+    // Another Base screen opened while a screen the user opened (Instance) is in front of the main one: the front
+    // screen and the main screen close, and nothing stored comes back.
+    [Fact]
+    public void BaseScreenOverAnInstanceClosesItAndRestoresNothing()
+    {
+        string dir = NewDir("placement");
+        try
+        {
+            EngineLoop.Reset();
+            Quiet(() => { MissionScene.Add(); Boot.Run(dir); MainScene.Open("bt-mission"); });
+            var other = MainScene.Screen("other", UIPlacement.PlaceType.Base);
+            GameObjectProvider.Instance.StartupObject(other);
+            Assert.Equal((false, false), (MissionScene.Screen.activeSelf, MainScene.Main.activeSelf));
+            Assert.Equal(new[] { other }, UIPlacement.forwardLayer.Select(p => p.gameObject));
+            Assert.Empty(UIPlacement.backwardLayer);
+        }
+        finally { Clean(dir); }
+    }
 }
