@@ -162,13 +162,17 @@ public class AdmobHandler : MonoBehaviour
     #region -------------------------------------------Publics----
 
     /// <summary>
-    /// Each call builds a new BannerView and replaces the field without destroying the previous
-    /// one. With isShow false the banner loads hidden so it can appear later without waiting.
+    /// Each call destroys the previous BannerView and builds a new one. With isShow false the
+    /// banner loads hidden so it can appear later without waiting.
     /// </summary>
     public void RequestBanner(bool isShow = false)
     {
         string adid = bannerAndroid;
 
+        if (this.bannerView != null)
+        {
+            this.bannerView.Destroy();
+        }
         this.bannerView = new BannerView(adid, AdSize.Banner, AdPosition.Top);
         this.bannerView.LoadAd(this.CreateAdRequest());
 
@@ -180,11 +184,11 @@ public class AdmobHandler : MonoBehaviour
     // 배너 객체 제거
     public void DestroyBanner()
     {
-        // The field keeps the destroyed view and is not cleared, so a later ShowBanner calls Show
-        // on it and does not request a new banner.
+        // The field is cleared, so a later ShowBanner requests a new banner.
         if (bannerView != null)
         {
             bannerView.Destroy();
+            bannerView = null;
         }
     }
     /// <summary>
@@ -210,8 +214,8 @@ public class AdmobHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns early if an ad is already loaded or a load is still running; otherwise it builds a
-    /// new InterstitialAd with fresh handlers.
+    /// Returns early if an ad is already loaded or a load is still running; otherwise it destroys
+    /// the previous InterstitialAd and builds a new one with fresh handlers.
     /// </summary>
     public void RequestInterstitial()
     {
@@ -226,6 +230,11 @@ public class AdmobHandler : MonoBehaviour
 
         string adid = interstitialAndroid;
 
+        // The one shown before is released first.
+        if (this.interstitial != null)
+        {
+            this.interstitial.Destroy();
+        }
         // Initialize an InterstitialAd.
         this.interstitial = new InterstitialAd(adid);
 

@@ -34,6 +34,7 @@ public class DCNumberCounting : MonoBehaviour {
             // jumps again after re-enabling.
             if (!isStarted) {
                 DisplayNumber(val);
+                animNum = val;
                 isStarted = true;
             }
             else {
@@ -62,6 +63,7 @@ public class DCNumberCounting : MonoBehaviour {
 
             val = value;
             DisplayNumber(val);
+            animNum = val;
             isStarted = true;
 
             oldNum = val;
@@ -218,8 +220,8 @@ public class DCNumberCounting : MonoBehaviour {
     void StartNumAnim(long num) {
         DOTween.Kill(gameObject);
 
-        // The count starts from animNum, which neither ImmediatlyVal nor the first Val sets.
-        // SetTarget lets the Kill calls find this tween. SetUpdate(true) makes it ignore
+        // The count starts from animNum: the number on show, which ImmediatlyVal and the first Val
+        // set too. SetTarget lets the Kill calls find this tween. SetUpdate(true) makes it ignore
         // Time.timeScale.
         DOTween.To(()=>{ return animNum; }, n=>{ animNum = n; }, num, animTime)
         .SetTarget(gameObject)

@@ -52,6 +52,15 @@ public class ShopAdJobTests : IDisposable
         Assert.Equal(10000, U.Coin);
         Assert.Equal("400", CreditShopScene.Credit.bucksNum.Text);
         Assert.Equal("10000", CreditShopScene.Credit.coinNum.Text);
+
+        // shown again: the first value is shown at once and the next count starts from it
+        var credit = CreditShopScene.Credit;
+        credit.gameObject.SetActive(false);
+        U.Coin = 50;
+        credit.gameObject.SetActive(true);
+        U.Coin = 60;
+        EngineLoop.Step();
+        Assert.InRange(long.Parse(credit.coinNum.Text), 50, 60);
     }
 
     [Fact]
@@ -85,6 +94,11 @@ public class ShopAdJobTests : IDisposable
         }
         Assert.Equal("success : True", ShopScene.Get<string>(test, "str"));
         Assert.Equal(0f, MusicManager.volume);
+        AdmobHandler.Instance.DestroyBanner();
+        GUI.HostClick("Show Admob banner");
+        EngineLoop.Run(1f);
+        var banner = ShopScene.Get<BannerView>(AdmobHandler.Instance, "bannerView");
+        Assert.True(banner.IsShown && banner.IsLoaded());
     }
 
     [Fact]

@@ -75,6 +75,8 @@ namespace GoogleMobileAds.Api
             loaded = false;
             DOTween.NextFrame(() => { RaiseOpening(); RaiseClosed(); });
         }
+
+        public void Destroy() { destroyed = true; loaded = false; }
     }
 
     public class RewardBasedVideoAd
