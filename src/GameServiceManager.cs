@@ -342,8 +342,8 @@ public class GameServiceManager : MonoBehaviour {
 			preValue	= arr [i].value;
 		}
 
-		// Reached only if the player's id never matches a sorted entry.
-		return 1;
+		// Reached only if the player's id never matches a sorted entry: no player score.
+		return -1;
 	}
 
 	//내 점수를 Adjust와 상관없이 캐시에 등록된 데이터만 참조하여 계산한 순위를 구한다
@@ -478,7 +478,8 @@ public class GameServiceManager : MonoBehaviour {
 	}
 
 	public	IUserProfile		GetMyLPlayerInfo () {
-		string userId = currentRank.ToString ();
+		// The cache is keyed by user id; none is set before sign-in.
+		string userId = playerInfo.id ?? string.Empty;
 		
 		if (profileCache.ContainsKey (userId)) {
 			return profileCache [userId];
@@ -591,6 +592,9 @@ public class GameServiceManager : MonoBehaviour {
 			
 			www.Dispose();
 			www = null;
+		} else {
+			// Not loading after all, so a later call can try again.
+			profileIconIsLoading [url]	= false;
 		}
 	}
 	#endregion

@@ -275,6 +275,8 @@ public class RuleTests : IDisposable
         Assert.Equal(11, gsm.UpdatePlayerScoreCachedLeaderboard(Board, 950, 1));
         Assert.Equal((Social.localUser.id, "a"), (gsm.GetScoreDataFromCachedLeaderboard(Board, 11, 1).userID, gsm.GetScoreDataFromCachedLeaderboard(Board, 12, 1).userID));
         Assert.Equal(5, gsm.GetLeaderboardCache(Board).Scores.Length); // the player's entry is not added twice
+        gsm.LoadUserProfile(new[] { Social.localUser.id }, p => { });
+        Assert.Equal(Social.localUser.id, gsm.GetMyLPlayerInfo().id);
     }
 
     // ---- Save and load ----
