@@ -15,7 +15,7 @@ public class CardItemUI : CardUI {
         base.Initialize(itemId, isNewItem, callBack);
     }
 
-    void OnDestoy() {
+    void OnDestroy() {
         if (itemImage != null && itemImage.sprite != null) {
             itemImage.sprite = null;
         }

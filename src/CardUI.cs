@@ -29,6 +29,7 @@ public class CardUI : MonoBehaviour {
     }
 
     public virtual void Initialize(string itemId, bool isNewItem, Action callBack) {
+        _isOpend = false;
         _itemId = itemId;
         _callBack = callBack;
         _isNewItem = isNewItem;
@@ -48,6 +49,7 @@ public class CardUI : MonoBehaviour {
     /// Every enable resets the card to face-down with effects hidden.
     /// </summary>
     void OnEnable() {
+        _isOpend = false;
         backObj.SetActive(true);
         openEffecObj.SetActive(false);
         updateEffectObj.SetActive(false);

@@ -25,7 +25,7 @@ public class VSPlayerProfileUI : MonoBehaviour
     {
         if (profileImage != null) 
         {
-            profileImage.sprite = SpriteProvider.Instance.GetSprite ("samepl-profile");
+            profileImage.sprite = SpriteProvider.Instance.GetSprite ("sample-profile");
         }
         if (nameText != null)
         {
