@@ -650,7 +650,8 @@ public class SubGameControl : MonoBehaviour {
 				GameData.playerObj.GetComponent<CharOutfit>().SetFaceBlend(2);
 				GameData.playerObj.GetComponent<Animator>().Play("lose", 0, 0.0f);
 			}
-		} else if (GameData.GetFirstScore() > GameData.GetSecondScore()) {
+		} else if (((GameData.vsFreekickPlayOrder == 0 && GameData.GetFirstScore() > GameData.GetSecondScore()) || (GameData.vsFreekickPlayOrder == 1 && GameData.GetFirstScore() < GameData.GetSecondScore())) != GameData.isKeeperPlay) {
+			// playerObj took the last shot (the opponent when the player kept): it celebrates its side's win.
 			GameData.playerObj.GetComponent<CharOutfit>().SetFaceBlend(1);
 			GameData.playerObj.GetComponent<Animator>().Play("gameOver", 0, 0.0f);
 		} else {

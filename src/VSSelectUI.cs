@@ -37,8 +37,11 @@ public class VSSelectUI : MonoBehaviour
 
 	void Start()
 	{
-		// Opens on the league the player last entered.
-		_currentPage = DataClass.Instance.userData.GetGameRecordData(gameMode).recentPlayedLeagueNum;
+		// Opens on the league the player last entered. The record and league count are read here too,
+		// as OnEnable reads nothing before StartFlag.isStart is set.
+		maxLeagueNum = LeagueStatic.GetLeagueList(gameMode).Count;
+		_record = DataClass.Instance.userData.GetGameRecordData(gameMode);
+		_currentPage = _record.recentPlayedLeagueNum;
 		scrollSnap.ChangePage(_currentPage);
 		UpdateUI();
 	}

@@ -81,6 +81,42 @@ public class VsJobTests : IDisposable
             }
     }
 
+    // The outro animates the character on the shooting spot (the player's, or the opponent's on a keeping turn): it
+    // celebrates when its side won. The tenth shot is the second side's.
+    [Fact]
+    public void VsFreekickOutro_TheShootersSideWinOrLossIsPlayed()
+    {
+        Boot(1000);
+        Quiet(() => VsScene.Enter(DCGameMode.Freekick, 0, false));
+        Assert.True(EngineLoop.RunUntil(() => FreekickScene.Fsm.ActiveStateName == "ready", 10f));
+        foreach (var (order, first, second) in new[] { (1, 3, 4), (1, 4, 3), (0, 4, 3), (0, 3, 4) })
+        {
+            GameData.vsFreekickPlayOrder = order;
+            GameData.shootCount = 9;
+            SubGameControl.Instance.GameVSFreeckickNewPosition();
+            GameData.firstPlayerScoreList = Enumerable.Range(0, 5).Select(i => i < first).ToList();
+            GameData.secondPlayerScoreList = Enumerable.Range(0, 5).Select(i => i < second).ToList();
+            SubGameControl.Instance.GameVSFreekickShootOutro();
+            bool playerWon = order == 1 ? second > first : first > second;
+            bool isPlayer = !GameData.playerObj.GetComponent<CharOutfit>().isVSPlayer;
+            Assert.Equal(playerWon == isPlayer ? "gameOver" : "lose", GameData.playerObj.GetComponent<Animator>().HostStateName);
+        }
+    }
+
+    // The select screen started before the start flag was set (its OnEnable read nothing) still shows its record.
+    [Fact]
+    public void VsSelectStartedBeforeTheStartFlagStillShowsItsRecord()
+    {
+        Boot(0);
+        var sel = VsScene.Select[0];
+        StartFlag.isStart = false;
+        sel.gameObject.SetActive(true);
+        StartFlag.isStart = true;
+        EngineLoop.Step();
+        Assert.Equal("0", sel.earnCoinText.text);
+        Assert.True(sel.btnNext.activeSelf);
+    }
+
     // First and second are the sides in shooting order; the player is second with order 1. A tie loses. The daily
     // mission counts the player's win in either order, and the exp is the player's own goals x 5.
     [Theory]
