@@ -54,6 +54,8 @@ public class SwipeTrail : MonoBehaviour {
     {
         _isActive = false;
         _isTouched = false;
+        // A swipe still held would otherwise be ended by its time limit and shoot.
+        StopAllCoroutines();
         if (thisTrail != null)
         {
             Destroy(thisTrail);
@@ -205,8 +207,7 @@ public class SwipeTrail : MonoBehaviour {
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit;
 
-        // If the release ray hits nothing on layer 8, no shot fires and the trail object stays in
-        // the scene.
+        // If the release ray hits nothing on layer 8, no shot fires.
         if (Physics.Raycast(ray, out hit, 100f, layerMask))
         {
             Vector3 endPoint = hit.point;
@@ -220,8 +221,9 @@ public class SwipeTrail : MonoBehaviour {
                 endPoint.y = 0.1f;
             }
             BallShoot(endPoint);
-            Destroy(thisTrail);
+            Destroy(prefab);
         }
+        Destroy(thisTrail);
     }
 
     IEnumerator SeukechiLimit()

@@ -27,6 +27,24 @@ public class FreekickJobTests : IDisposable
         return SubGameControl.Instance;
     }
 
+    // The swipe is cut off by SwipeTrailDeactive (the shot's or the time-over state's) while the finger is still down:
+    // its time limit later shoots nothing.
+    [Fact]
+    public void SwipeCutOffByDeactivationShootsNothing()
+    {
+        var g = Enter(dir);
+        var cam = Camera.main;
+        Input.HostMouse(cam.WorldToScreenPoint(GameData.ballObj.position), true);
+        EngineLoop.Step();
+        Input.HostMouse(cam.WorldToScreenPoint(new Vector3(3f, 2f, FreekickScene.GoalZ)), true);
+        EngineLoop.Step();
+        g.SwipeTrailDeactive();
+        EngineLoop.Run(2f);
+        Input.HostMouse(cam.WorldToScreenPoint(new Vector3(3f, 2f, FreekickScene.GoalZ)), false);
+        EngineLoop.Step();
+        Assert.Equal(("idle", 0), (FreekickScene.Fsm.ActiveStateName, (int)GameData.shootCount));
+    }
+
     static int Goal(SubGameControl g, float x, float y)
     {
         int before = GameData.CurrentScore;
