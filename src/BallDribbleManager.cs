@@ -23,8 +23,8 @@ public class BallDribbleManager : MonoBehaviour
         rd.drag = 0;
         rd.angularDrag = 0;
         // Integer division makes speed rise in steps of 5 points: with score 12 and basicSpeed
-        // 1.5, that is 2*0.1+1.5 = 1.7. ScoreChange later uses 0.02 per step instead.
-        forwardSpeed  = (GameData.CurrentScore / 5) * 0.1f + basicSpeed;
+        // 1.5, that is 2*0.02+1.5 = 1.54, the same rate as ScoreChange.
+        forwardSpeed  = (GameData.CurrentScore / 5) * 0.02f + basicSpeed;
     }
 
     void OnEnable()

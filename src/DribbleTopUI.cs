@@ -67,6 +67,7 @@ public class DribbleTopUI : MonoBehaviour {
         // Fires only on an exact match, so a score that jumps past passStep never plays it.
         if(!_isComplete && score == passStep)         
         {
+            _isComplete = true;
             DCUtility.soundPopAtOrigin("cardOpen", false);
             _animator.Play("out", 0,0);
         }

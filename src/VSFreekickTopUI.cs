@@ -87,8 +87,9 @@ public class VSFreekickTopUI : MonoBehaviour
             }
         } else {
             // After ten shots the board shows only the current block of ten: at 13 shots bump is
-            // 10 and diff is 3, so cells 0 to 2 show shots 10 to 12 and the rest are reset.
-            int bump = (((int)GameData.shootCount / 10) * 10);
+            // 10 and diff is 3, so cells 0 to 2 show shots 10 to 12 and the rest are reset. At 20
+            // shots the block of shots 10 to 19 stays full.
+            int bump = ((((int)GameData.shootCount - 1) / 10) * 10);
             int diff = (int)GameData.shootCount - bump;
 
             for (int i = 0; i < playerScoreBoard.Length; i++) {

@@ -67,9 +67,9 @@ namespace HutongGames.PlayMaker.Actions
 		
 		void DoMethodCall ()
 		{
-			// The lookup is refreshed only when the singleton instance changes, for example after
-			// a scene reload, so later calls skip reflection.
-			if(cachedBehaviour != SubGameControl.Instance)
+			// The lookup is refreshed when the singleton instance changes, for example after a
+			// scene reload, or after a failed lookup; later calls skip reflection.
+			if(cachedBehaviour != SubGameControl.Instance || cachedMethodInfo == null)
 			{
 				errorString = string.Empty;
 				// On a failed lookup the error is logged and the call is skipped, so storeResult
