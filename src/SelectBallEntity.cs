@@ -37,12 +37,8 @@ public class SelectBallEntity : MonoBehaviour {
 			itemUpgrade = playerInfo.upgradeDict[_itemId];
 		}
 		
-		// Balls without upgrade data skip the stat display.
-		if(itemUpgrade == null)
-		{
-			return;
-		}
-
+		// Balls without upgrade data show level 1 and their static stats (BallStatDisplay reads
+		// the same record).
 		ballStatDisplay.Initialize (_itemId);
 	}
 

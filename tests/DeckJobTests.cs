@@ -140,7 +140,9 @@ public class DeckJobTests
         ShopScene.Shop.ButtonAct_StoredJoker();
         EngineLoop.Step();
         var picker = ShopScene.Picker;
-        picker.scrollSlots.Select(s => s.GetComponentInChildren<SelectBallEntity>()).First(x => x != null && x._itemId == "ball01").ButtonAct_Select();
+        var entity = picker.scrollSlots.Select(s => s.GetComponentInChildren<SelectBallEntity>()).First(x => x != null && x._itemId == "ball01");
+        Assert.Equal("1", entity.ballStatDisplay.levelText.text);
+        entity.ButtonAct_Select();
         picker.selectBallDetail.ButtonAct_Select();
         Assert.True(ShopScene.RunUntil(() => picker.fsm.ActiveStateName == "Idle", 0));
         picker.ButtonAct_Close();
