@@ -28,15 +28,8 @@ public class SelectBallEntity : MonoBehaviour {
 
 	void UpdateUI()
 	{
-		UserData playerInfo = DataClass.Instance.userData;
 		ItemStatic itemStat = ItemStatic.dict[_itemId];
 
-		ItemUpgradeInfo itemUpgrade = null;
-		if(playerInfo.upgradeDict.ContainsKey(_itemId))
-		{
-			itemUpgrade = playerInfo.upgradeDict[_itemId];
-		}
-		
 		// Balls without upgrade data show level 1 and their static stats (BallStatDisplay reads
 		// the same record).
 		ballStatDisplay.Initialize (_itemId);

@@ -650,7 +650,7 @@ public class SubGameControl : MonoBehaviour {
 				GameData.playerObj.GetComponent<CharOutfit>().SetFaceBlend(2);
 				GameData.playerObj.GetComponent<Animator>().Play("lose", 0, 0.0f);
 			}
-		} else if (((GameData.vsFreekickPlayOrder == 0 && GameData.GetFirstScore() > GameData.GetSecondScore()) || (GameData.vsFreekickPlayOrder == 1 && GameData.GetFirstScore() < GameData.GetSecondScore())) != GameData.isKeeperPlay) {
+		} else if (IsPlayerVSFreekickWin() != GameData.isKeeperPlay) {
 			// playerObj took the last shot (the opponent when the player kept): it celebrates its side's win.
 			GameData.playerObj.GetComponent<CharOutfit>().SetFaceBlend(1);
 			GameData.playerObj.GetComponent<Animator>().Play("gameOver", 0, 0.0f);
@@ -685,6 +685,12 @@ public class SubGameControl : MonoBehaviour {
 			}
 		}
 		ShootPointControl.Instance.ObjToSetPosition();
+	}
+
+	// The player's side won the league free kick: the first side with play order 0, the second
+	// with order 1. A tie is no win.
+	bool IsPlayerVSFreekickWin() {
+		return (GameData.vsFreekickPlayOrder == 0 && GameData.GetFirstScore() > GameData.GetSecondScore()) || (GameData.vsFreekickPlayOrder == 1 && GameData.GetFirstScore() < GameData.GetSecondScore());
 	}
 
 	void PlayerWinLoseAnimation(bool isWin) {
@@ -754,7 +760,7 @@ public class SubGameControl : MonoBehaviour {
 		if(GameData.currentGameStyle == DCGameStyle.League) {
 			MissionDailyData missionData = DataClass.Instance.userData.missionDailyData;
 			if (!missionData.GetMissionState("freekickVsWins").IsComplete()) {
-				if ((GameData.vsFreekickPlayOrder == 0 && GameData.GetFirstScore() > GameData.GetSecondScore()) || (GameData.vsFreekickPlayOrder == 1 && GameData.GetFirstScore() < GameData.GetSecondScore())) {
+				if (IsPlayerVSFreekickWin()) {
 					// Mission progress grows by the stage number plus one rather than by one.
 					missionData.IncreaseMissionStep("freekickVsWins", GameData.CurrentStageNum + 1);
 				}
@@ -770,7 +776,7 @@ public class SubGameControl : MonoBehaviour {
 		GameRecordData data = DataClass.Instance.userData.GetGameRecordData(GameData.currentGameMode);
 		// The winner is worked out the same way as in GameFreekickShootOutro. A tie counts as a
 		// loss in both orders.
-		if ((GameData.vsFreekickPlayOrder == 0 && GameData.GetFirstScore() > GameData.GetSecondScore()) || (GameData.vsFreekickPlayOrder == 1 && GameData.GetFirstScore() < GameData.GetSecondScore())) {
+		if (IsPlayerVSFreekickWin()) {
 			GameServiceManager.Instance.UnlockAchievement(GPGSIds.achievement_win_the_match);
 
 			LeagueStatic ls = LeagueStatic.GetLeagueStatic(GameData.currentGameMode, GameData.currentLeagueNum);

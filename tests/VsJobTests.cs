@@ -26,6 +26,20 @@ public class VsJobTests : IDisposable
         return u;
     }
 
+    // The league free-kick scene entered up to its ready state.
+    static void EnterFreekick()
+    {
+        Quiet(() => VsScene.Enter(DCGameMode.Freekick, 0, false));
+        Assert.True(EngineLoop.RunUntil(() => FreekickScene.Fsm.ActiveStateName == "ready", 10f));
+    }
+
+    // Each side's goals in its first five shots.
+    static void Scores(int first, int second)
+    {
+        GameData.firstPlayerScoreList = Enumerable.Range(0, 5).Select(i => i < first).ToList();
+        GameData.secondPlayerScoreList = Enumerable.Range(0, 5).Select(i => i < second).ToList();
+    }
+
     static int Mission(string id) { return (int)DataClass.Instance.userData.missionDailyData.GetMissionState(id)._currentStep; }
 
     [Fact]
@@ -65,8 +79,7 @@ public class VsJobTests : IDisposable
     public void VsFreekick_TurnsAlternateByPlayOrderAndTheOpponentWearsTheOtherSide()
     {
         Boot(1000);
-        Quiet(() => VsScene.Enter(DCGameMode.Freekick, 0, false));
-        Assert.True(EngineLoop.RunUntil(() => FreekickScene.Fsm.ActiveStateName == "ready", 10f));
+        EnterFreekick();
         var spc = ShootPointControl.Instance;
         foreach (int order in new[] { 0, 1 })
             for (int shot = 0; shot < 4; shot++)
@@ -87,15 +100,13 @@ public class VsJobTests : IDisposable
     public void VsFreekickOutro_TheShootersSideWinOrLossIsPlayed()
     {
         Boot(1000);
-        Quiet(() => VsScene.Enter(DCGameMode.Freekick, 0, false));
-        Assert.True(EngineLoop.RunUntil(() => FreekickScene.Fsm.ActiveStateName == "ready", 10f));
+        EnterFreekick();
         foreach (var (order, first, second) in new[] { (1, 3, 4), (1, 4, 3), (0, 4, 3), (0, 3, 4) })
         {
             GameData.vsFreekickPlayOrder = order;
             GameData.shootCount = 9;
             SubGameControl.Instance.GameVSFreeckickNewPosition();
-            GameData.firstPlayerScoreList = Enumerable.Range(0, 5).Select(i => i < first).ToList();
-            GameData.secondPlayerScoreList = Enumerable.Range(0, 5).Select(i => i < second).ToList();
+            Scores(first, second);
             SubGameControl.Instance.GameVSFreekickShootOutro();
             bool playerWon = order == 1 ? second > first : first > second;
             bool isPlayer = !GameData.playerObj.GetComponent<CharOutfit>().isVSPlayer;
@@ -133,8 +144,7 @@ public class VsJobTests : IDisposable
         GameData.currentLeagueNum = 1;
         GameData.CurrentStageNum = 0;
         GameData.vsFreekickPlayOrder = order;
-        GameData.firstPlayerScoreList = Enumerable.Range(0, 5).Select(i => i < first).ToList();
-        GameData.secondPlayerScoreList = Enumerable.Range(0, 5).Select(i => i < second).ToList();
+        Scores(first, second);
         new GameObject("sub").AddComponent<SubGameControl>().GameVSFreekickResult();
         Assert.Equal(win ? 600 : 0, u.Coin);
         Assert.Equal((order == 1 ? second : first) * 5, u.Exp);
