@@ -30,8 +30,7 @@ public class HelpPage : DCObject {
 		string argString = arg as string;
 		if(!string.IsNullOrEmpty(argString))
 		{
-			int selectPage = int.Parse(argString);
-			currentPage = selectPage;
+			currentPage = int.Parse(argString);
 			UpdatePage();
 			pageTab.TabSelect(currentPage);
 		}

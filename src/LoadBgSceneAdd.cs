@@ -19,8 +19,6 @@ public class LoadBgSceneAdd : MonoBehaviour
 		if(DataClass.Instance == null)
 			return;
 
-		string leagueSceneName = string.Empty;
-
 		// Subscribe before LoadScene so the loaded callback for this scene is not missed.
 		SceneManager.sceneLoaded += OnSceneLoaded; // regist scene loaded on awake
 
@@ -31,7 +29,7 @@ public class LoadBgSceneAdd : MonoBehaviour
 		}
 		else
 		{
-			loadedSceneName = string.IsNullOrEmpty(sceneName) ? leagueSceneName : sceneName;
+			loadedSceneName = string.IsNullOrEmpty(sceneName) ? string.Empty : sceneName;
 		}
 		
 		SceneManager.LoadScene(loadedSceneName, LoadSceneMode.Additive);

@@ -15,8 +15,8 @@ public class MainBGUI : DCObject {
 		string argString = arg as string;
 		if(!string.IsNullOrEmpty(argString))
 		{
-			int changeBg = int.Parse(argString);
-			bg.sprite = Resources.Load<Sprite>(bgSpritesPath[changeBg]);
+			int bgIndex = int.Parse(argString);
+			bg.sprite = Resources.Load<Sprite>(bgSpritesPath[bgIndex]);
 		}
 		base.Startup (arg);
 	}

@@ -59,15 +59,15 @@ public class MissionDailyData
 
     public void DataInit()
     {
-        var iStatic = MissionDailyManager.Instance;
+        var manager = MissionDailyManager.Instance;
         // Grows the saved array to match the manager's mission list, keeping existing states by
         // index. A saved array that is longer is kept as is.
-        if (singleMissionState == null || singleMissionState.Length < iStatic.singleMission.Length)
+        if (singleMissionState == null || singleMissionState.Length < manager.singleMission.Length)
         {
             var tempList = new System.Collections.Generic.List<MissionState>();
-            for (int i = 0; i < iStatic.singleMission.Length; i++)
+            for (int i = 0; i < manager.singleMission.Length; i++)
             {
-                tempList.Add((singleMissionState != null && i < singleMissionState.Length) ? singleMissionState[i] : new MissionState(iStatic.singleMission[i].id));
+                tempList.Add((singleMissionState != null && i < singleMissionState.Length) ? singleMissionState[i] : new MissionState(manager.singleMission[i].id));
                 tempList[i].DataInit();
             }
 
@@ -75,12 +75,12 @@ public class MissionDailyData
         }
         
         
-        if (chainedMissionState == null || chainedMissionState.Length < iStatic.chainedMission.Length)
+        if (chainedMissionState == null || chainedMissionState.Length < manager.chainedMission.Length)
         {
             var tempList = new System.Collections.Generic.List<MissionState>();
-            for (int i = 0; i < iStatic.chainedMission.Length; i++)
+            for (int i = 0; i < manager.chainedMission.Length; i++)
             {
-                tempList.Add((chainedMissionState != null && i < chainedMissionState.Length) ? chainedMissionState[i] : new MissionState(iStatic.chainedMission[i].id));
+                tempList.Add((chainedMissionState != null && i < chainedMissionState.Length) ? chainedMissionState[i] : new MissionState(manager.chainedMission[i].id));
                 tempList[i].DataInit();
             }
 

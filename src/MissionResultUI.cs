@@ -32,16 +32,16 @@ public class MissionResultUI : MonoBehaviour {
 
 	void UpdateUI()
 	{
-		MissionDailyEntity melt = GameData.currentMissionState.target;
+		MissionDailyEntity mission = GameData.currentMissionState.target;
 		if(GameData.currentMissionState.IsComplete ())
 		{
 			titleText.text = Localization.Get ("missionSuccess");
 			// The reward panel shows only when the reward amount is above zero.
-			if(melt.GetReward().amount > 0)
+			if(mission.GetReward().amount > 0)
 			{
 				rewardAnchor.SetActive (true);
 				int rewardTabNum = 0;
-				switch(melt.GetReward().type)
+				switch(mission.GetReward().type)
 				{
 				case DCCostType.coin:
 					rewardTabNum = 0;
@@ -54,7 +54,7 @@ public class MissionResultUI : MonoBehaviour {
 					break;
 				}
 				rewardTypeTab.TabSelect(rewardTabNum);
-				rewardNumText[rewardTabNum].text = melt.GetReward().amount.ToString();
+				rewardNumText[rewardTabNum].text = mission.GetReward().amount.ToString();
 				rewardBtnTab.TabSelect(_isRewardGetted ? 1 : 0);
 			}
 			else

@@ -23,7 +23,7 @@ public class PlayerLevelUpUI : MonoBehaviour {
 
 		_selectStat = -1;
 		// Level is stored zero-based; the displayed level is Level + 1.
-		if(DataClass.Instance.userData.Level + 1 >= 16)
+		if(DataClass.Instance.userData.Level + 1 >= DCConst.maxLevel)
 		{
 			GameServiceManager.Instance.UnlockAchievement("ACHIEVEMENT_ID_PLACEHOLDER", null);
 		}
@@ -34,7 +34,6 @@ public class PlayerLevelUpUI : MonoBehaviour {
 	void UpdateUI()
 	{
 		UserData usedata = DataClass.Instance.userData;
-		PlayerStat playerStat = usedata.playerStat;
 		levelText.text = (usedata.Level + 1).ToString();
 		// Previews the chosen stat one step higher before it is confirmed.
 		statGauge [0].fillAmount = ((int)_playerStat.power + (_selectStat == 0 ? 1 : 0)) / 5f;
@@ -44,10 +43,10 @@ public class PlayerLevelUpUI : MonoBehaviour {
 		// -1 means nothing is selected; only stats below the cap of 5 offer an upgrade button.
 		if (_selectStat == -1)
 		{
-			upgradeBtn [0].gameObject.SetActive ((int)_playerStat.power < 5);
-			upgradeBtn [1].gameObject.SetActive ((int)_playerStat.spin < 5);
-			upgradeBtn [2].gameObject.SetActive ((int)_playerStat.accuracy < 5);
-			upgradeBtn [3].gameObject.SetActive ((int)_playerStat.goalKeeping < 5);
+			upgradeBtn [0].gameObject.SetActive ((int)_playerStat.power < DCConst.maxPlayerStat);
+			upgradeBtn [1].gameObject.SetActive ((int)_playerStat.spin < DCConst.maxPlayerStat);
+			upgradeBtn [2].gameObject.SetActive ((int)_playerStat.accuracy < DCConst.maxPlayerStat);
+			upgradeBtn [3].gameObject.SetActive ((int)_playerStat.goalKeeping < DCConst.maxPlayerStat);
 			cancelBtn.gameObject.SetActive (false);
 			doneButton.SetActive (false);
 		}
