@@ -6,7 +6,7 @@ public class ADSController
     /// Holds which network goes next for rewarded video: 0 means Unity Ads, 1 means AdMob. Starts
     /// on AdMob.
     /// </summary>
-    private static int showVideoCount = 1;
+    private static int nextVideoNetwork = 1;
     private static int showInterstitialCount = 0;
     public static int playCount = 0;
     private static int showCount = 0;
@@ -21,11 +21,11 @@ public class ADSController
     {
         // Uses the network whose turn it is when ready, otherwise whichever is ready. If neither
         // is ready, the callback gets false right away.
-        if (showVideoCount == 0 && UnityAdsHandler.Instance.IsReady())
+        if (nextVideoNetwork == 0 && UnityAdsHandler.Instance.IsReady())
         {
             ShowUnityAds(callback);
         }
-        else if (showVideoCount == 1 && AdmobHandler.Instance.IsReady())
+        else if (nextVideoNetwork == 1 && AdmobHandler.Instance.IsReady())
         {
             ShowAdmobAds(callback);
         }
@@ -81,7 +81,7 @@ public class ADSController
 			if (callback != null) callback(success);
 		});
         // After each show the turn passes to the other network, whichever method made the call.
-        showVideoCount = 1;
+        nextVideoNetwork = 1;
     }
 
     private static void ShowAdmobAds( Action<bool> callback = null )
@@ -89,7 +89,7 @@ public class ADSController
 		AdmobHandler.Instance.ShowRewardVideo((bool success) => {
 			if (callback != null) callback(success);
 		});
-        showVideoCount = 0;
+        nextVideoNetwork = 0;
     }
 
     public static void ShowInterstitial()
@@ -103,13 +103,13 @@ public class ADSController
         // playCount only counts upward here; showCount drives the interstitial every third game.
         showCount++;
 
-        if (showCount >= 3)// 3게임 마다 광고
+        if (showCount >= DCConst.interstitialInterval)// 3게임 마다 광고
         {
-            AdmobHandler.Instance.ShowInterstitial((bool obj) =>
+            AdmobHandler.Instance.ShowInterstitial((bool success) =>
             {
                 // The count resets only when the interstitial reports success, so a failed show
                 // retries after the next game.
-                if (obj)
+                if (success)
                 {
                     showCount = 0;
                 }

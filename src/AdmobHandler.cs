@@ -54,8 +54,8 @@ public class AdmobHandler : MonoBehaviour
     /// In-flight guards: true from LoadAd until the loaded or failed event, so repeated requests
     /// don't start a second load.
     /// </summary>
-    private bool loadedInter = false;
-    private bool loadedRewad = false;
+    private bool loadingInter = false;
+    private bool loadingReward = false;
 
     /// <summary>
     /// Shared by every ShowRewardVideo call; a newer call replaces the callback of one still
@@ -223,7 +223,7 @@ public class AdmobHandler : MonoBehaviour
         {
             return;
         }
-        if (loadedInter)
+        if (loadingInter)
         {
             return;
         }
@@ -252,7 +252,7 @@ public class AdmobHandler : MonoBehaviour
         // Load the interstitial with the request.
         this.interstitial.LoadAd(this.CreateAdRequest());
 
-        loadedInter = true;
+        loadingInter = true;
     }
 
 
@@ -278,7 +278,7 @@ public class AdmobHandler : MonoBehaviour
         {
             return;
         }
-        if (loadedRewad)
+        if (loadingReward)
         {
             return;
         }
@@ -291,7 +291,7 @@ public class AdmobHandler : MonoBehaviour
 
         rewardVideo.LoadAd(request, adid);
 
-        loadedRewad = true;
+        loadingReward = true;
     }
     // 보상형 영상 보여주기
     public void ShowRewardVideo(System.Action<bool> handler = null)
@@ -341,14 +341,14 @@ public class AdmobHandler : MonoBehaviour
         print("HandleInterstitialLoaded event received");
         // Clearing the flag on both success and failure lets the next RequestInterstitial try
         // again.
-        loadedInter = false;
+        loadingInter = false;
     }
 
     public void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
         print("HandleInterstitialFailedToLoad event received with message: "
                             + args.Message);
-        loadedInter = false;
+        loadingInter = false;
     }
 
     public void HandleInterstitialOpened(object sender, System.EventArgs args)
@@ -377,7 +377,7 @@ public class AdmobHandler : MonoBehaviour
     public void HandleRewardBasedVideoLoaded(object sender, System.EventArgs args)
     {
         print("HandleRewardBasedVideoLoaded event received");
-        loadedRewad = false;
+        loadingReward = false;
     }
 
     public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
@@ -385,7 +385,7 @@ public class AdmobHandler : MonoBehaviour
         print(
             "HandleRewardBasedVideoFailedToLoad event received with message: "
             + args.Message);
-        loadedRewad = false;
+        loadingReward = false;
     }
 
     public void HandleRewardBasedVideoOpened(object sender, System.EventArgs args)

@@ -47,7 +47,7 @@ public class BallLevelUpUI : MonoBehaviour
 		}
 		_itemUpgradeInfo = ud.upgradeDict[id];
         // Shown level 6 or more unlocks the achievement.
-        if (_itemUpgradeInfo._level + 1 >= 6)
+        if (_itemUpgradeInfo._level + 1 >= DCConst.maxBallLevel)
         {
             GameServiceManager.Instance.UnlockAchievement("ACHIEVEMENT_ID_PLACEHOLDER");
         }
@@ -65,9 +65,9 @@ public class BallLevelUpUI : MonoBehaviour
 
 		if (_selectStat == -1) {
 			// A stat already at 5 gets no upgrade button.
-			upgradeBtn[0].gameObject.SetActive(_itemUpgradeInfo._power < 5);
-			upgradeBtn[1].gameObject.SetActive(_itemUpgradeInfo._spin < 5);
-			upgradeBtn[2].gameObject.SetActive(_itemUpgradeInfo._accuracy < 5);
+			upgradeBtn[0].gameObject.SetActive(_itemUpgradeInfo._power < DCConst.maxBallStat);
+			upgradeBtn[1].gameObject.SetActive(_itemUpgradeInfo._spin < DCConst.maxBallStat);
+			upgradeBtn[2].gameObject.SetActive(_itemUpgradeInfo._accuracy < DCConst.maxBallStat);
 			cancelBtn.gameObject.SetActive(false);
 			doneButton.SetActive(false);
 		}

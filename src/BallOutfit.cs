@@ -65,8 +65,8 @@ public class BallOutfit : MonoBehaviour
             return;
         }
         
-        var ball2 = DataClass.Instance.userData.GetEquippedItemStaticOf(ItemType.Ball);
-        ballRenderer.sharedMaterial = Resources.Load(ball2.matPath) as Material;
+        var userBall = DataClass.Instance.userData.GetEquippedItemStaticOf(ItemType.Ball);
+        ballRenderer.sharedMaterial = Resources.Load(userBall.matPath) as Material;
         ballRenderer.gameObject.layer = _layerNum;
     }
 }

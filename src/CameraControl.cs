@@ -17,7 +17,7 @@ public class CameraControl : MonoBehaviour {
 	public Transform myTrans;
 	public float angleSpeed;
 	
-	private TrailBallState _isTrailBall = TrailBallState.DontTrail;
+	private TrailBallState _trailBallState = TrailBallState.DontTrail;
 	private Vector3 _intertiaSpeed;
 	private Vector3 _ballTrailVector;
 
@@ -29,12 +29,12 @@ public class CameraControl : MonoBehaviour {
 	void Awake () {
 		Instance = this;
 		myTrans = transform;
-		_isTrailBall = TrailBallState.DontTrail;
+		_trailBallState = TrailBallState.DontTrail;
 	}
 	
     public void ActiveBallTrail()
 	{
-        _isTrailBall = TrailBallState.Trail;
+        _trailBallState = TrailBallState.Trail;
 		// The offset direction is fixed when the shot starts, so the camera stays on the same side
 		// of the ball.
 		_ballTrailVector = (myTrans.position - GameData.ballObj.position).normalized;
@@ -42,7 +42,7 @@ public class CameraControl : MonoBehaviour {
 
 	public void DeactiveBallTrail()
 	{
-		_isTrailBall = TrailBallState.DontTrail;
+		_trailBallState = TrailBallState.DontTrail;
 	}
 
     public void ShakeCamera(float strength = 1)
@@ -55,24 +55,24 @@ public class CameraControl : MonoBehaviour {
     }
 	// Update is called once per frame
 	void FixedUpdate () {
-		if(_isTrailBall==TrailBallState.DontTrail || null==GameData.ballObj)
+		if(_trailBallState==TrailBallState.DontTrail || null==GameData.ballObj)
 			return;
 
-		if (_isTrailBall==TrailBallState.Trail)
+		if (_trailBallState==TrailBallState.Trail)
 		{
 			// Past z 50, or within 2 units of any of three points at z 53, following stops so the
 			// camera does not fly into the goal.
 			if(GameData.ballObj.position.z > 50 || Vector3.Distance(GameData.ballObj.position, new Vector3(0, 0, 53)) < 2 ||
 				Vector3.Distance(GameData.ballObj.position, new Vector3(-3, 0, 53)) < 2 ||
 				Vector3.Distance(GameData.ballObj.position, new Vector3(3, 0, 53)) < 2)
-				_isTrailBall = TrailBallState.InertiaMove;
+				_trailBallState = TrailBallState.InertiaMove;
 		
 			Vector3 lastPosition = myTrans.position; 
 			myTrans.position = Vector3.Lerp(myTrans.position, GameData.ballObj.position + _ballTrailVector * 2 + Vector3.up * 0.5f, Time.deltaTime  * 2);
 			// The last step of movement is kept as the coasting velocity.
 			_intertiaSpeed = myTrans.position - lastPosition;
 		}
-		else if(_isTrailBall==TrailBallState.InertiaMove)
+		else if(_trailBallState==TrailBallState.InertiaMove)
 		{
 			myTrans.Translate(_intertiaSpeed, Space.World);
 			// Coasting speed decays by about 5·dt each step, so the drift eases out.

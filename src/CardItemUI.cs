@@ -32,7 +32,7 @@ public class CardItemUI : CardUI {
         CoinFlyAnim cfa = PrefabProvider.Instance.InstancePrefab("coinFlyAnim", null, "UIAnchor").GetComponent<CoinFlyAnim>();
         cfa.Initilaize(transform.position, new Vector3(CanvasWorldSize.size.z - 0.8f, CanvasWorldSize.size.w - 0.25f, 0f));
         // A fixed 200 coins, not _itemValue.
-        DataClass.Instance.userData.AddCost(DCCostType.coin, 200);
+        DataClass.Instance.userData.AddCost(DCCostType.coin, DCConst.itemOverlapRewardCoin);
     }
 
     /// <summary>

@@ -38,7 +38,7 @@ public class DefenseManager : MonoBehaviour {
         int count = Mathf.Min(maxCount, startCount + shootCount / shootPerAdd);
         for (int i = 0; i < count; i++) {
             Vector3 pos = center + side * ((i - (count - 1) * 0.5f) * memberSpace);
-            GameObject obj = (GameObject)Instantiate(defensePrefab, pos, Quaternion.identity);
+            GameObject obj = Instantiate(defensePrefab, pos, Quaternion.identity);
             obj.tag = "Defense";
             _defenseList.Add(obj.transform);
         }

@@ -18,7 +18,7 @@ public class GoalEffect : MonoBehaviour {
         if (effectPrefab == null || index >= effectPrefab.Length || effectPrefab[index] == null)
             return;
 
-        GameObject effect = (GameObject)Instantiate(effectPrefab[index], pos, Quaternion.identity);
+        GameObject effect = Instantiate(effectPrefab[index], pos, Quaternion.identity);
         Destroy(effect, effectLifeTime);
     }
 }

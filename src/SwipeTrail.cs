@@ -72,7 +72,7 @@ public class SwipeTrail : MonoBehaviour {
         if(((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began) ||
             Input.GetMouseButtonDown(0)))
         {
-                thisTrail = (GameObject)Instantiate(trailPrefab, myTF.position, Quaternion.identity);
+                thisTrail = Instantiate(trailPrefab, myTF.position, Quaternion.identity);
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 _isTouched = true;
 
@@ -212,8 +212,8 @@ public class SwipeTrail : MonoBehaviour {
         {
             Vector3 endPoint = hit.point;
 
-            GameObject prefab = new GameObject("hitPoint");
-            prefab.transform.position = hit.point;
+            GameObject hitPointObj = new GameObject("hitPoint");
+            hitPointObj.transform.position = hit.point;
 
             // 공을 땅으로 차는 경우에 대비.
             if (endPoint.y < 0.1f)
@@ -221,7 +221,7 @@ public class SwipeTrail : MonoBehaviour {
                 endPoint.y = 0.1f;
             }
             BallShoot(endPoint);
-            Destroy(prefab);
+            Destroy(hitPointObj);
         }
         Destroy(thisTrail);
     }

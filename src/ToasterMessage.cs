@@ -49,7 +49,7 @@ public class ToasterMessage : MonoBehaviour {
 
     public void SetSimpleMessage(string msg, string soundName="")
     {
-        MsgSimpleText msgSimple = ((GameObject)Instantiate (simpleMsgObj, storeAnchor.position, Quaternion.identity)).GetComponent<MsgSimpleText> ();
+        MsgSimpleText msgSimple = Instantiate (simpleMsgObj, storeAnchor.position, Quaternion.identity).GetComponent<MsgSimpleText> ();
         msgSimple.Init (msg, soundName);
         SetObject (msgSimple.transform);
     }
@@ -67,7 +67,7 @@ public class ToasterMessage : MonoBehaviour {
 
     public void SetImageMessage(Sprite spr,string msg, string soundName="")
     {
-        ImgMsgText imgMsg = ((GameObject)Instantiate (imgMsgObj, storeAnchor.position, Quaternion.identity)).GetComponent<ImgMsgText> ();
+        ImgMsgText imgMsg = Instantiate (imgMsgObj, storeAnchor.position, Quaternion.identity).GetComponent<ImgMsgText> ();
         imgMsg.Init (spr, msg, soundName);
         SetObject (imgMsg.transform);
     }

@@ -81,29 +81,29 @@ public class UnityAdsHandler : MonoBehaviour
     /// </summary>
     void HandleShowResult(ShowResult result)
     {
-        bool b = false;
+        bool rewarded = false;
 
         switch(result)
         {
             case ShowResult.Finished:
             Debug.Log("The ad was successfully shown.");
-            b = true;
+            rewarded = true;
             break;
 
             case ShowResult.Skipped:
             Debug.Log("The ad was skipped before reaching the end.");
-            b = false;
+            rewarded = false;
             break;
             
             case ShowResult.Failed:
             Debug.LogError("The ad failed to be shown.");
-            b = false;
+            rewarded = false;
             break;
         }
 
         if (rewardAction != null)
         {
-            rewardAction(b);
+            rewardAction(rewarded);
         }
     }
 }

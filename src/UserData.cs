@@ -565,11 +565,11 @@ public class UserData
                 purchasedItemList.Add(defaultItemIdList[i]);
             }
 
-            ItemStatic data = ItemStatic.dict[defaultItemIdList[i]];
-            ItemStatic itemData = GetEquippedItemStaticOf(data.itemType);
-            if (itemData == null)
+            ItemStatic defaultItem = ItemStatic.dict[defaultItemIdList[i]];
+            ItemStatic equippedItem = GetEquippedItemStaticOf(defaultItem.itemType);
+            if (equippedItem == null)
             {
-                EquipItem(data);
+                EquipItem(defaultItem);
             }
         }
 

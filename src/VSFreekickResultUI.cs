@@ -68,9 +68,9 @@ public class VSFreekickResultUI : MonoBehaviour
         // go to slot 1.
         bool iWin = false;
         if (GameData.vsFreekickPlayOrder == 1) {
-            iWin = GameData.GetFirstScore () < GameData.GetSecondScore () ? true : false;
+            iWin = GameData.GetFirstScore () < GameData.GetSecondScore ();
         } else {
-            iWin = GameData.GetFirstScore () > GameData.GetSecondScore () ? true : false;
+            iWin = GameData.GetFirstScore () > GameData.GetSecondScore ();
         }                                                                          
                                     
         CoinFlyAnim coinFlyAnim = 

@@ -77,9 +77,9 @@ public class VSFreekickTopUI : MonoBehaviour
                     int index = i / 2;
                     int player = i % 2;
                     if (player == 0) {
-                        playerScoreBoard[i].color = GameData.firstPlayerScoreList[index] ? goalIn : noGoal;;
+                        playerScoreBoard[i].color = GameData.firstPlayerScoreList[index] ? goalIn : noGoal;
                     } else {
-                        playerScoreBoard[i].color = GameData.secondPlayerScoreList[index] ? goalIn : noGoal;;
+                        playerScoreBoard[i].color = GameData.secondPlayerScoreList[index] ? goalIn : noGoal;
                     }
                 } else {
                     playerScoreBoard[i].color = noCount;
@@ -95,12 +95,12 @@ public class VSFreekickTopUI : MonoBehaviour
             for (int i = 0; i < playerScoreBoard.Length; i++) {
                 if (i < diff) {
                     int index = i + bump;
-                    int index2 = index / 2;
+                    int playerShotIndex = index / 2;
                     int player = index % 2;
                     if (player == 0) {
-                        playerScoreBoard[i].color = GameData.firstPlayerScoreList[index2] ? goalIn : noGoal;;
+                        playerScoreBoard[i].color = GameData.firstPlayerScoreList[playerShotIndex] ? goalIn : noGoal;
                     } else {
-                        playerScoreBoard[i].color = GameData.secondPlayerScoreList[index2] ? goalIn : noGoal;;
+                        playerScoreBoard[i].color = GameData.secondPlayerScoreList[playerShotIndex] ? goalIn : noGoal;
                     }
                 } else {
                     playerScoreBoard[i].color = noCount;

@@ -105,7 +105,7 @@ public class ShopAdJobTests : IDisposable
     public void ShowVideoAlternatesBetweenNetworksWhenBothAreReady()
     {
         Open("bt-rewardBucks");
-        SetStatic("showVideoCount", 1);
+        SetStatic("nextVideoNetwork", 1);
         var got = new System.Collections.Generic.List<string>();
         for (int i = 0; i < 4; i++)
         {
