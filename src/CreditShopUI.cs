@@ -63,29 +63,29 @@ public class CreditShopUI : MonoBehaviour
     {
         UserData userData = DataClass.Instance.userData;
 
-        int lastCoin = 0;
-        int nextCoin = 0;
+        int coinAmount = 0;
+        int bucksCost = 0;
         switch (num)
         {
             case 0:
-                nextCoin = 20;
-                lastCoin = 2000;
+                bucksCost = 20;
+                coinAmount = 2000;
                 break;
             case 1:
-                nextCoin = 50;
-                lastCoin = 5000;
+                bucksCost = 50;
+                coinAmount = 5000;
                 break;
             case 2:
-                nextCoin = 100;
-                lastCoin = 10000;
+                bucksCost = 100;
+                coinAmount = 10000;
                 break;
         }
 
-        if (userData.Bucks >= nextCoin)
+        if (userData.Bucks >= bucksCost)
         {
 
-            userData.Bucks -= nextCoin;
-            userData.Coin += lastCoin;
+            userData.Bucks -= bucksCost;
+            userData.Coin += coinAmount;
         }
         else
         {

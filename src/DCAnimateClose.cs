@@ -22,7 +22,7 @@ public class DCAnimateClose : DCObject
 
     public static int exitTriggerHash = 0;
 
-    private int defaultSateName;
+    private int defaultStateHash;
 
     private void Awake()
     {
@@ -31,7 +31,7 @@ public class DCAnimateClose : DCObject
             return;
 
         // The state active at Awake becomes the default restored on reuse.
-        defaultSateName = anim.GetCurrentAnimatorStateInfo (0).shortNameHash;
+        defaultStateHash = anim.GetCurrentAnimatorStateInfo (0).shortNameHash;
 
         if (exitTriggerHash == 0)
         	exitTriggerHash = Animator.StringToHash("exitTrigger");
@@ -60,7 +60,7 @@ public class DCAnimateClose : DCObject
 
             // A reused object drops its pending end handler and restarts its default state at time
             // 0.
-            anim.Play(defaultSateName, -1, 0.0f);
+            anim.Play(defaultStateHash, -1, 0.0f);
 
             isQuit = false;
             isKill = false;

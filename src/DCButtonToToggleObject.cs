@@ -64,9 +64,9 @@ public class DCButtonToToggleObject : DCButtonToAction
 		if (toggelObject != null) {
 			bool isCoveredActive = false;
 			for (int i = 0; i<coveredObjectNames.Length; i++){
-				GameObject toggleObj1 = GameObjectProvider.Instance.GetObject(coveredObjectNames[i]);
-				if(toggleObj1!=null){
-					if(toggleObj1.activeSelf){
+				GameObject coveredObj = GameObjectProvider.Instance.GetObject(coveredObjectNames[i]);
+				if(coveredObj!=null){
+					if(coveredObj.activeSelf){
 						isCoveredActive = true;
 					}
 				}

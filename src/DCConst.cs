@@ -80,8 +80,7 @@ public class DCConst
 
 	public static string GetLeaderboardID(DCGameMode gameMode, DCGameStyle gameStyle)
 	{
-		DCGameMode dCGameMode = gameMode;
-		if (dCGameMode == DCGameMode.Freekick)
+		if (gameMode == DCGameMode.Freekick)
 		{
 			// Only Start has its own board; every other style shares the second one.
 			if (gameStyle == DCGameStyle.Start)
@@ -92,7 +91,7 @@ public class DCConst
 		}
 		// Modes other than Freekick or Dribble have no leaderboard and get null, so callers must
 		// check before submitting.
-		if (dCGameMode != DCGameMode.Dribble)
+		if (gameMode != DCGameMode.Dribble)
 		{
 			return null;
 		}

@@ -99,7 +99,7 @@ public class DCNumberCounting : MonoBehaviour {
             effectLable.gameObject.SetActive(false);
         }
         if (endEffectbject != null){
-            endEffectbject.gameObject.SetActive(false);
+            endEffectbject.SetActive(false);
         }
 
     }
@@ -125,7 +125,7 @@ public class DCNumberCounting : MonoBehaviour {
             // A shortingLimit of 0 turns short form off. Only values above the limit shorten: with
             // 9999, 10000 is shortened and 9999 is not.
             if(num > shortingLimit && shortingLimit != 0)
-                numLabel.text = DCUtility.intToSimple(num, isDouble: true).ToString();
+                numLabel.text = DCUtility.intToSimple(num, isDouble: true);
             else
                 numLabel.text = num.ToString();
         }
@@ -137,7 +137,7 @@ public class DCNumberCounting : MonoBehaviour {
                 // ignored.
                 if(string.IsNullOrEmpty(shortingFormayString))
                 {
-                    numLabel.text = DCUtility.intToSimple(num, isDouble: true).ToString();
+                    numLabel.text = DCUtility.intToSimple(num, isDouble: true);
                 }
                 else{
                     numLabel.text = string.Format(shortingFormayString, DCUtility.intToSimple(num, isDouble: true));
@@ -156,7 +156,7 @@ public class DCNumberCounting : MonoBehaviour {
             if (string.IsNullOrEmpty(formatString))
             {
                 if(num > shortingLimit && shortingLimit != 0)
-                    effectLable.text = DCUtility.intToSimple(num, isDouble: true).ToString();
+                    effectLable.text = DCUtility.intToSimple(num, isDouble: true);
                 else
                     effectLable.text = num.ToString();
             }
@@ -166,7 +166,7 @@ public class DCNumberCounting : MonoBehaviour {
                 {
                     if(string.IsNullOrEmpty(shortingFormayString))
                     {
-                        effectLable.text = DCUtility.intToSimple(num, isDouble: true).ToString();
+                        effectLable.text = DCUtility.intToSimple(num, isDouble: true);
                     }
                     else{
                         effectLable.text = string.Format(shortingFormayString, DCUtility.intToSimple(num, isDouble: true));
@@ -191,7 +191,7 @@ public class DCNumberCounting : MonoBehaviour {
         if (string.IsNullOrEmpty(formatString))
         {
             if(num > shortingLimit && shortingLimit != 0)
-                numLabel.text = DCUtility.intToSimple(num, isDouble: true).ToString();
+                numLabel.text = DCUtility.intToSimple(num, isDouble: true);
             else
                 numLabel.text = num.ToString();
         }
@@ -201,7 +201,7 @@ public class DCNumberCounting : MonoBehaviour {
             {
                 if(string.IsNullOrEmpty(shortingFormayString))
                 {
-                    numLabel.text = DCUtility.intToSimple(num, isDouble: true).ToString();
+                    numLabel.text = DCUtility.intToSimple(num, isDouble: true);
                 }
                 else{
                     numLabel.text = string.Format(shortingFormayString, DCUtility.intToSimple(num, isDouble: true));
@@ -213,7 +213,7 @@ public class DCNumberCounting : MonoBehaviour {
         }
 
         if (endEffectbject != null){
-            endEffectbject.gameObject.SetActive(true);
+            endEffectbject.SetActive(true);
         }
     }
 

@@ -8,11 +8,11 @@ public class DailyRandomCardData {
     public void DataInit() {
         // Rebuilds only when the data is missing or short, so saved cards and their counts survive
         // loading.
-        if (randomCard == null || randomCard.Length < 3) {
-            randomCard = new CardEntity[3];
+        if (randomCard == null || randomCard.Length < DCConst.dailyRandomCardCount) {
+            randomCard = new CardEntity[DCConst.dailyRandomCardCount];
             // Draws three ids from the ball list, and each card starts with 3 remaining uses.
-            List<string> ids = ItemStatic.GetRandomSelectedList(ItemStatic.listBall, 3);
-            for (int i = 0; i < 3; i++) {
+            List<string> ids = ItemStatic.GetRandomSelectedList(ItemStatic.listBall, DCConst.dailyRandomCardCount);
+            for (int i = 0; i < DCConst.dailyRandomCardCount; i++) {
                 randomCard[i] = new CardEntity(ids[i], 3);
             }
         }
@@ -21,9 +21,9 @@ public class DailyRandomCardData {
     /// Always replaces all three cards, discarding the remaining counts.
     /// </summary>
     public void ResetData() {
-        randomCard = new CardEntity[3];
-        List<string> ids = ItemStatic.GetRandomSelectedList(ItemStatic.listBall, 3);
-        for (int i = 0; i < 3; i++) {
+        randomCard = new CardEntity[DCConst.dailyRandomCardCount];
+        List<string> ids = ItemStatic.GetRandomSelectedList(ItemStatic.listBall, DCConst.dailyRandomCardCount);
+        for (int i = 0; i < DCConst.dailyRandomCardCount; i++) {
             randomCard[i] = new CardEntity(ids[i], 3);
         }
     }

@@ -46,7 +46,7 @@ public class DataClass : MonoBehaviour
     public void SaveUserData()
     {
         // The version field is reset to 0 on every save, before the cache file is written.
-        userData.version = 0;
+        userData.version = DCConst.dataVer;
         DCFileManager.writeCacheFile("userData");
     }
     public bool IsVSFreekickGameOver()
@@ -149,7 +149,7 @@ public class DataClass : MonoBehaviour
 
         // 60 seconds plus any bonus, minus elapsed time; e.g. started at 10 s with 5 s bonus, time
         // is over at Time.time 75.
-        float gameTime = 60.0f - (Time.time - GameData.gameStartTime) + GameData.bonusTime;
+        float gameTime = DCConst.freekickSingleTime - (Time.time - GameData.gameStartTime) + GameData.bonusTime;
         return gameTime <= 0f;
     }
 
@@ -193,9 +193,7 @@ public class DataClass : MonoBehaviour
         {
             return 0;
         }
-        // default(DCGameStyle) is the enum value 0; Single is checked first, so 1 is returned only
-        // if that value is not Single.
-        if (GameData.currentGameStyle == default(DCGameStyle))
+        if (GameData.currentGameStyle == DCGameStyle.Start)
         {
             return 1;
         }

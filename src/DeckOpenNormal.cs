@@ -19,8 +19,7 @@ public class DeckOpenNormal : DCObject
         _allCardIsDone = false;
         base.Startup(arg);
 
-        string tempStr = arg as string;
-        switch (tempStr)
+        switch (arg as string)
         {
             case "select":
                 _isJustBuyMode = true;

@@ -249,8 +249,6 @@ public class DeckShopUI : MonoBehaviour
         var saveDate = DateTime.Parse(SettingData.Instance.lastRewardsAdsDeckNorTime);
         var currentTime = DateTime.Now;
 
-        var span = currentTime - saveDate;
-
         if (currentTime.Date > saveDate.Date)
         {
             return true;
@@ -262,8 +260,6 @@ public class DeckShopUI : MonoBehaviour
     {
         var saveDate = DateTime.Parse(SettingData.Instance.lastRewardsAdsRefreshTime);
         var currentTime = DateTime.Now;
-
-        var span = currentTime - saveDate;
 
         if (currentTime.Date > saveDate.Date)
         {

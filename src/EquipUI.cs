@@ -68,15 +68,15 @@ public class EquipUI : MonoBehaviour {
 	}
 
 	public void UpdateTab(){
-		int num = (int)currentItemType;
-		tabSelect.Select(num, false);
+		int typeIndex = (int)currentItemType;
+		tabSelect.Select(typeIndex, false);
 		// Ball rows are 240 tall and other rows 180. The marker height in SetEquippedMarker must
 		// match.
 		slotGrid.cellSize = new Vector2(slotGrid.cellSize.x, currentItemType == ItemType.Ball ? 240 : 180);
 		List<ItemStatic> itemStaticList = ItemStatic.GetList(currentItemType);
 		for (int i = 0 ; i < itemScrollSlot.Length ; i++){
 			if (i < itemStaticList.Count){
-				itemScrollSlot[i].Initialize(itemStaticList[i].gameObject.name, itemSlotPrefab[num], gameObject);
+				itemScrollSlot[i].Initialize(itemStaticList[i].gameObject.name, itemSlotPrefab[typeIndex], gameObject);
 
 			}else{
 				// Slots past the end of the item list are hidden by passing a null id.

@@ -38,7 +38,7 @@ public class FreekickBonusManager : MonoBehaviour {
         for(int i = 0; i < bonusArea.Length; i++)
         {
             if(bonusArea[i] != null)
-                this.bonusArea[i].SetActive(false);
+                bonusArea[i].SetActive(false);
         }
         // NoHit and Center show no bonus and hide the anchor.
         if(goalArea == GoalArea.NoHit || goalArea == GoalArea.Center)

@@ -109,10 +109,10 @@ public class FreekickTargetManager : MonoBehaviour
     {
         _targetSequence = DOTween.Sequence();
 
-        Vector3 temp1 = GetRandomPosOutter(allDirSeq);
-        float a = GetAnimDuration(temp1, targetObj.localPosition, _targetSpeed);
+        Vector3 nextPos = GetRandomPosOutter(allDirSeq);
+        float a = GetAnimDuration(nextPos, targetObj.localPosition, _targetSpeed);
 
-        _targetSequence.Append(targetObj.DOLocalMove(temp1, a).SetEase(Ease.InOutSine));
+        _targetSequence.Append(targetObj.DOLocalMove(nextPos, a).SetEase(Ease.InOutSine));
         // Each finished move builds a new sequence, cycling through bottom, right, top and left
         // edges via allDirSeq.
         _targetSequence.OnComplete(SetMoveAllDirAnim);

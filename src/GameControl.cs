@@ -195,7 +195,7 @@ public class GameControl : MonoBehaviour
 
             exitWithMenu = true;
             // The one-second wait lets the cover show before the app quits.
-            DCAnimation.AddWaitAnim(this.gameObject, 1.0f, () => { Application.Quit(); });
+            DCAnimation.AddWaitAnim(gameObject, 1.0f, () => { Application.Quit(); });
             return;
         }
         else
@@ -209,7 +209,7 @@ public class GameControl : MonoBehaviour
     public static bool _backFromMissionGame;
     public void PopMissionUI()
     {
-        if (_backFromMissionGame == true)
+        if (_backFromMissionGame)
         {
             _backFromMissionGame = false;
             GameObjectProvider.Instance.StartupObject("mission");

@@ -174,13 +174,13 @@ public class GameData
         {
             // After a reward continue, the score held before continuing is taken off the target
             // when asked for.
-            return currentMissionState.target.goal - (rewardsAdContinueNum > 0 && beforeGameSubed == true ? (int)scoreBeforeContinue : 0);
+            return currentMissionState.target.goal - (rewardsAdContinueNum > 0 && beforeGameSubed ? (int)scoreBeforeContinue : 0);
         }
         else
         {
             // Non-mission target grows by 4 a stage; e.g. stage 2 needs 13, or 8 if 5 points were
             // kept before a continue.
-            return 5 + 4*currentStageNum - (rewardsAdContinueNum > 0 && beforeGameSubed == true ? (int)scoreBeforeContinue : 0); 
+            return DCConst.dribbleFirstPassScore + DCConst.dribbleAddScore*currentStageNum - (rewardsAdContinueNum > 0 && beforeGameSubed ? (int)scoreBeforeContinue : 0); 
         }
     }
 

@@ -282,7 +282,7 @@ public class GameServiceManager : MonoBehaviour {
 		IScore[] arr = (this.leaderboardCache [leaderboardId].Scores != null) ? this.leaderboardCache [leaderboardId].Scores : new IScore[0];
 
 		int minRank = -1;
-		bool b = false;
+		bool isPlayerInPage = false;
 		for (int i = 0; i < arr.Length; i++) {
 			if (arr [i] == null) {
 				continue;
@@ -291,7 +291,7 @@ public class GameServiceManager : MonoBehaviour {
 			//순위권에 있는 경우
 			if (arr [i].userID == playerInfo.id) {
 				arr [i].value = this.leaderboardCache [leaderboardId].PlayerScore.value;
-				b = true;
+				isPlayerInPage = true;
 			}
 
 			//순위값 체크
@@ -302,7 +302,7 @@ public class GameServiceManager : MonoBehaviour {
 
 		// When the player is not in the page, their score is added, so the sort below places them
 		// among the other entries.
-		if (!b) {
+		if (!isPlayerInPage) {
 			//안에 정보가 없었으므로 추가시킴
 			this.leaderboardCache [leaderboardId].AddScore (this.leaderboardCache [leaderboardId].PlayerScore as GooglePlayGames.PlayGamesScore);
 			arr	= this.leaderboardCache [leaderboardId].Scores;
@@ -415,10 +415,10 @@ public class GameServiceManager : MonoBehaviour {
 		(GooglePlayGames.BasicApi.LeaderboardScoreData data) => {
 			// currentRank stays 0 when the player is not in the returned page.
 			currentRank	= 0;
-			List<string> temp = new List<string>();
+			List<string> userIds = new List<string>();
 			
 			foreach(IScore score in data.Scores) {
-				temp.Add (score.userID);
+				userIds.Add (score.userID);
 				
 				if(score.userID.Equals(playerInfo.id)) {
 					currentRank = score.rank;

@@ -49,7 +49,7 @@ public class ItemStatic : MonoBehaviour
 		if(dict == null)
 			dict = new Dictionary<string, ItemStatic>();
 		// The first object with a given name wins; later duplicates are silently skipped.
-		if(dict.ContainsKey(name) == false)
+		if(!dict.ContainsKey(name))
 			dict.Add(name, this);
 	}
 

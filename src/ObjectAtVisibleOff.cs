@@ -32,7 +32,7 @@ public class ObjectAtVisibleOff : MonoBehaviour {
                         // Reset before despawning so a reused instance starts from the never-seen
                         // state.
                         stage = 0; lastInvisibleTime = 0;
-                        PoolManagerUtility.Despawn(poolName, this.transform, false);
+                        PoolManagerUtility.Despawn(poolName, transform, false);
                     }
                 }
                 break;
