@@ -1,4 +1,4 @@
-// The boot scene ("main"): the objects the first scene holds, created in DESIGN.md's order, with their
+// The boot scene ("main"): the objects the first scene holds, created in this order, with their
 // inspector values, then the engine loop stepped until StartFlag's Start has run.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The console host: `<job> [options] [--data DIR]` runs one job of JOBS.md (one line per job below).
+// The console host: `<job> [options] [--data DIR]` runs one job (one line per job below).
 // The game jobs (freekick, dribble, vs-freekick, vs-dribble, mission-play) take `--stat N`: a level gained in the game
 // opens the level-up dialog on the way back to the main screen, and N answers it as the level-up job does.
 using System;

@@ -6,7 +6,7 @@ using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
-// Rules of the game's own classes, checked against what the first-commit code is meant to compute.
+// Rules of the game's own classes, checked against what the code is meant to compute.
 [Collection("engine")]
 public class RuleTests : IDisposable
 {

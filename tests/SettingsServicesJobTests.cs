@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static TestHost;
 
-// Jobs 14-18 and 20 (settings, play services, back key, review, help, developer checks) and the pause-depth and
+// The settings, play-services, back-key, review, help and developer-check jobs and the pause-depth and
 // review-threshold rules.
 [Collection("engine")]
 public class SettingsServicesJobTests : IDisposable

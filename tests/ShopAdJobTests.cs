@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static TestHost;
 
-// Jobs 12, 13, 19 and ADSController's rules: network alternation, interstitial every third game.
+// The credit-shop, reward-bucks and ad-test jobs and ADSController's rules: network alternation, interstitial every third game.
 [Collection("engine")]
 public class ShopAdJobTests : IDisposable
 {

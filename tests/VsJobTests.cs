@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using static TestHost;
 
-// Jobs 4 and 5 (league free kick and dribble) and the league rules: turns, who won by play order.
+// The league free-kick and dribble jobs and the league rules: turns, who won by play order.
 [Collection("engine")]
 public class VsJobTests : IDisposable
 {

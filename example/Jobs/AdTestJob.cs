@@ -1,4 +1,4 @@
-// Job 19, ad test screen: `ad-test "label" …`: GUITestButton's OnGUI runs each frame; each given label is a
+// Ad test screen: `ad-test "label" …`: GUITestButton's OnGUI runs each frame; each given label is a
 // click on that GUI button, then the screen's label and the ads' and music's state are printed.
 using System;
 using GoogleMobileAds.Api;

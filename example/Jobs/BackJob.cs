@@ -1,4 +1,4 @@
-// Job 16, back key: `back --scene main|game [--choose N] [--mission]`. On the main screen: back closes the open
+// Back key: `back --scene main|game [--choose N] [--mission]`. On the main screen: back closes the open
 // options screen (UIOverlap), then opens the exit dialog, a second back opens no second one, then the dialog's
 // button N (0 menu: cover, quit after a second; 1 continue). In a game: back opens the in-game pause (time stops),
 // a second back opens nothing more, then N (0 continue: time runs again, then the app goes to the background and

@@ -1,4 +1,4 @@
-// Job 12, shops: `credit-shop bucks N|coin N`: the credit shop's buy buttons. `bucks N` asks the store
+// Shops: `credit-shop bucks N|coin N`: the credit shop's buy buttons. `bucks N` asks the store
 // (billing stand-in: unpaid, so the cover closes and nothing is added); `coin N` exchanges bucks for coins,
 // or toasts notEnoughBucks when the bucks are short.
 using System;

@@ -1,4 +1,4 @@
-// Job 7, card decks: `deck normal|premium|store-normal|store-premium|ad [--stat N]`: the shop's buy, stored-deck
+// Card decks: `deck normal|premium|store-normal|store-premium|ad [--stat N]`: the shop's buy, stored-deck
 // or daily-ad button; the deck window opens its cards one by one (OPEN -> each card -> DONE) and prints what
 // each card gave; without the cost, the not-enough dialog's text.
 using System;

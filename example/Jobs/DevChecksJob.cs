@@ -1,4 +1,4 @@
-// Job 20, developer checks: `card-odds [--buy N] [--seed N]` and `exp-curve [--step N] [--max N]` add
+// Developer checks: `card-odds [--buy N] [--seed N]` and `exp-curve [--step N] [--max N]` add
 // CardOpenPerTest / TestFullExpRequire to an object with their inspector values and enable it, as the editor does
 // for these edit-mode scripts; their log lines are printed.
 using System;

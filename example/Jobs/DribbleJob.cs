@@ -1,4 +1,4 @@
-// Job 3, single dribble: `dribble --taps "t;t;…" --aim "x,y;…" [--continue] [--double]`. Boots, signs in (as the
+// Single dribble: `dribble --taps "t;t;…" --aim "x,y;…" [--continue] [--double]`. Boots, signs in (as the
 // free-kick job does, for the result's rank panel), presses the main screen's dribble button and plays the game
 // scene's graph. A click during the ready phase first (it swaps nothing), then each tap is a click at that many
 // seconds of running time (the clock runs while the ball runs, from the first start); a crash ends the run: past the

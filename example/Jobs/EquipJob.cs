@@ -1,4 +1,4 @@
-// Job 10, equipment: `equip --item ID`: the main screen's equip button opens EquipUI; the tab of the item's type is
+// Equipment: `equip --item ID`: the main screen's equip button opens EquipUI; the tab of the item's type is
 // chosen, the grid scrolled to its slot and the slot pressed (SelectSlot equips it when owned; unowned, the card help
 // opens and nothing is equipped; an owned item also has the first locked one of its tab pressed once); the previews
 // are turned by a drag; closing the screen saves.

@@ -1,4 +1,4 @@
-// Job 2, single free kick: `freekick --aim "x,y;target;…" [--continue] [--double]`. Boots, signs in to the play
+// Single free kick: `freekick --aim "x,y;target;…" [--continue] [--double]`. Boots, signs in to the play
 // services (as the play-services tab's login does), presses the main screen's free-kick button and plays the game
 // scene's graph: a tap first (it shoots nothing), then each aim as a swipe from the ball to that goal-mouth point
 // (`target`: the target's centre as it stands when that shot is taken; so also in free-kick mission play). The ball's

@@ -1,4 +1,4 @@
-// Job 18, help: `help [--page N] next|prev …` opens the help screen (with page index N, from 0, through GameObjectProvider, else
+// Help: `help [--page N] next|prev …` opens the help screen (with page index N, from 0, through GameObjectProvider, else
 // from the main screen's help button) and turns the pages; prints the page after each step.
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Job 9, joker upgrades: `joker --ball ID [--stat N]`: the shop's stored-joker button opens the ball picker
+// Joker upgrades: `joker --ball ID [--stat N]`: the shop's stored-joker button opens the ball picker
 // (limit: the jokers held); the ball is chosen, EXPUP gives it one exp; a level-up opens the ball level-up
 // dialog where stat N (0 power, 1 spin, 2 accuracy) is raised; closing the picker reports the jokers used.
 using System;

@@ -1,4 +1,4 @@
-// Job 11, player level: `level-up --stat N [--exp AMOUNT]`: with the profile screen open, the exp of a game (AMOUNT,
+// Player level: `level-up --stat N [--exp AMOUNT]`: with the profile screen open, the exp of a game (AMOUNT,
 // default what the current level still needs) is added through UserData.Exp, which carries it into Level; a level
 // gained opens the level-up dialog: Done with no stat chosen (nothing changes), stat N chosen, cancelled, chosen
 // again, Done (a stat at its cap of 5 offers no button: the first one offered is taken). Stats 0 power, 1 spin,

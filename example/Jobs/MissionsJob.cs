@@ -1,4 +1,4 @@
-// Job 6, daily missions. `missions [claim ID]`: opens the main screen's mission screen and prints each slot as the game
+// Daily missions. `missions [claim ID]`: opens the main screen's mission screen and prints each slot as the game
 // set it (single: step text, gauge, state, reward; chain step: mode, background, reward and button tabs), the chain
 // step and the unclaimed badge; `claim ID` presses that slot's reward button, then once more. Without a claim the
 // current chain step's reward is tried: its button is not shown while the step is unfinished, so nothing happens.

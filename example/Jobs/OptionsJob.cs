@@ -1,4 +1,4 @@
-// Job 14, settings: `options sound|music|language …` presses the options screen's buttons in order,
+// Settings: `options sound|music|language …` presses the options screen's buttons in order,
 // `language CODE` picks a language in the language picker (opened from the options screen), `flag CODE` picks a flag
 // in the flag picker; a code the picker does not offer changes nothing. Each closes its screens (that saves the
 // settings) and prints the marks, the language text, the title image, the flag; the next run prints the settings it

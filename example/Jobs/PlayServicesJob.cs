@@ -1,4 +1,4 @@
-// Job 15, play services: `play-services login|logout|cloud-save|cloud-load|leaderboard|achievements …` presses the
+// Play services: `play-services login|logout|cloud-save|cloud-load|leaderboard|achievements …` presses the
 // play-services screen's buttons in the order given (a run starts signed out: nothing signs in at start). Cloud save
 // and load answer the dialog yes. Prints the tab state, toasts, socialLogin, the saved slot, the restored user data;
 // signed out each says pleaseLogin.

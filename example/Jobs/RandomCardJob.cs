@@ -1,4 +1,4 @@
-// Job 8, daily ball cards: `random-card --slot N [--stat N]` buys one card of slot N (1-3), `random-card refresh`
+// Daily ball cards: `random-card --slot N [--stat N]` buys one card of slot N (1-3), `random-card refresh`
 // draws three new balls for the refresh cost after the dialog's yes, `random-card refresh-ad` does it through
 // the reward ad once a day. Prints the cards, cost paid, remaining count, the ball's exp and level.
 using System;

@@ -1,4 +1,4 @@
-// Job 17, review prompt: `review --plays N --choose N`. Each play counts as a game start does
+// Review prompt: `review --plays N --choose N`. Each play counts as a game start does
 // (GameData.gamePlayCount), and back on the main screen the main graph asks GameControl.CheckReviewPopUP; a prompt
 // that shows is answered with button N (0 rate, 1 later). Prints when it showed and the counts after.
 using System;

@@ -1,4 +1,4 @@
-// Job 13, free bucks by ad: `reward-bucks`: the free-bucks screen's button plays a rewarded ad (AdMob first,
+// Free bucks by ad: `reward-bucks`: the free-bucks screen's button plays a rewarded ad (AdMob first,
 // else Unity Ads) and gives 5 bucks, then the 30-minute wait starts; a second press within it (here and on
 // the main screen's hover button) gives nothing.
 using System;

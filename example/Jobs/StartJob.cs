@@ -1,4 +1,4 @@
-// Job 1, start-up: boot on the data folder and print the settings and the user data the game loaded or
+// Start-up: boot on the data folder and print the settings and the user data the game loaded or
 // made, the daily missions and daily ball cards, and where the save went.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Job 5, league dribble: `vs-dribble --league N --taps "t;t;…"`. Boots, signs in, opens the dribble league select
+// League dribble: `vs-dribble --league N --taps "t;t;…"`. Boots, signs in, opens the dribble league select
 // screen, chooses league N (fee in coins or one vs-free pass; too few coins and no pass opens the not-enough dialog),
 // waits in the room for the virtual opponent and starts; the hand starts the match and the opponent's run. Each tap
 // is a click at that many seconds of running time. The run ends at a crash (or the top UI's WIN); then the waiting

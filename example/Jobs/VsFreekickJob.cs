@@ -1,4 +1,4 @@
-// Job 4, league free kick: `vs-freekick --league N --aim "x,y;…" --dive "l;r;c;…"`. Boots, signs in, opens the league
+// League free kick: `vs-freekick --league N --aim "x,y;…" --dive "l;r;c;…"`. Boots, signs in, opens the league
 // select screen from the main screen (a locked league first: it says needMoreLevel), chooses league N (fee in coins or
 // one vs-free pass), waits in the room for the virtual opponent and starts; the hand starts the match. On the player's
 // turns each aim is a swipe from the ball to that goal-mouth point, on the opponent's turns (AIShooting) each dive is a

@@ -1,4 +1,4 @@
-// The credit shop and the free-bucks screens of the main scene (jobs 12 and 13): "creditShop" (CreditShopUI
+// The credit shop and the free-bucks screens of the main scene: "creditShop" (CreditShopUI
 // with its price texts, CreditUI with two DCNumberCounting labels), "rewardBucks" (RewardAdBucksUI with its
 // timer tabs) and the main screen's hover button (RewardAdsHoverUI). Add() puts them into the boot scene;
 // the main screen's "bt-creditShop" and "bt-rewardBucks" buttons open the screens.

@@ -1,4 +1,4 @@
-// Job 3's scene. "dribble", the single dribble game scene as the engine would load it: SubGameControl with the graph
+// "dribble", the single dribble game scene as the engine would load it: SubGameControl with the graph
 // (DribbleGraph); the course (DribbleFieldManager, blocks from the pool "block"); DribbleFieldRenderer, whose moving
 // anchor carries the floor, the "Block" side lines (no BlockMatChange: going out marks the line), the field looks,
 // DribbleShootPointControl with the character and the stadium holding the free-kick scene's goal and keeper, 16 m

@@ -1,4 +1,4 @@
-// The equipment screen of the main scene (job 10): EquipUI with its DCSelect tabs (one per ItemType), the grid of
+// The equipment screen of the main scene: EquipUI with its DCSelect tabs (one per ItemType), the grid of
 // ScrollSlots (RectTransforms laid out by the grid, as the engine's layout does) with the equipped marker, one slot
 // prefab per ItemType (EquipSlotChar, EquipSlotHair, EquipSlot for the uniform parts, EquipSlotBall with its
 // BallStatDisplay), the previews (CharOutfit on the rotating anchor, BallOutfit turned by DragToObjectRot). Add() puts

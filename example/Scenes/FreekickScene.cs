@@ -1,4 +1,4 @@
-// Job 2's scenes. "freekick", the single free-kick game scene as the engine would load it: the pitch floor, the goal
+// "freekick", the single free-kick game scene as the engine would load it: the pitch floor, the goal
 // (z 53, mouth x -3.6..3.6, y 0..2.4) with its "Goalin" trigger, "Wall" triggers beside and above it and the layer-8
 // aim plane behind it, ShootPointControl with its points, the ball prefab, shooter, keeper, DefenseManager's wall,
 // the camera rig, SwipeTrail, the target, bonus marks, goal effects, the top UI (score list, wind), the pops, the

@@ -1,4 +1,4 @@
-// Job 18's screen of the main scene: the help screen "help" (HelpPage: five pages on a DCTab, the page counter, the
+// The main scene's help screen "help" (HelpPage: five pages on a DCTab, the page counter, the
 // page-turn animator), opened by the main screen's "bt-help" or through GameObjectProvider with a page.
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The player-level parts of the main scene (job 11): the "playerLevelUp" dialog prefab (PlayerLevelUpUI: level, four
+// The player-level parts of the main scene: the "playerLevelUp" dialog prefab (PlayerLevelUpUI: level, four
 // stat gauges, an upgrade button per stat, cancel, done) and the "profile" screen ("bt-profile" opens it) with
 // PlayerProfileUI (name, level, exp text and gauge, flag), PlayerStatUI and the versus card (VSPlayerProfileUI).
 // The boot scene holds them for every job. PopLevelUp is the main graph's part on the way back from a game (each game

@@ -1,4 +1,4 @@
-// The main screen of the boot scene, wired as the first commit's components expect: buttons that open
+// The main screen of the boot scene, wired as the game's components expect: buttons that open
 // screens (DCButtonToToggleObject) or send the main graph an event (ButtonToMainFsm), the background,
 // the loading cover and the event system. Job scenes add their screens with Screen() and open them
 // by pressing these buttons.

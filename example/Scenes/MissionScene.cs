@@ -1,4 +1,4 @@
-// Job 6's scenes. The mission screen of the main scene ("mission", opened by the main screen's bt-mission through
+// The mission screen of the main scene ("mission", opened by the main screen's bt-mission through
 // GameObjectProvider): MissionDailyUI with a MissionDailySingleSlot per single mission (step text, gauge, state tab:
 // 0 progress, 1 claim button, 2 paid; reward cost), a MissionDailyChaindSlot per chain step with its game mode
 // (background, reward tab: 0 reward, 1 received; button tab: 0 play, 1 claim) and the unclaimed badge

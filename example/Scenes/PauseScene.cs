@@ -1,4 +1,4 @@
-// Job 16's parts. In the main scene: the exit dialog prefab "pause" (DlgButtonUI: 0 menu, 1 continue) and the
+// The back-key parts. In the main scene: the exit dialog prefab "pause" (DlgButtonUI: 0 menu, 1 continue) and the
 // in-game pause screen "pause-inGame" under the UI anchor (PauseUI, PauseInGameUI; a continue button that closes it
 // and the exit button). A minimal game scene "game": SubGameControl with a graph whose play state sets the
 // refocus-pause flag. The main graph's part: GAME loads the game scene; EXITGAME and EXIT_FROM_MISSION leave it.

@@ -1,4 +1,4 @@
-// Job 15's screen of the main scene: the play-services screen (PlayServiceUI) with its sign-in tabs (0 signed in,
+// The main scene's play-services screen (PlayServiceUI) with its sign-in tabs (0 signed in,
 // 1 signed out, 2 signing in). The signed-out tab holds the store image (PlatformSelectImg) and the login button
 // with its hint shown while pressed (PressAndPopUI). The yes/no dialog ("dlg") comes from the shop scene's prefabs.
 using System;

@@ -1,4 +1,4 @@
-// Job 17's prefab of the main scene: the review prompt "review" (tag UIInstance), whose buttons call both its
+// The review prefab of the main scene: the review prompt "review" (tag UIInstance), whose buttons call both its
 // ReviewDlg (counts, store page) and its DlgButtonUI (closes it) with the button's number: 0 rate, 1 later.
 using System;
 using UnityEngine;

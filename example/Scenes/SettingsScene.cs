@@ -1,4 +1,4 @@
-// Job 14's screens of the main scene: the options screen (OptionUI: sound and music marks, the language label,
+// The settings screens of the main scene: the options screen (OptionUI: sound and music marks, the language label,
 // buttons to the language and flag pickers), the language picker (LanSelectUI, one entry per Localization column),
 // the flag picker (FlagSelectUI with a FlagSelectSlot per FlagCodeEnum value and a profile showing the flag) and the
 // main screen's title image (LocalizeImage, one sprite per language). Add() puts them into the boot scene.

@@ -1,4 +1,4 @@
-// Jobs 4 and 5's scenes. The main screen's league parts: per mode the select screen "vsSelect-<mode>" (VSSelectUI with
+// The main screen's league parts: per mode the select screen "vsSelect-<mode>" (VSSelectUI with
 // its ScrollSnap pages, one LeaguePanelUI a league) and the match room "vsRoom-<mode>" (VSMatchRoomUI); the main
 // graph's way in (SELECTED opens the room, START loads the league scene of the mode) and out (EXITGAME).
 // "vsFreekick" is the free-kick scene (FreekickScene.Build) with the league graph and its own parts: the UI camera and
@@ -45,8 +45,8 @@ public static class VsScene
     {
         FreekickScene.Add();
         ShopScene.Add();
-        SceneManager.RegisterScene(FreekickName, () => FreekickScene.Build(FreekickName, FkGraph, FreekickParts));
-        SceneManager.RegisterScene(DribbleName, () => DribbleScene.Build(DribbleName, DbGraph, DribbleParts));
+        SceneManager.RegisterScene(FreekickName, () => FreekickScene.Build(FreekickName, LeagueFreekickGraph, FreekickParts));
+        SceneManager.RegisterScene(DribbleName, () => DribbleScene.Build(DribbleName, LeagueDribbleGraph, DribbleParts));
         if (!Boot.Extras.Contains(Screens)) Boot.Extras.Add(Screens);
     }
 
@@ -130,7 +130,7 @@ public static class VsScene
 
     static Act Show(Func<Component> c, bool on) { return new Act { enter = () => c().gameObject.SetActive(on) }; }
 
-    static void FkGraph(PlayMakerFSM fsm)
+    static void LeagueFreekickGraph(PlayMakerFSM fsm)
     {
         fsm.AddState("loading");
         fsm.AddState("init", Call("GameVSFreekickInit"), Call("RequestEndGameAds"));
@@ -172,7 +172,7 @@ public static class VsScene
         fsm.AddTransition("result", "FINISHED", "end");
     }
 
-    static void DbGraph(PlayMakerFSM fsm)
+    static void LeagueDribbleGraph(PlayMakerFSM fsm)
     {
         float waitStart = 0f;
         fsm.AddState("loading", Wait(0.1f));

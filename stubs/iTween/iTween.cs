@@ -1,4 +1,4 @@
-// Stand-in for iTween (global class): MoveTo along a path, the only call the game makes (DCHoverMove).
+// Stand-in for iTween (global class): MoveTo along a path and Stop, the calls the game makes (DCHoverMove).
 // MoveTo adds an iTween component to the target that moves it in its Update (scaled time) through "path"
 // (Vector3[]) at "speed" units/s, straight between points, in local space with "islocal"; "easetype" is linear only;
 // "movetopath" (default true) starts the path from the current position. "looptype" pingPong walks the path back and
