@@ -6,7 +6,7 @@ public class ReviewDlg : MonoBehaviour {
 		if (selectNum == 0) {
 			SettingData.Instance.ReviewShowCount = 100;
 			#if UNITY_ANDROID
-			Application.OpenURL("market://details?id=kr.co.lanvomex.freekickChamp");
+			Application.OpenURL(DCConst.reviewURL);
 			#elif UNITY_IOS
 			Application.OpenURL("https://itunes.apple.com/app/id1071047898?mt=8");
 			#endif

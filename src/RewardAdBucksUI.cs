@@ -32,9 +32,7 @@ public class RewardAdBucksUI : MonoBehaviour
     {
         _isAcitved = false;
 
-        UserData userData = DataClass.Instance.userData;
-
-        _nextFreeBucksTime = Mathf.Max(0, (float)(30 - (DateTime.Now - DateTime.FromOADate(lastTime)).TotalMinutes)) * 60f + Time.realtimeSinceStartup;
+        _nextFreeBucksTime = Mathf.Max(0, (float)(DCConst.rewardAdBuckIntervalMin - (DateTime.Now - DateTime.FromOADate(lastTime)).TotalMinutes)) * 60f + Time.realtimeSinceStartup;
 
         if (_nextFreeBucksTime <= Time.realtimeSinceStartup)
         {
@@ -112,8 +110,8 @@ public class RewardAdBucksUI : MonoBehaviour
             if (success)
             {
                 DataClass.Instance.userData.LastRewardAdBucksTime = DateTime.Now.ToOADate();
-                DataClass.Instance.userData.AddCost(DCCostType.bucks, 5);
-                ToasterMessage.Instance.SetSimpleMessage(string.Format("{0}+{1}", Localization.Get("bucks"), 5), 1f);
+                DataClass.Instance.userData.AddCost(DCCostType.bucks, DCConst.RewardAdBucksReward);
+                ToasterMessage.Instance.SetSimpleMessage(string.Format("{0}+{1}", Localization.Get("bucks"), DCConst.RewardAdBucksReward), 1f);
                 DataClass.Instance.SaveUserData();
             }
         });

@@ -41,11 +41,9 @@ public class RewardAdsHoverUI : MonoBehaviour {
 	{
 		_isAcitved = false;
 
-		UserData usedata = DataClass.Instance.userData;
-		
 		// Converts the remaining minutes of the 30-minute wait into seconds of real time, e.g. 12
 		// minutes elapsed gives 18×60 = 1080 seconds from now.
-		_nextFreeBucksTime = Mathf.Max (0, (float)(30.0 - (System.DateTime.Now - System.DateTime.FromOADate (lastTime)).TotalMinutes)*60) + Time.realtimeSinceStartup;
+		_nextFreeBucksTime = Mathf.Max (0, (float)(DCConst.rewardAdBuckIntervalMin - (System.DateTime.Now - System.DateTime.FromOADate (lastTime)).TotalMinutes)*60) + Time.realtimeSinceStartup;
 
 		if(_nextFreeBucksTime <= Time.realtimeSinceStartup)
 		{
@@ -121,8 +119,8 @@ public class RewardAdsHoverUI : MonoBehaviour {
 			{
 				// Saving the ad time as an OA date restarts the 30-minute cooldown.
 				DataClass.Instance.userData.LastRewardAdBucksTime = System.DateTime.Now.ToOADate ();
-				DataClass.Instance.userData.AddCost(DCCostType.bucks, 5);
-				ToasterMessage.Instance.SetSimpleMessage(string.Format("{0}+{1}", Localization.Get("bucks"), 5), 1 ,false);
+				DataClass.Instance.userData.AddCost(DCCostType.bucks, DCConst.RewardAdBucksReward);
+				ToasterMessage.Instance.SetSimpleMessage(string.Format("{0}+{1}", Localization.Get("bucks"), DCConst.RewardAdBucksReward), 1 ,false);
 				DataClass.Instance.SaveUserData();
 			}
 		});

@@ -10,7 +10,7 @@ public class SelectBallEntity : MonoBehaviour {
 	[HideInNormalInspector]
 	public string _itemId;
 
-	private ItemStatic _itemUpgradeInfo;
+	private ItemStatic _itemStatic;
 	public BallStatDisplay ballStatDisplay;
 	private GameObject _activator;
 

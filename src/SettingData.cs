@@ -9,7 +9,7 @@ public class SettingData : MonoBehaviour
 	{
 		if (SettingData.Instance != null || !StartFlag.isStart)
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 		else
 		{
@@ -55,38 +55,38 @@ public class SettingData : MonoBehaviour
 
 	public static string GetLanCodeAtAppStart()
 	{
-		string text = "english";
+		string lanCode = "english";
 		switch (Application.systemLanguage)
 		{
 		case SystemLanguage.Italian:
-			text = "italy";
+			lanCode = "italy";
 			break;
 		case SystemLanguage.Japanese:
-			text = "japanese";
+			lanCode = "japanese";
 			break;
 		case SystemLanguage.Korean:
-			text = "korean";
+			lanCode = "korean";
 			break;
 		case SystemLanguage.Portuguese:
-			text = "portuguese";
+			lanCode = "portuguese";
 			break;
 		case SystemLanguage.Russian:
-			text = "russian";
+			lanCode = "russian";
 			break;
 		case SystemLanguage.Spanish:
-			text = "spanish";
+			lanCode = "spanish";
 			break;
 		case SystemLanguage.English:
-			text = "english";
+			lanCode = "english";
 			break;
 		case SystemLanguage.French:
-			text = "french";
+			lanCode = "french";
 			break;
 		case SystemLanguage.German:
-			text = "german";
+			lanCode = "german";
 			break;
 		}
-		return (!PlayerPrefs.HasKey("language")) ? text : PlayerPrefs.GetString("language");
+		return (!PlayerPrefs.HasKey("language")) ? lanCode : PlayerPrefs.GetString("language");
 	}
 
 	public void LoadSetting()

@@ -50,13 +50,13 @@ public class SubGameControl : MonoBehaviour {
 	}
 
 	public void PreloadLeaderboard() {
-		if (GameServiceManager.Instance.IsAuthenticated() == true) {
+		if (GameServiceManager.Instance.IsAuthenticated()) {
 			GameServiceManager.Instance.LoadRanking(DCConst.GetLeaderboardID(GameData.currentGameMode, GameData.currentGameStyle));
 		}
 	}
 
 	public void PostLoadLeaderboard() {
-		if (GameServiceManager.Instance.IsAuthenticated() == false) {
+		if (!GameServiceManager.Instance.IsAuthenticated()) {
 			return;
 		}
 
@@ -65,7 +65,7 @@ public class SubGameControl : MonoBehaviour {
 
 		// League play ranks by total league coin earnings, while other styles rank by the best
 		// single score.
-		GameData.leaderboardPlayerRank = (int)GameServiceManager.Instance.UpdatePlayerScoreCachedLeaderboard(id, (GameData.currentGameStyle == DCGameStyle.League)? data.totalEarnCoinsFromLeague : data.bestSingleScore, 1);
+		GameData.leaderboardPlayerRank = GameServiceManager.Instance.UpdatePlayerScoreCachedLeaderboard(id, (GameData.currentGameStyle == DCGameStyle.League)? data.totalEarnCoinsFromLeague : data.bestSingleScore, 1);
 
 		Debug.Log("postLoad : Rank " + GameData.leaderboardPlayerRank);
 
@@ -423,10 +423,10 @@ public class SubGameControl : MonoBehaviour {
 
 	public void GameDribblePlayerShow() {
 		GameData.ballObj.GetComponent<BallDribbleManager>().BallStop();
-		GameObject obj = PrefabProvider.Instance.InstancePrefab( "ball-singleFreeckick", GameData.ballObj.position, Quaternion.identity );
+		GameObject newBall = PrefabProvider.Instance.InstancePrefab( "ball-singleFreeckick", GameData.ballObj.position, Quaternion.identity );
 		// The dribbling ball is stopped and replaced by a new free-kick ball. From here on,
 		// ballObj refers to the new ball.
-		GameData.ballObj = obj.transform;
+		GameData.ballObj = newBall.transform;
 
 		DribbleShootPointControl.Instance.ReadyForFreekick();
 
@@ -447,7 +447,7 @@ public class SubGameControl : MonoBehaviour {
 		// Time past the first 60 seconds and any bonus already granted is added to bonusTime, plus
 		// 30 more. Example: 80s elapsed with bonusTime 0 gives cT 20 and bonusTime 50, so the
 		// clock ends up 30 seconds short of expiry.
-		float cT = Time.time - GameData.gameStartTime - 60.0f - GameData.bonusTime;
+		float cT = Time.time - GameData.gameStartTime - DCConst.freekickSingleTime - GameData.bonusTime;
 		GameData.bonusTime += cT + 30.0f;
 		GameData.gameProgress = DCGameProgress.Play;
 	}
@@ -491,27 +491,27 @@ public class SubGameControl : MonoBehaviour {
 		}
 
 		// Shots alternate between the two sides, so shootCount 1 and 2 form round 0, 3 and 4 form
-		// round 1, and so on. onlyShootCount 0 marks the first side's shot. This only works after
+		// round 1, and so on. side 0 marks the first side's shot. This only works after
 		// the shot handler has already incremented shootCount.
-		int goalCount = (GameData.shootCount - 1) / 2;
-		int onlyShootCount = (GameData.shootCount - 1) % 2;
+		int round = (GameData.shootCount - 1) / 2;
+		int side = (GameData.shootCount - 1) % 2;
 
-		if (onlyShootCount == 0) {
+		if (side == 0) {
 			// The list grows by one entry per round. If a round's entry already exists it is
 			// overwritten, so replaying the same shot does not add a duplicate.
-			if (GameData.firstPlayerScoreList.Count <= goalCount) {
+			if (GameData.firstPlayerScoreList.Count <= round) {
 				GameData.firstPlayerScoreList.Add(true);
 			}
 			else {
-				GameData.firstPlayerScoreList[goalCount] = true;
+				GameData.firstPlayerScoreList[round] = true;
 			}
 		}
 		else {
-			if (GameData.secondPlayerScoreList.Count <= goalCount) {
+			if (GameData.secondPlayerScoreList.Count <= round) {
 				GameData.secondPlayerScoreList.Add(true);
 			}
 			else {
-				GameData.secondPlayerScoreList[goalCount] = true;
+				GameData.secondPlayerScoreList[round] = true;
 			}
 		}
 	}
@@ -519,23 +519,23 @@ public class SubGameControl : MonoBehaviour {
 	public void GameVSFreekickNogoal() {
 		// The round and side are worked out the same way as in GameVSFreekickGoal, so a miss and a
 		// goal write to the same slot.
-		int goalCount = (GameData.shootCount - 1) / 2;
-		int onlyShootCount = (GameData.shootCount - 1) % 2;
+		int round = (GameData.shootCount - 1) / 2;
+		int side = (GameData.shootCount - 1) % 2;
 
-		if (onlyShootCount == 0) {
-			if (GameData.firstPlayerScoreList.Count <= goalCount) {
+		if (side == 0) {
+			if (GameData.firstPlayerScoreList.Count <= round) {
 				GameData.firstPlayerScoreList.Add(false);
 			}
 			else {
-				GameData.firstPlayerScoreList[goalCount] = false;
+				GameData.firstPlayerScoreList[round] = false;
 			}
 		}
 		else {
-			if (GameData.secondPlayerScoreList.Count <= goalCount) {
+			if (GameData.secondPlayerScoreList.Count <= round) {
 				GameData.secondPlayerScoreList.Add(false);
 			}
 			else {
-				GameData.secondPlayerScoreList[goalCount] = false;
+				GameData.secondPlayerScoreList[round] = false;
 			}
 		}
 	}
@@ -609,9 +609,9 @@ public class SubGameControl : MonoBehaviour {
 		// seconds to the time limit.
 		if(FreekickBonusManager.Instance != null && FreekickBonusManager.Instance._bonusArea != GoalArea.NoHit && FreekickBonusManager.Instance._bonusArea == area) {
 			CameraControl.Instance.ShakeCamera(1.0f);
-			GameData.bonusTime += 15.0f;
+			GameData.bonusTime += DCConst.freekickBonusTime;
 			DCUtility.soundPopAtOrigin("cardOpen");
-			GameObjectProvider.Instance.StartupObject("bonusTimePop", 15.ToString());
+			GameObjectProvider.Instance.StartupObject("bonusTimePop", DCConst.freekickBonusTime.ToString());
 
 			if(FreekickScoreListUI.Instance != null) FreekickScoreListUI.Instance.EnterScoreString("<color=yellow>Time + 15</color>");
 		}
@@ -787,7 +787,7 @@ public class SubGameControl : MonoBehaviour {
 		}
 
 		// Experience is based on the player's own score: the second side's when the player shoots second.
-		DataClass.Instance.userData.Exp += (GameData.vsFreekickPlayOrder == 1 ? GameData.GetSecondScore() : GameData.GetFirstScore()) * 5;
+		DataClass.Instance.userData.Exp += (GameData.vsFreekickPlayOrder == 1 ? GameData.GetSecondScore() : GameData.GetFirstScore()) * DCConst.expPerGoal;
 
 		GameServiceManager.Instance.ReportScore(data.totalEarnCoinsFromLeague, GPGSIds.leaderboard_win_match_league);
 
@@ -814,8 +814,8 @@ public class SubGameControl : MonoBehaviour {
 		GameRecordData data = DataClass.Instance.userData.freekickRecord;
 		if (GameData.CurrentScore > data.bestSingleScore) data.bestSingleScore = GameData.CurrentScore;
 		data.totalSingleScore += GameData.CurrentScore;
-		DataClass.Instance.userData.Exp += GameData.goalCount * 5;
-		DataClass.Instance.userData.Coin += GameData.goalCount * 10;
+		DataClass.Instance.userData.Exp += GameData.goalCount * DCConst.expPerGoal;
+		DataClass.Instance.userData.Coin += GameData.goalCount * DCConst.coinPerGoal;
 
 		GameServiceManager.Instance.ReportScore(GameData.CurrentScore, GPGSIds.leaderboard_free_kick_highscore);
 		GameServiceManager.Instance.ReportScore(data.totalSingleScore, GPGSIds.leaderboard_free_kick_total_stars);
@@ -876,7 +876,7 @@ public class SubGameControl : MonoBehaviour {
 			data.totalEarnCoinsFromLeague += (int)ls.gameFee * 2;
 			DataClass.Instance.userData.Coin += (int)ls.gameFee * 2;
 		}
-		DataClass.Instance.userData.Exp += GameData.CurrentScore * 1;
+		DataClass.Instance.userData.Exp += GameData.CurrentScore * DCConst.expPerPass;
 		GameServiceManager.Instance.ReportScore(data.totalEarnCoinsFromLeague, GPGSIds.leaderboard_dribbling_league);
 
 		// leaderboard..
@@ -903,8 +903,8 @@ public class SubGameControl : MonoBehaviour {
 		GameRecordData data = DataClass.Instance.userData.dribbleRecord;
 		if (GameData.CurrentScore > data.bestSingleScore) data.bestSingleScore = GameData.CurrentScore;
 		data.totalSingleScore += GameData.CurrentScore;
-		DataClass.Instance.userData.Exp += GameData.CurrentScore * 1;
-		DataClass.Instance.userData.Coin += GameData.CurrentScore * 2;
+		DataClass.Instance.userData.Exp += GameData.CurrentScore * DCConst.expPerPass;
+		DataClass.Instance.userData.Coin += GameData.CurrentScore * DCConst.coinPerPass;
 
 		GameServiceManager.Instance.ReportScore(GameData.CurrentScore, GPGSIds.leaderboard_dribbling_highscore);
 		GameServiceManager.Instance.ReportScore(data.totalSingleScore, GPGSIds.leaderboard_dribbling_total_stages);
@@ -945,7 +945,7 @@ public class SubGameControl : MonoBehaviour {
 	/// Center.
 	/// </summary>
 	public GoalArea GetGoalAreaIndex(Vector3 pos) {
-		float goalWidth = 0.4f;
+		float edgeBandWidth = 0.4f;
 		float goalHalfWidth = 3.6f;
 		float goalHeight = 2.4f;
 
@@ -955,20 +955,20 @@ public class SubGameControl : MonoBehaviour {
 			return GoalArea.NoHit;
 		}
 
-		if (pos.x < -(goalHalfWidth-goalWidth)) {
-			if (pos.y > goalHeight - goalWidth) {
+		if (pos.x < -(goalHalfWidth-edgeBandWidth)) {
+			if (pos.y > goalHeight - edgeBandWidth) {
 				return GoalArea.LeftTop;
 			} else {
 				return GoalArea.Left;
 			}
-		} else if (pos.x > goalHalfWidth - goalWidth) {
-			if (pos.y > goalHeight - goalWidth) {
+		} else if (pos.x > goalHalfWidth - edgeBandWidth) {
+			if (pos.y > goalHeight - edgeBandWidth) {
 				return GoalArea.RightTop;
 			} else {
 				return GoalArea.Right;
 			}
 		} else {
-			if (pos.y > goalHeight - goalWidth) {
+			if (pos.y > goalHeight - edgeBandWidth) {
 				return GoalArea.Top;
 			} else {
 				return GoalArea.Center;
