@@ -102,7 +102,7 @@ public class CharOutfit : MonoBehaviour {
         //Mesh 확인 후 모델 아이템 착용
         this.head.sharedMesh = charItem.headMesh;
         this.head.sharedMaterial = Resources.Load(charItem.matPath) as Material;
-        this.body.sharedMaterial = Resources.Load(charItem.matPath) as Material; ;
+        this.body.sharedMaterial = Resources.Load(charItem.matPath) as Material;
         this.upper.sharedMaterial = Resources.Load(uniformUp.matPath) as Material;
         this.down.sharedMaterial = Resources.Load(uniformDown.matPath) as Material;
         this.socks.sharedMaterial = Resources.Load(socks.matPath) as Material;
@@ -149,7 +149,7 @@ public class CharOutfit : MonoBehaviour {
         //Mesh 확인 후 모델 아이템 착용
         this.head.sharedMesh = charItem.headMesh;
         this.head.sharedMaterial = Resources.Load(charItem.matPath) as Material;
-        this.body.sharedMaterial = Resources.Load(charItem.matPath) as Material; ;
+        this.body.sharedMaterial = Resources.Load(charItem.matPath) as Material;
         this.upper.sharedMaterial = Resources.Load(uniformUp.matPath) as Material;
         this.down.sharedMaterial = Resources.Load(uniformDown.matPath) as Material;
         this.socks.sharedMaterial = Resources.Load(socks.matPath) as Material;
