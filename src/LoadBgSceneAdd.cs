@@ -29,7 +29,7 @@ public class LoadBgSceneAdd : MonoBehaviour
 		}
 		else
 		{
-			loadedSceneName = string.IsNullOrEmpty(sceneName) ? string.Empty : sceneName;
+			loadedSceneName = sceneName ?? string.Empty;
 		}
 		
 		SceneManager.LoadScene(loadedSceneName, LoadSceneMode.Additive);
